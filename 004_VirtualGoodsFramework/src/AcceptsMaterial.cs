@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface AcceptsMaterial {
+	void SetMaterial(Material material);
+	Material GetMaterial();
+}

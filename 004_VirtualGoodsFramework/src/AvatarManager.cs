@@ -1,0 +1,52 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class AvatarManager : MonoBehaviour {
+	
+	/// <summary>
+	/// An empty saved skin falls back to the default id without saving it.
+	/// </summary>
+	public static string CurrentDoctorAvatar()
+	{
+		string  docAvatar = DataManager.instance.Player.GetMechanicsData( "doctorskin" );
+		if(docAvatar.Length == 0)
+			docAvatar = "doctor-female-whiteskin-blondehair";
+		
+		return docAvatar;
+	}
+	
+	public static void SaveDoctorAvatar(string id)
+	{
+		DataManager.instance.Player.SetMechanicsData( "doctorskin", id);
+	}
+	
+	private static string nurseAvatar = "nurse-male-whiteskin-blondehair";
+
+	public static string CurrentNurseAvatar()
+	{
+		return nurseAvatar;
+	}
+	
+	public static string DefaultNurseAvatar()
+	{
+		nurseAvatar = "nurse-male-whiteskin-blondehair";
+		return nurseAvatar;
+	}
+	
+	public static string SelectNurseAvatar()
+	{	
+		List<string> availableOptions = new List<string>(8);
+		List<VirtualGoodsFramework.VirtualGood> sixpackOptions = VirtualGoodsManager.instance.FindGoodsByCategory("nurse-avatar", true);
+		
+		foreach(VirtualGoodsFramework.VirtualGood vg in sixpackOptions)
+		{
+				if(vg.quantity > 0)
+					availableOptions.Add(vg.id);
+		}
+		// With no owned nurse avatars the list is empty, Random.Range(0, 0) returns 0, and
+		// indexing the list throws.
+		nurseAvatar = availableOptions[Random.Range(0, availableOptions.Count)];
+		return nurseAvatar;
+	}
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum BuffTimerType
+{
+	PlayerQueueEnabler,
+	DoctorBuffEnabler,
+	WaitingRoomAutomator,
+	NurseAutomator,
+}

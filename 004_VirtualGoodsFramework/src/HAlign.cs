@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum HAlign
+{
+	None,
+	Left,
+	Right,
+	Center
+}

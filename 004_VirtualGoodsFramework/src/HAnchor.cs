@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum HAnchor {
+	Left,
+	Right,
+	Center
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component for morgue drawers.
+/// </summary>
+public class MorgueDrawer : MonoBehaviour {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface Persistable {
+	string GetId();
+	void Persist(Persister persister);
+	void Unpersist(Unpersister unpersister);
+}

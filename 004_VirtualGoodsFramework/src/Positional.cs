@@ -1,0 +1,5 @@
+public interface Positional {
+	float X { get; set; }
+	float Y { get; set; }
+	float Z { get; set; }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum VAlign
+{
+	None,
+	Top,
+	Bottom,
+	Center
+}
