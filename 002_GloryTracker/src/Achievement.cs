@@ -99,6 +99,12 @@ public class AchievementCounter : Achievement
 		if(saveOnChange)
 			SaveToLocal();		
 	}
+	
+	public override void Unpack (string data)
+	{
+		base.Unpack(data);
+		valueCount = gloryData.data;
+	}
 }
 
 /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using LocalizedTags;
+using static LocalizedTags;
 
 public class AnalyticsSettings : MonoBehaviour
 {

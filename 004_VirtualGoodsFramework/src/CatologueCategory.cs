@@ -243,7 +243,7 @@ public class CatologueCategory : MonoBehaviour {
 					theFreeItem = catItem;
 					catItem.SetInventory(0);
 					catItem.SetRealMoneyCost(
-						LocalizationManager.instance.Get(LocalizedTags.Text.FreeMuffinsText));
+						LocalizationManager.instance.Get(LocalizedTags.Text.T_UI_FREE_MUFFINS));
 					int remaining = muffins.RemainingThatIsFree;
 					if (remaining <= 0) {
 						theFreeItem.pictureOverlay.Hide(false);

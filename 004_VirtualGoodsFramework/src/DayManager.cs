@@ -127,7 +127,7 @@ public class DayManager : MonoBehaviour{
         HospitalManager hm = HospitalManager.instance;
         while (hm.Chairs.Count == 0 || hm.Beds.Count == 0)
         {
-            if (cnt % 10 == 0) Nurse.instance.Say(LocalizedTags.Text.Instruction31, 3);
+            if (cnt % 10 == 0) Nurse.instance.Say(LocalizedTags.Text.T_SAY_NURSE_NEEDCHAIRSBEDS, 3);
             cnt++;
             yield return new WaitForSeconds(1);
         }

@@ -56,7 +56,7 @@ public class DiagnosisMachine : Machine
         for(int i=0; i<orders.Count; i++)
         {
             order = orders[i];
-            if (order != null && order.type != PocketableItem.TypeEnum.Empty && order.bed != null && order.bed.Occupant == patient)
+            if (order != null && order.type != PocketableItem.TypeEnum.Unspecified && order.bed != null && order.bed.Occupant == patient)
             {
                 orders[i] = null;
                 ordersTimers[i] = 0;
@@ -69,7 +69,7 @@ public class DiagnosisMachine : Machine
         for(int i=0; i<preparedPrescriptions.Count; i++)
         {
             order = preparedPrescriptions[i];
-            if (order != null && order.type != PocketableItem.TypeEnum.Empty && order.bed != null && order.bed.Occupant == patient)
+            if (order != null && order.type != PocketableItem.TypeEnum.Unspecified && order.bed != null && order.bed.Occupant == patient)
             {
                 p = order;
                 break;
@@ -82,7 +82,7 @@ public class DiagnosisMachine : Machine
         bool hasOrder = false;
         foreach(PocketableItem item in preparedPrescriptions)
         {
-            if (item != null && item.type != PocketableItem.TypeEnum.Empty)
+            if (item != null && item.type != PocketableItem.TypeEnum.Unspecified)
             {
                 hasOrder = true;
                 break;
@@ -149,7 +149,7 @@ public class DiagnosisMachine : Machine
         // only new slots add a timer.
         for (int i=0; i<orders.Count; i++)
         {
-            if (orders[i] == null || orders[i].type == PocketableItem.TypeEnum.Empty)
+            if (orders[i] == null || orders[i].type == PocketableItem.TypeEnum.Unspecified)
             {
                 orders[i] = order;
                 addedToEmptySlot = true;
@@ -193,7 +193,7 @@ public class DiagnosisMachine : Machine
         for(int i=0; i<orders.Count; i++)
         {
             order = orders[i];
-            if (order != null && order.type != PocketableItem.TypeEnum.Empty)
+            if (order != null && order.type != PocketableItem.TypeEnum.Unspecified)
             {
                 ordersTimers[i] += Time.deltaTime;
                 // Diagnosis time is scaled by the doctor's skill multiplier; for example 10

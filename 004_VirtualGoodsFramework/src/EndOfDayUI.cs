@@ -129,19 +129,19 @@ public class EndOfDayUI : UIBaseWithPanel
         int bestPoints = 0;	// define before switch
     	switch(hm.type) {
 			case Def.HealingCenterType.DoctorsOffice:
-				bestPoints = StatisticsManager.instance.statistics[(int)Global.Stat.Highscore_DoctorsOffice];
+				bestPoints = StatisticsManager.instance.statistics[StatisticsManager.highestDocOfficeDayScore];
 				break;
 			case Def.HealingCenterType.LocalClinic:
-				bestPoints = StatisticsManager.instance.statistics[(int)Global.Stat.Highscore_LocalClinic];
+				bestPoints = StatisticsManager.instance.statistics[StatisticsManager.highestLocalClinicDayScore];
 				break;
 			case Def.HealingCenterType.MedicalSchool:
-				bestPoints = StatisticsManager.instance.statistics[(int)Global.Stat.Highscore_MedicalSchool];
+				bestPoints = StatisticsManager.instance.statistics[StatisticsManager.highestMedSchoolDayScore];
 				break;
 			case Def.HealingCenterType.MetroHospital:
-				bestPoints = StatisticsManager.instance.statistics[(int)Global.Stat.Highscore_MetroHospital];
+				bestPoints = StatisticsManager.instance.statistics[StatisticsManager.highestMetroDayScore];
 				break;
 			case Def.HealingCenterType.ResearchCenter:
-				bestPoints = StatisticsManager.instance.statistics[(int)Global.Stat.Highscore_ResearchCenter];
+				bestPoints = StatisticsManager.instance.statistics[StatisticsManager.highestResearchDayScore];
 				break;
 			default:
 				break;

@@ -17,7 +17,7 @@ public class ExitSign : MonoBehaviour
     {
         // With no HospitalManager the sign always pulses. Otherwise it pulses only when the mode
         // is Always.
-        if( hm == null || ( hm != null && hm.objectPulsateMode == HospitalManager.PulsateMode.Always ) )
+        if( hm == null || ( hm != null && hm.objectPulsateMode == HospitalManager.PulsateMode.Full ) )
         {
             pulser.Pulsate();
         }

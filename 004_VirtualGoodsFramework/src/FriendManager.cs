@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using OpenFeint;
+using static OpenFeint;
 
 /// <summary>
 /// Fetches and holds on to a given user's friends.  

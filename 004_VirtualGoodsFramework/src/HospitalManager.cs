@@ -962,7 +962,7 @@ public class HospitalManager : MonoBehaviour
 		int bonusAmount = (int) (points / goldBonusDivisor);
 
 		//add the bonus currency
-		int currencyEarned =  GameManager.instance.AwardCurrency(bonusAmount);
+		int currencyEarned =  GameManager.instance.AwardCurrency(bonusAmount, 0f);
 
 		//spawn a floaty feedback that shows the gold earned
 		FloatyFeedback floatyFeedback = FloatyFeedbackManager.instance.SpawnFeedback (

@@ -89,7 +89,7 @@ public class MorgueTable : PhysicalObject {
         StopPulsate();
 
         Doctor.instance.SendMessage("ActOnObjectComplete", gameObject);
-        int award = GameManager.instance.AwardCurrency(occupant.currencyAward);
+        int award = GameManager.instance.AwardCurrency(occupant.currencyAward, 0f);
         // The coin buff only changes the number shown: with an award of 10 and a 0.5 buff it shows
         // 15.
         award = (int)(award * (1 + this.Doctor.CoinBuffMultiplier));

@@ -566,7 +566,7 @@ public class Patient : MonoBehaviour {
 					FloatyFeedbackManager.TypeEnum.Action, 
 					bed.gameObject, bed.gameObject, false);
 				if(actionFeedback != null) {
-					actionFeedback.ApplyMetaData(feedbackActionEnum);
+					actionFeedback.ApplyMetaData(new object[]{ feedbackActionEnum });
 				}
 			}
 			

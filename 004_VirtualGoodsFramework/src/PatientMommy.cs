@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using LocalizedTags;
+using static LocalizedTags;
 
 /// <summary>
 /// Pregnant patient: the machine prescription itself acts as the cure, and a baby is spawned into a

@@ -1,5 +1,5 @@
 using UnityEngine;
-using LocalizedTags;
+using static LocalizedTags;
 
 /// <summary>
 /// Plays the animation chain 1, 9, 10, 11, 12, 13, 1 with speech at the marked steps.
@@ -40,7 +40,7 @@ public class PatientSchizophrenia : MonoBehaviour {
             // idle
             case 1:
                 sprite.PlayAnim(9);
-                patient.Say(Text.PatientSchizo1);
+                patient.Say(Text.T_TALK_P_SCHIZO2);
                 break;
             // turns
             case 9:
@@ -49,7 +49,7 @@ public class PatientSchizophrenia : MonoBehaviour {
             // dance
             case 10:
                 sprite.PlayAnim(11);
-                patient.Say(Text.PatientSchizo0);
+                patient.Say(Text.T_TALK_P_SCHIZO1);
                 break;
             // turns back
             case 11:
@@ -58,7 +58,7 @@ public class PatientSchizophrenia : MonoBehaviour {
             // jumps down
             case 12:
                 sprite.PlayAnim(13);
-                patient.Say(Text.PatientSchizo2);
+                patient.Say(Text.T_TALK_P_SCHIZO3);
                 break;
             // idle
             case 13:

@@ -1,5 +1,5 @@
 using UnityEngine;
-using LocalizedTags;
+using static LocalizedTags;
 using System.Collections.Generic;
 
 /// <summary>

@@ -75,7 +75,7 @@ public class Pharmacy : Machine
 		for (int n = 0; n < prescriptions.Count; ++n)
 		{
 			item = prescriptions[n];
-			if (item != null && item.type != PocketableItem.TypeEnum.Nothing && item.bed != null && item.bed.Occupant == patient)
+			if (item != null && item.type != PocketableItem.TypeEnum.Unspecified && item.bed != null && item.bed.Occupant == patient)
 			{
 				// Nulled rather than removed so indexes stay aligned with prescriptionTimers.
 				prescriptions[n] = null;
@@ -100,7 +100,7 @@ public class Pharmacy : Machine
 		for (int n = 0; n < preparedCures.Count; ++n)
 		{
 			item = preparedCures[n];
-			if (item != null && item.type != PocketableItem.TypeEnum.Nothing && item.bed != null && item.bed.Occupant == patient)
+			if (item != null && item.type != PocketableItem.TypeEnum.Unspecified && item.bed != null && item.bed.Occupant == patient)
 			{
 				itemToRemove = item;
 				break;
@@ -115,7 +115,7 @@ public class Pharmacy : Machine
 		bool stopPulsate = true;
 		foreach (PocketableItem preparedCure in preparedCures)
 		{
-			if (preparedCure != null && preparedCure.type != PocketableItem.TypeEnum.Nothing)
+			if (preparedCure != null && preparedCure.type != PocketableItem.TypeEnum.Unspecified)
 			{
 				stopPulsate = false;
 				break;
@@ -212,7 +212,7 @@ public class Pharmacy : Machine
 		{
 			// Reuses the first free slot so the timer at the same index, already reset to 0,
 			// applies.
-			if (prescriptions[n] == null || prescriptions[n].type == PocketableItem.TypeEnum.Nothing)
+			if (prescriptions[n] == null || prescriptions[n].type == PocketableItem.TypeEnum.Unspecified)
 			{
 				prescriptions[n] = prescription;
 				foundSpot = true;
@@ -275,7 +275,7 @@ public class Pharmacy : Machine
 		for (int n = 0; n < prescriptions.Count; ++n)
 		{
 			item = prescriptions[n];
-			if (item != null && item.type != PocketableItem.TypeEnum.Nothing)
+			if (item != null && item.type != PocketableItem.TypeEnum.Unspecified)
 			{
 				prescriptionTimers[n] += Time.deltaTime;
 				// Recomputed every frame, so a modifier change affects prescriptions already in

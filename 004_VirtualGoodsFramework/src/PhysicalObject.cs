@@ -156,7 +156,7 @@ public abstract class PhysicalObject : MonoBehaviour
 	{
 		// Without a manager the object always pulses; otherwise it pulses only in the All mode.
 		// PulsateForce ignores the mode.
-		if(hm == null || (hm != null && hm.objectPulsateMode == HospitalManager.ObjectPulsateMode.All))
+		if(hm == null || (hm != null && hm.objectPulsateMode == HospitalManager.PulsateMode.Full))
 		{
 			pulser.Pulsate();
 		}

@@ -84,7 +84,7 @@ public class PlacementUI : MonoBehaviour
 			{
 				foreach(Def.PhysicalObjectType type in hook.supportedTypes)
 				{
-					if(type != Def.PhysicalObjectType.Unknown)
+					if(type != Def.PhysicalObjectType.Unspecified)
 					{
 						// A hook's supported types map to subcategories by their lower case name.
 						foreach(VirtualGood vg in vgm.FindGoodsBySubcategory(type.ToString().ToLower(), true))

@@ -112,7 +112,7 @@ public class RoomUnlockButton : MonoBehaviour
 					if (r.id == roomId)
 					{
 						room = r;
-						if (r.roomName != LocalizedTags.Text.None)
+						if (r.roomName != (LocalizedTags.Text)0)
 						{
 							label.Text = LocalizationManager.instance.Get(r.roomName);
 						}

@@ -361,7 +361,7 @@ public abstract class ScenarioDriver : MonoBehaviour{
         if( scenario.coinReward > 0 ){
             // The floaty shows the amount GameManager says it awarded, which may differ from
             // coinReward.
-            int awardedCurrency = GameManager.instance.AwardCurrency( scenario.coinReward );
+            int awardedCurrency = GameManager.instance.AwardCurrency( scenario.coinReward, 0f );
             FloatyFeedback ff = FloatyFeedbackManager.instance.SpawnFeedback( FloatyFeedbackManager.DirectionEnum.Positive, FloatyFeedbackManager.TypeEnum.Currency, Doctor.instance.gameObject, Doctor.instance.gameObject );
             if( ff != null ) ff.SetText( awardedCurrency.ToString() );
         }

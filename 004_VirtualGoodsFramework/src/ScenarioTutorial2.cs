@@ -17,7 +17,7 @@ public class ScenarioTutorial2 : ScenarioBaseTutorial
     public override void Initialize()
     {
         finalStep = NUM_STEPS;
-        gloryFlag = (int) TutorialGloryFlag.CALM_DOWN;
+        gloryFlag = 1;
         // Set before base.Initialize, which reads them.
         toWelcomeValue = 4;
 
@@ -83,40 +83,40 @@ public class ScenarioTutorial2 : ScenarioBaseTutorial
             switch (step)
             {
             case 1:
-                nurse.Say(LocalizedTags.Text.TEXT_TUTORIAL2_STEP1_NURSE, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_1, 5f);
                 Invoke("NextStep", 6f);
                 break;
             case 2:
                 sink.PulsateForce();
-                nurse.Say(LocalizedTags.Text.TEXT_TUTORIAL2_STEP2_NURSE, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_2, 5f);
                 Invoke("NextStep", 6f);
                 break;
             case 3:
-                nurse.Say(LocalizedTags.Text.TEXT_TUTORIAL2_STEP3_NURSE, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_3, 5f);
                 Invoke("NextStep", 6f);
                 break;
             case 4:
-                nurse.Say(LocalizedTags.Text.TEXT_TUTORIAL2_STEP4_NURSE, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_4, 5f);
                 Invoke("NextStep", 6f);
                 break;
             case 5:
                 doctor.Responsive = true;
                 sink.PulsateForce();
                 Sink.OnSinkUsed +=HandleSinkOnSinkUsed;
-                nurse.Say(LocalizedTags.Text.TEXT_TUTORIAL2_STEP5_NURSE, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_5, 5f);
                 break;
             case 6:
                 // The doctor is locked again during the following talk steps and freed at step 9.
                 doctor.Responsive = false;
-                nurse.Say(LocalizedTags.Text.TEXT_TUTORIAL2_STEP6_NURSE, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_6, 5f);
                 Invoke("NextStep", 6f);
                 break;
             case 7:
-                nurse.Say(LocalizedTags.Text.TEXT_TUTORIAL2_STEP7_NURSE, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_7, 5f);
                 Invoke("NextStep", 6f);
                 break;
             case 8:
-                nurse.Say(LocalizedTags.Text.TEXT_TUTORIAL2_STEP8_NURSE, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_8, 5f);
                 Invoke("NextStep", 6f);
                 break;
             case 9:
@@ -126,10 +126,10 @@ public class ScenarioTutorial2 : ScenarioBaseTutorial
                 waitingRoom.SpawnPatient("headache");
                 Patient.OnPatientGivenCure +=HandlePatientOnPatientGivenCure;
                 Bed.OnBedCleaned +=HandleBedOnBedCleaned;
-                nurse.Say(LocalizedTags.Text.TEXT_TUTORIAL2_STEP9_NURSE, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_9, 5f);
                 break;
             case 10:
-                nurse.Say(LocalizedTags.Text.TEXT_TUTORIAL2_STEP10_NURSE, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_10, 5f);
                 Invoke("NextStep", 6f);
                 break;
             }

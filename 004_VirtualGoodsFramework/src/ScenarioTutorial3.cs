@@ -92,7 +92,7 @@ public class ScenarioTutorial3 : ScenarioBaseTutorial
 			switch (step)
 			{
 			case 1:
-				nurse.Say(LocalizedTags.Text.Tutorial3_Step1, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_1, 5);
 				Invoke("NextStep", 6);
 				break;
 				
@@ -103,11 +103,11 @@ public class ScenarioTutorial3 : ScenarioBaseTutorial
 					// Both placement and cure listeners attach only once the two patients exist.
 					Patient.OnPatientPlacedInBed += HandlePatientOnPatientPlacedInBed;
 					Patient.OnPatientGivenCure += HandlePatientOnPatientGivenCure;
-					nurse.Say(LocalizedTags.Text.Tutorial3_Step2, 5);
+					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_2, 5);
 					break;
 				
 			case 3:
-					nurse.Say(LocalizedTags.Text.Tutorial3_Step3, 5);
+					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_3, 5);
 					Invoke("NextStep", 6);
 					break;
 				
@@ -120,11 +120,11 @@ public class ScenarioTutorial3 : ScenarioBaseTutorial
 					doctor.Responsive = true;
 					
 					Patient.OnPatientCheckedUp += HandlePatientOnPatientCheckedUp;
-					nurse.Say(LocalizedTags.Text.Tutorial3_Step4, 5);
+					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_4, 5);
 					break;
 
 			case 5:
-					nurse.Say(LocalizedTags.Text.Tutorial3_Step5, 5);
+					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_5, 5);
 					Invoke("NextStep", 6);
 					break;
 				
@@ -148,21 +148,21 @@ public class ScenarioTutorial3 : ScenarioBaseTutorial
 					// Re-subscribed because the step 4 round removed this handler when its count
 					// reached two.
 					Patient.OnPatientCheckedUp += HandlePatientOnPatientCheckedUp;
-					nurse.Say(LocalizedTags.Text.Tutorial3_Step6, 5);
+					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_6, 5);
 					break;
 				
 			case 7:
-					nurse.Say(LocalizedTags.Text.Tutorial3_Step7, 5);
+					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_7, 5);
 					Invoke("NextStep", 6);
 					break;
 				
 			case 8:
 					Bed.OnBedCleaned += HandleBedOnBedCleaned;
-					nurse.Say(LocalizedTags.Text.Tutorial3_Step8, 5);
+					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_8, 5);
 					break;
 				
 			case 9:
-					nurse.Say(LocalizedTags.Text.Tutorial3_Step9_Timed, 5);
+					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_9, 5);
 					Invoke("NextStep", 6);
 					break;				
 			}

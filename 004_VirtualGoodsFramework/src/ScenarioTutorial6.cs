@@ -106,22 +106,22 @@ public class ScenarioTutorial6 : ScenarioBaseTutorial
 			switch (step)
 			{
 			case 1:
-				nurse.Say(LocalizedTags.Text.Tutorial6_Step1, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_1, 5);
 				Invoke("NextStep", 6);
 				break;
 				
 			case 2:
-				nurse.Say(LocalizedTags.Text.Tutorial6_Step2, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_2, 5);
 				Invoke("NextStep", 6);
 				break;
 				
 			case 3:
-				nurse.Say(LocalizedTags.Text.Tutorial6_Step3, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_3, 5);
 				Invoke("NextStep", 6);
 				break;
 
 			case 4:
-				nurse.Say(LocalizedTags.Text.Tutorial6_Step4, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_4, 5);
 				Invoke("NextStep", 6);
 				break;
 				
@@ -131,7 +131,7 @@ public class ScenarioTutorial6 : ScenarioBaseTutorial
 				trashCan.canPickupBits = true;
 				
 				TrashBit.OnTrashBitPickedUp += HandleTrashBitOnTrashBitPickedUp;
-				nurse.Say(LocalizedTags.Text.Tutorial6_Step5, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_5, 5);
 				break;
 				
 			case 6:
@@ -139,16 +139,16 @@ public class ScenarioTutorial6 : ScenarioBaseTutorial
 			
 				trashCan.PulsateForce();
 				TrashCan.OnTrashCanEmptied += HandleTrashCanOnTrashCanEmptied;
-				nurse.Say(LocalizedTags.Text.Tutorial6_Step6, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_6, 5);
 				break;
 				
 			case 7:
-				nurse.Say(LocalizedTags.Text.Tutorial6_Step7, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_7, 5);
 				Invoke("NextStep", 6);
 				break;
 				
 			case 8:
-				nurse.Say(LocalizedTags.Text.Tutorial6_Step8, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_8, 5);
 				Invoke("NextStep", 6);
 				break;
 
@@ -156,21 +156,21 @@ public class ScenarioTutorial6 : ScenarioBaseTutorial
 				trashCan.canPickupBits = true;
 			
 				TrashCan.OnTrashCanEmptied += HandleTrashCanOnTrashCanEmptied;
-				nurse.Say(LocalizedTags.Text.Tutorial6_Step9, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_9, 5);
 				break;
 				
 			case 10:
-				nurse.Say(LocalizedTags.Text.Tutorial6_Step10, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_10, 5);
 				Invoke("NextStep", 6);
 				break;
 				
 			case 11:
-				nurse.Say(LocalizedTags.Text.Tutorial6_Step11, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_11, 5);
 				Invoke("NextStep", 6);
 				break;
 				
 			case 12:
-				nurse.Say(LocalizedTags.Text.Tutorial6_Step12_Timed, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_12, 5);
 				Invoke("NextStep", 6);
 				break;
 			}

@@ -97,9 +97,9 @@ public class Scoreboard : UIBaseWithPanel {
         GameObject activeBuffObject = Instantiate(activeBuffIconPrefab, Vector3.zero, Quaternion.identity) as GameObject;
         activeBuffObject.transform.parent = referenceActiveBuffHook;
         PackedSprite spr = activeBuffObject.GetComponent(typeof(PackedSprite)) as PackedSprite;
-        spr.PlayAnim( (player.playerType == Player.Types.Doctor) ? 9 : 12);
+        spr.PlayAnim( (player.playerType == Player.PlayerType.Doctor) ? 9 : 12);
         activeBuffs.Add(activeBuffObject);
-        activeBuffIds.Add((player.playerType == Player.Types.Doctor) ? "doctor-queue" : "nurse-queue");
+        activeBuffIds.Add((player.playerType == Player.PlayerType.Doctor) ? "doctor-queue" : "nurse-queue");
         
         ActiveBuffTimerUpdater activeBuffTimer = activeBuffObject.GetComponent<ActiveBuffTimerUpdater>();
         activeBuffTimer.SetBuffTimerType(BuffTimerType.PlayerQueueEnabler);
@@ -116,7 +116,7 @@ public class Scoreboard : UIBaseWithPanel {
     void HandlePlayerQueueEnablerOnPlayerQueueEnablerTimerEnded (Player player, int remainingTime)
     {
         int index;
-        string searchName = ((player.playerType == Player.Types.Doctor) ? "doctor-queue" : "nurse-queue");
+        string searchName = ((player.playerType == Player.PlayerType.Doctor) ? "doctor-queue" : "nurse-queue");
         bool found = false;
         for(index = 0; index < activeBuffIds.Count; index++)
         {

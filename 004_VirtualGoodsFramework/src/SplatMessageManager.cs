@@ -188,36 +188,36 @@ public class SplatMessageManager : MonoBehaviour
      
     private void HandleBedOnAwardedBonusXP(Bed bed)
     {
-        Splat(LocalizedTags.Text.SPLAT_BED);
+        Splat(LocalizedTags.Text.T_SPLAT_BONUS_XP);
     }   
     private void HandlePatientOnPatientDied(Patient patient)
     {
-        Splat(LocalizedTags.Text.SPLAT_DEATH);
+        Splat(LocalizedTags.Text.T_SPLAT_PATIENT_DIED);
     }   
     private void HandlePatientOnPatientCardiacArrest (Patient patient)
     {
-        Splat(LocalizedTags.Text.SPLAT_CARDIAC);
+        Splat(LocalizedTags.Text.T_SPLAT_PATIENT_CARDIAC);
     } 
     private void HandlePatientOnPatientRevived (Patient patient)
     {
-        Splat(LocalizedTags.Text.SPLAT_REVIVED);
+        Splat(LocalizedTags.Text.T_SPLAT_SAVED);
     }   
     private void HandleZombieOnZombieCreated (Zombie zombie)
     {
-        Splat(LocalizedTags.Text.SPLAT_ZOMBIE);
+        Splat(LocalizedTags.Text.T_SPLAT_RUN);
     }  
     private void HandleMummyOnMummyCreated (Mummy mummy)
     {
         // Mummies share the zombie message.
-        Splat(LocalizedTags.Text.SPLAT_ZOMBIE);
+        Splat(LocalizedTags.Text.T_SPLAT_RUN);
     }  
     private void HandlePatientOnPatientEcstatic (Patient patient)
     {
-        Splat(LocalizedTags.Text.SPLAT_ECSTATIC);
+        Splat(LocalizedTags.Text.T_SPLAT_ECSTACIC);
     }
     private void HandlePatientOnPatientAdrenalized (Patient patient)
     {
-        Splat(LocalizedTags.Text.SPLAT_ADRENALIZED);
+        Splat(LocalizedTags.Text.T_SPLAT_ADRENALIZED);
     }   
     private void HandlePatientOnPatientDischargedWithStar (Patient patient, DayPerformanceTracker.StarLevelEnum star)
     {
@@ -227,11 +227,11 @@ public class SplatMessageManager : MonoBehaviour
             case DayPerformanceTracker.StarLevelEnum.Rainbow:
                 if (patient.Mood >= 0.95f)
                 {
-                    Splat(LocalizedTags.Text.SPLAT_RAINBOW);
+                    Splat(LocalizedTags.Text.T_SPLAT_PERFECT);
                 }
                 else
                 {
-                    Splat(LocalizedTags.Text.SPLAT_RAINBOW_CONTAMINATED);
+                    Splat(LocalizedTags.Text.T_SPLAT_OUTSTANDING);
                 }
                 break;
         }
@@ -248,7 +248,7 @@ public class SplatMessageManager : MonoBehaviour
             }
             contaminationAudio.Play();
         }
-        Splat(LocalizedTags.Text.SPLAT_CONTAGION );
+        Splat(LocalizedTags.Text.T_SPLAT_OUTBREAK );
     }    
     private void HandlePatientOnContractedContagion(Patient patient)
     {
@@ -260,20 +260,20 @@ public class SplatMessageManager : MonoBehaviour
             }
             contaminationAudio.Play();
         }
-        Splat(LocalizedTags.Text.SPLAT_CONTAGION_SOFT );
+        Splat(LocalizedTags.Text.T_SPLAT_CONTAGION );
     } 
     private void HandlePatientFireOnIgnite (Patient patient)
     {
-        Splat(LocalizedTags.Text.SPLAT_ON_FIRE );
+        Splat(LocalizedTags.Text.T_SPLAT_FIRE );
     }        
     private void HandlePatientSunburnOnIgnite (Patient patient)
     {
-        Splat(LocalizedTags.Text.SPLAT_ON_FIRE );
+        Splat(LocalizedTags.Text.T_SPLAT_FIRE );
     }    
     
     private void HandleHospitalManagerOnSuperClean(HospitalManager hm)
     {
-        Splat(LocalizedTags.Text.SPLAT_SUPER_CLEAN );    
+        Splat(LocalizedTags.Text.T_SPLAT_SUPERCLEAN );    
     }
     #endregion
 

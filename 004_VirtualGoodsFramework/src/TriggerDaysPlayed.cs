@@ -19,7 +19,7 @@ public class TriggerDaysPlayed : MonoBehaviour
         glory = GloryManager.instance.GetGloryById("DaysPlayedCounter");
         if (glory)
         {
-            glory.Reset();
+            glory.ResetGlory();
         }
     }
 
@@ -42,7 +42,7 @@ public class TriggerDaysPlayed : MonoBehaviour
     {
         if (glory)
         {
-            glory.Reset();
+            glory.ResetGlory();
         }
     }
 

@@ -322,7 +322,7 @@ public class WorldMapUIController : MonoBehaviour {
 				PopupUIController.OnDismissButtonPressed += HandlePopupUIControllerOnDismissButtonPressed;
 				
 				LocalizationManager locMgr = LocalizationManager.instance;
-				popupUI.PopupWithMessage(locMgr.Get(LocalizationKey.PURCHASE_FAILED_DISABLED), PopupUIController.Control.BusyIndicator);
+				popupUI.PopupWithMessage(locMgr.Get(597), PopupUIController.Control.BusyIndicator);
 				
 				foreach(EZCameraSettings cam in uiManager.uiCameras) {
 					cam.maskInput = true;
@@ -351,8 +351,8 @@ public class WorldMapUIController : MonoBehaviour {
 		
 		// alert the user we have cancelled
 		LocalizationManager locMgr = LocalizationManager.instance;
-		popupUI.UpdateMessage(locMgr.Get(LocalizationKey.PURCHASE_FAILED_USERCANCEL));
-		popupUI.dismissButton.Text = locMgr.Get(LocalizationKey.PURCHASE_OK);
+		popupUI.UpdateMessage(locMgr.Get(596));
+		popupUI.dismissButton.Text = locMgr.Get(593);
 		popupUI.ShowControl(PopupUIController.Control.DismissButton);
 	}
 
@@ -366,8 +366,8 @@ public class WorldMapUIController : MonoBehaviour {
 		
 		// alert the user we have failed
 		LocalizationManager locMgr = LocalizationManager.instance;
-		popupUI.UpdateMessage(locMgr.Get(LocalizationKey.PURCHASE_FAILED));
-		popupUI.dismissButton.Text = locMgr.Get(LocalizationKey.PURCHASE_OK);
+		popupUI.UpdateMessage(locMgr.Get(595));
+		popupUI.dismissButton.Text = locMgr.Get(593);
 		popupUI.ShowControl(PopupUIController.Control.DismissButton);
 	}
 
@@ -387,8 +387,8 @@ public class WorldMapUIController : MonoBehaviour {
 		
 		// alert the user
 		LocalizationManager locMgr = LocalizationManager.instance;
-		popupUI.UpdateMessage(locMgr.Get(LocalizationKey.PURCHASE_SUCCESS));
-		popupUI.dismissButton.Text = locMgr.Get(LocalizationKey.PURCHASE_OK);
+		popupUI.UpdateMessage(locMgr.Get(594));
+		popupUI.dismissButton.Text = locMgr.Get(593);
 		popupUI.ShowControl(PopupUIController.Control.DismissButton);
 	}
 

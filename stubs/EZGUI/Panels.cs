@@ -1,0 +1,64 @@
+// Stand-in for the EZ GUI plug-in (Above and Beyond Software), its panels and UI manager (UIPanel,
+// UIPanelManager, UIManager, EZCameraSettings): BringIn makes a panel the current one (the one before
+// goes on a history that MoveBack returns to), Dismiss leaves no current panel. UIManager holds its UI
+// cameras; no pointer ever hits the UI here.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIPanel : MonoBehaviour
+{
+	public int index;	// what UIPanelManager.BringIn(int) looks for
+}
+
+public class UIPanelManager : MonoBehaviour
+{
+	public enum MENU_DIRECTION { Forwards, Backwards, UP, RIGHT }
+
+	UIPanel current;
+	List<UIPanel> history = new List<UIPanel>();
+
+	public UIPanel CurrentPanel { get { return current; } }
+
+	public void BringIn(UIPanel panel) { BringIn(panel, MENU_DIRECTION.Forwards); }
+
+	public void BringIn(UIPanel panel, MENU_DIRECTION dir)
+	{
+		if (current != null && current != panel) history.Add(current);
+		current = panel;
+	}
+
+	// the child panel with this index
+	public void BringIn(int panelIndex)
+	{
+		foreach (UIPanel p in GetComponentsInChildren<UIPanel>()) {
+			if (p.index == panelIndex) { BringIn(p); return; }
+		}
+	}
+
+	public void Dismiss(MENU_DIRECTION dir)
+	{
+		current = null;
+	}
+
+	public void MoveBack()
+	{
+		if (history.Count == 0) { current = null; return; }
+		current = history[history.Count - 1];
+		history.RemoveAt(history.Count - 1);
+	}
+}
+
+[Serializable]
+public class EZCameraSettings
+{
+	public Camera camera;
+	public bool maskInput;
+}
+
+public class UIManager : MonoBehaviour
+{
+	public EZCameraSettings[] uiCameras = new EZCameraSettings[0];
+
+	public bool DidPionterHitUI(int ptrIndex) { return false; }
+}

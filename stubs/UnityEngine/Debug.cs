@@ -1,0 +1,36 @@
+// Stands in for UnityEngine.Debug: log lines on the console with their level.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		// A release player unless a test says otherwise.
+		public static bool isDebugBuild;
+		// Raised for every line (level "Log", "Warning", "Error" or "Exception", message); tests may watch it.
+		public static event Action<string, string> OnLog;
+
+		public static void Log(object message) { Write("Log", message); }
+		public static void Log(object message, Object context) { Write("Log", message); }
+		public static void LogWarning(object message) { Write("Warning", message); }
+		public static void LogWarning(object message, Object context) { Write("Warning", message); }
+		public static void LogError(object message) { Write("Error", message); }
+		public static void LogError(object message, Object context) { Write("Error", message); }
+		public static void LogException(Exception exception) { Write("Exception", exception); }
+		public static void DrawLine(Vector3 start, Vector3 end) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+		public static void DrawRay(Vector3 start, Vector3 dir) { }
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+		public static void Break() { }
+
+		static void Write(string level, object message)
+		{
+			string text = message == null ? "Null" : message.ToString();
+			string line = "[" + level + "] " + text;
+			if (level == "Log" || level == "Warning") System.Console.Out.WriteLine(line);
+			else System.Console.Error.WriteLine(line);
+			Action<string, string> h = OnLog;
+			if (h != null) h(level, text);
+		}
+	}
+}

@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+// Base of the job tests: a fresh engine and an empty data folder for each test. Restart() plays
+// the game being closed and opened again: every object goes, the data folder stays.
+public abstract class EngineTest : IDisposable {
+	protected readonly string DataFolder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
+	protected EngineTest() {
+		Directory.CreateDirectory(DataFolder);
+		Restart();
+	}
+
+	protected void Restart() {
+		EngineLoop.Reset();
+		Application.SetDataFolder(DataFolder);
+		EngineLoop.ThrowExceptions = true;
+	}
+
+	// Adds a component the way a scene holds it: its fields are set before Awake runs.
+	protected static T Add<T>(string name, Action<T> setUp = null) where T : Component {
+		var go = new GameObject(name);
+		go.active = false;
+		T c = go.AddComponent<T>();
+		if (setUp != null) setUp(c);
+		go.active = true;
+		return c;
+	}
+
+	public virtual void Dispose() {
+		EngineLoop.Reset();
+		try { Directory.Delete(DataFolder, true); } catch (IOException) { }
+	}
+}

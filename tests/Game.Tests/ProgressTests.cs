@@ -1,0 +1,36 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class ProgressTests : EngineTest {
+
+	DataManager NewDataManager() {
+		return Add<DataManager>("DataManager", dm => { dm.numPlayerMechanicsKeys = 4; dm.numStateMechanicsKeys = 4; });
+	}
+
+	[Fact]
+	public void MechanicsDataIsSavedAndReadBackAfterARestart() {
+		var dm = NewDataManager();
+		dm.Player.SetMechanicsData("xp", 120);
+		dm.State.mechanics["scenario"] = "tutorial1";
+		dm.SaveProgress();
+		foreach (string record in new[] { "Game", "Player0", "StatePlayer0" })
+			Assert.True(File.Exists(Path.Combine(DataFolder, "GameData", record)), record);
+
+		Restart();
+		var again = NewDataManager();
+		Assert.Equal("120", again.Player.GetMechanicsData("xp"));
+		Assert.Equal("tutorial1", again.State.mechanics["scenario"]);
+	}
+
+	[Fact]
+	public void GameDataWhoseChecksumNoLongerMatchesIsRefused() {
+		NewDataManager();
+		Assert.True(DataManager.WriteToGameData("<coins>10</coins>", "wallet"));
+		Assert.Equal("<coins>10</coins>", DataManager.ReadFromGameData("wallet"));
+
+		string path = Path.Combine(DataFolder, "GameData", "wallet");
+		File.WriteAllText(path, File.ReadAllText(path).Replace("10", "9999"));
+		Assert.Equal("", DataManager.ReadFromGameData("wallet"));
+	}
+}
