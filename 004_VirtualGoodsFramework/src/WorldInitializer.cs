@@ -240,7 +240,7 @@ public class WorldInitializer : MonoBehaviour
         EnableWorldMapUI(true);
     }
     
-    private void HandleIABAndroidManagerpurchaseSucceededEvent(string productId)
+    private void HandleIABAndroidManagerpurchaseCancelledEvent(string productId)
     {
         if(!Application.isEditor)
         {
@@ -268,7 +268,7 @@ public class WorldInitializer : MonoBehaviour
         popupUI.ShowControl(PopupUIController.Control.DismissButton);
     }
     
-    private void HandleIABAndroidManagerpurchaseCancelledEvent(string productId)
+    private void HandleIABAndroidManagerpurchaseSucceededEvent(string productId)
     {
         if(!Application.isEditor)
         {

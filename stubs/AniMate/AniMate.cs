@@ -35,6 +35,7 @@ namespace Ani
 			List<string> names = new List<string>();
 			List<object> given = new List<object>();
 			List<float[]> from = new List<float[]>(), to = new List<float[]>();
+			float lastP;
 			bool begun, done;
 
 			internal Tween(object obj, float duration, Hashtable options, int mode)
@@ -69,10 +70,12 @@ namespace Ani
 				float t = now - startTime;
 				float p = t >= duration ? 1f : Ease(t / duration);
 				for (int i = 0; i < names.Count; i++) {
-					float[] a = from[i], b = to[i], v = new float[a.Length];
-					for (int k = 0; k < a.Length; k++) v[k] = a[k] + (b[k] - a[k]) * p;
+					// By adds its share of the change to the present value, so it adds up with other tweens
+					float[] a = mode == 2 ? ToFloats(Get(names[i])) : from[i], b = to[i], v = new float[a.Length];
+					for (int k = 0; k < a.Length; k++) v[k] = mode == 2 ? a[k] + (b[k] - from[i][k]) * (p - lastP) : a[k] + (b[k] - a[k]) * p;
 					Set(names[i], v);
 				}
+				lastP = p;
 				if (t >= duration) done = true;
 				else EngineLoop.Post(Step);
 			}

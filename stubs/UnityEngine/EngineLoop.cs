@@ -101,9 +101,16 @@ namespace UnityEngine
 			bool t = ThrowExceptions;
 			ThrowExceptions = false;
 			try {
-				ClearQueues();
-				foreach (GameObject go in objects.ToArray())
-					if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
+				// OnDestroy handlers may make new objects (lazy singletons): a few passes, then the rest go silently.
+				for (int pass = 0; pass < 3; pass++) {
+					ClearQueues();
+					foreach (GameObject go in objects.ToArray())
+						if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
+				}
+				foreach (GameObject go in objects) {
+					go.destroyed = true;
+					foreach (Component c in go.components) c.destroyed = true;
+				}
 			} finally { ThrowExceptions = t; }
 			ClearQueues();
 			objects.Clear();

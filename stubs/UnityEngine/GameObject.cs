@@ -63,6 +63,7 @@ namespace UnityEngine
 			components.Add(c);
 			return c;
 		}
+		static readonly List<Type> adding = new List<Type>();
 		// Made but not yet awake (Instantiate copies fields first).
 		internal Component AddBare(Type type) { return type == typeof(Transform) ? m_transform : Make(type); }
 
@@ -72,10 +73,14 @@ namespace UnityEngine
 				Debug.LogError("AddComponent: cannot add '" + componentType + "' to " + name);
 				return null;
 			}
-			foreach (RequireComponentAttribute req in componentType.GetCustomAttributes(typeof(RequireComponentAttribute), true))
-				foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (t != null && GetComponent(t) == null)
-						AddComponent(t == typeof(Collider) ? typeof(BoxCollider) : t);
+			if (adding.Contains(componentType)) return null; // two classes that require each other
+			adding.Add(componentType);
+			try {
+				foreach (RequireComponentAttribute req in componentType.GetCustomAttributes(typeof(RequireComponentAttribute), true))
+					foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+						if (t != null && GetComponent(t) == null)
+							AddComponent(t == typeof(Collider) ? typeof(BoxCollider) : t);
+			} finally { adding.Remove(componentType); }
 			Component c = Make(componentType);
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null) {

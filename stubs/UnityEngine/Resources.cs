@@ -55,7 +55,7 @@ namespace UnityEngine
 			string file = FindFile(path);
 			if (file != null && type.IsAssignableFrom(typeof(TextAsset)))
 				found = new TextAsset(File.ReadAllBytes(file));
-			else if (type != typeof(Object) && type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type)
+			else if (type != typeof(Object) && type != typeof(GameObject) && type != typeof(TextAsset) && !typeof(Component).IsAssignableFrom(type)
 				&& !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
 				found = (Object)Activator.CreateInstance(type);
 			if (found == null) return null;

@@ -119,43 +119,53 @@ namespace UnityEngine
 			}
 			return comp != null ? (Object)map[comp] : root;
 		}
-		// Game classes copy their serialized fields; the stand-ins' own classes (this assembly) copy all their fields.
+		// Game classes copy their serialized fields; the stand-ins' own classes (this assembly) copy all their fields
+		// but delegates and [NonSerialized] ones, with their own helper objects (e.g. animation states) copied too.
 		static void CopyFields(Component from, Component to, Dictionary<object, object> map)
 		{
-			for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType) {
-				bool own = t.Assembly == typeof(Component).Assembly;
-				foreach (FieldInfo f in t.GetFields(Fields))
-					if (own ? !typeof(Delegate).IsAssignableFrom(f.FieldType) : IsSerialized(f))
-						f.SetValue(to, Copy(f.GetValue(from), map, 0));
-			}
+			for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+				CopyFields(t, from, to, map, 0);
 			Behaviour b = from as Behaviour;
 			if (b != null) ((Behaviour)to).m_enabled = b.m_enabled;
 		}
-		// References into the copied hierarchy point at the copies; arrays, Lists and [Serializable] objects are copied.
+		static void CopyFields(Type t, object from, object to, Dictionary<object, object> map, int depth)
+		{
+			bool own = t.Assembly == typeof(Component).Assembly;
+			foreach (FieldInfo f in t.GetFields(Fields))
+				if (own ? !f.IsStatic && !typeof(Delegate).IsAssignableFrom(f.FieldType) && (f.Attributes & FieldAttributes.NotSerialized) == 0 : IsSerialized(f))
+					f.SetValue(to, Copy(f.GetValue(from), map, depth));
+		}
+		static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+		// References into the copied hierarchy point at the copies; arrays, Lists, Dictionaries, [Serializable] objects
+		// and the stand-ins' own helper objects are copied.
 		static object Copy(object v, Dictionary<object, object> map, int depth)
 		{
 			if (v == null) return null;
 			object mapped;
-			if (v is Object) return map.TryGetValue(v, out mapped) ? mapped : v;
+			if (map.TryGetValue(v, out mapped)) return mapped;
+			if (v is Object || depth >= 7) return v;
 			Type t = v.GetType();
 			if (t.IsArray && t.GetArrayRank() == 1) {
 				Array a = (Array)v, c = Array.CreateInstance(t.GetElementType(), a.Length);
-				for (int i = 0; i < a.Length; i++) c.SetValue(Copy(a.GetValue(i), map, depth), i);
+				for (int i = 0; i < a.Length; i++) c.SetValue(Copy(a.GetValue(i), map, depth + 1), i);
 				return c;
 			}
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) {
 				IList c = (IList)Activator.CreateInstance(t);
-				foreach (object o in (IList)v) c.Add(Copy(o, map, depth));
+				foreach (object o in (IList)v) c.Add(Copy(o, map, depth + 1));
 				return c;
 			}
-			if (IsSerializableClass(t) && depth < 7) {
-				object c = New(t);
-				for (Type b = t; b != null && b != typeof(object); b = b.BaseType)
-					foreach (FieldInfo f in b.GetFields(Fields))
-						if (IsSerialized(f)) f.SetValue(c, Copy(f.GetValue(v), map, depth + 1));
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>)) {
+				IDictionary c = (IDictionary)Activator.CreateInstance(t);
+				foreach (DictionaryEntry e in (IDictionary)v) c[Copy(e.Key, map, depth + 1)] = Copy(e.Value, map, depth + 1);
 				return c;
 			}
-			return v;
+			bool own = t.IsClass && t.Assembly == typeof(Component).Assembly && !typeof(Delegate).IsAssignableFrom(t);
+			if (!own && !IsSerializableClass(t)) return v;
+			object copy = own ? memberwiseClone.Invoke(v, null) : New(t);
+			map[v] = copy;
+			for (Type b = t; b != null && b != typeof(object); b = b.BaseType) CopyFields(b, v, copy, map, depth + 1);
+			return copy;
 		}
 	}
 }

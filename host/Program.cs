@@ -1,0 +1,40 @@
+// The start: does the engine's part for the game's first scene, runs frames until the game asks for the world map,
+// then quits as the player would (quit handlers save). Arguments: [data folder (default ./data)] [Resources folder].
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		Application.SetDataFolder(args.Length > 0 ? args[0] : "data");
+		if (args.Length > 1) Resources.Folder = args[1];
+		if (Resources.Folder == null) {
+			System.Console.Error.WriteLine("no 004_VirtualGoodsFramework/Resources found; give the Resources folder as the second argument");
+			return 2;
+		}
+		System.Console.WriteLine("data folder: " + Application.persistentDataPath + ", resources: " + Resources.Folder);
+
+		string asked = null;
+		Application.OnLevelLoadRequested += name => asked = name;
+		Bootstrapper boot = FirstScene.Build();
+
+		// what the loading screen and the popup show
+		SpriteText screen = boot.loadingScreen.loadingText;
+		SpriteText popup = GameObject.FindGameObjectWithTag("UI-Popup").GetComponent<PopupUIController>().messageText;
+		string shown = "", message = "";
+		EngineLoop.RunUntil(() => {
+			if (screen.Text != shown) System.Console.WriteLine("[Screen] " + (shown = screen.Text));
+			if (popup.Text != message) System.Console.WriteLine("[Popup] " + (message = popup.Text));
+			return asked == "world" || message.Length > 0;
+		}, 60f);
+
+		bool world = asked == "world";
+		if (world) {
+			GameManager gm = GameManager.instance;
+			System.Console.WriteLine("player: level " + gm.Level + ", xp " + gm.XP + ", coins " + gm.Currency + ", muffins " + gm.Muffins + ", stars " + gm.Stars);
+		}
+		Application.Quit();
+		System.Console.WriteLine(world ? "boot done: the game asked for level world; progress saved in " + Application.persistentDataPath : "boot stopped before level world");
+		return world ? 0 : 1;
+	}
+}
