@@ -1,6 +1,6 @@
 // Stand-in for the EZ GUI plug-in (Above and Beyond Software), its panels and UI manager (UIPanel,
-// UIPanelManager, UIManager, EZCameraSettings): BringIn makes a panel the current one (the one before
-// goes on a history that MoveBack returns to), Dismiss leaves no current panel. UIManager holds its UI
+// UIPanelManager, UIManager, EZCameraSettings): BringIn makes a panel the current one and shows it (its
+// object active again; the one before goes on a history that MoveBack returns to), Dismiss leaves no current panel. UIManager holds its UI
 // cameras; no pointer ever hits the UI here.
 using System;
 using System.Collections.Generic;
@@ -26,6 +26,7 @@ public class UIPanelManager : MonoBehaviour
 	{
 		if (current != null && current != panel) history.Add(current);
 		current = panel;
+		if (panel != null) panel.gameObject.active = true;
 	}
 
 	// the child panel with this index

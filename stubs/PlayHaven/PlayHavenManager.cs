@@ -1,5 +1,5 @@
 // Stands in for the PlayHaven SDK's manager and content requester: a service with nothing to show
-// (no badge, no content, no purchases presented, no rewards). Calls are logged.
+// (no badge, no content, no rewards; a purchase offer only when a test presents one). Calls are logged.
 using System;
 using UnityEngine;
 using PlayHaven;
@@ -39,6 +39,13 @@ public class PlayHavenManager : MonoBehaviour
 		int id = ++lastRequestId;
 		Debug.Log("PlayHaven: badge request " + id);
 		EngineLoop.Post(() => { if (this && OnBadgeUpdate != null) OnBadgeUpdate(id, ""); });
+	}
+
+	// Stand-in setter: the service presents this purchase offer on the next frame.
+	public void PresentPurchase(Purchase purchase)
+	{
+		int id = ++lastRequestId;
+		EngineLoop.Post(() => { if (this && OnPurchasePresented != null) OnPurchasePresented(id, purchase); });
 	}
 
 	public void ShowCrossPromotionWidget()

@@ -13,7 +13,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true, ignoreListenerVolume;
+		public bool loop, mute, ignoreListenerVolume;
 		bool playing;
 		float start, pos; // start on the clock of the current play; pos = position while stopped or paused
 
@@ -41,7 +41,6 @@ namespace UnityEngine
 			pos = 0f;
 		}
 		// delay in samples at 44.1 kHz
-		public void Play(ulong delay) { Play(); start += delay / 44100f; }
 		public void Pause() { if (playing) { pos = time; playing = false; } }
 		public void Stop() { playing = false; pos = 0f; }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }

@@ -86,6 +86,18 @@ namespace UnityEngine
 				if (mb.onEnabled && mb.started && !mb.destroyed) Messages.Call(mb, message);
 		}
 
+		// Wakes inactive objects as a scene load does: all are active before the first Awake runs; then, object by
+		// object in the order given, Awake and OnEnable of each component.
+		public static void Wake(IList<GameObject> objects)
+		{
+			foreach (GameObject go in objects) if (!go.destroyed) go.SetActiveBare(true);
+			foreach (GameObject go in objects)
+				foreach (Component c in go.components.ToArray()) {
+					MonoBehaviour mb = c as MonoBehaviour;
+					if (mb != null && !go.destroyed && go.active) mb.Refresh();
+				}
+		}
+
 		// Sends OnApplicationPause(paused) to every live behaviour (the device pausing/resuming the app).
 		public static void Pause(bool paused) { SendToAll("OnApplicationPause", paused, true); }
 		internal static void SendToAll(string message, object value, bool hasValue)

@@ -40,6 +40,10 @@ namespace UnityEngine
 			}
 		}
 		internal void SetActiveBare(bool value) { m_active = value; }
+		// Stand-in setter: marks this inactive object and its children as a prefab asset (kept outside the scene in Unity):
+		// they stay asleep and unfound, and Instantiate makes active, live copies.
+		internal bool prefab;
+		public GameObject MakePrefab() { foreach (GameObject g in Hierarchy()) g.prefab = true; return this; }
 		public bool activeSelf { get { return m_active; } }
 		public bool activeInHierarchy { get { return m_active && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value) { active = value; }

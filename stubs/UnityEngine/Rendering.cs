@@ -129,26 +129,6 @@ namespace UnityEngine
 			for (int y = 0; y < (int)source.height; y++)
 				for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, Color.black);
 		}
-		// Reads the size from PNG or JPEG data; the pixels stay blank.
-		public bool LoadImage(byte[] data)
-		{
-			if (data == null || data.Length < 24) return false;
-			if (data[0] == 0x89 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G') {
-				w = BE(data, 16); h = BE(data, 20); pixels = null; return true;
-			}
-			if (data[0] == 0xFF && data[1] == 0xD8) {
-				for (int i = 2; i + 9 < data.Length; ) {
-					if (data[i] != 0xFF) { i++; continue; }
-					byte m = data[i + 1];
-					if (m >= 0xC0 && m <= 0xCF && m != 0xC4 && m != 0xC8 && m != 0xCC) {
-						h = (data[i + 5] << 8) | data[i + 6]; w = (data[i + 7] << 8) | data[i + 8]; pixels = null; return true;
-					}
-					i += 2 + ((data[i + 2] << 8) | data[i + 3]);
-				}
-			}
-			return false;
-		}
-		static int BE(byte[] d, int i) { return (d[i] << 24) | (d[i + 1] << 16) | (d[i + 2] << 8) | d[i + 3]; }
 	}
 
 	public class Mesh : Object

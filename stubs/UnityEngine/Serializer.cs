@@ -89,7 +89,7 @@ namespace UnityEngine
 			List<Component[]> pairs = new List<Component[]>();
 			foreach (GameObject g in from) {
 				GameObject c = new GameObject(g.name);
-				c.SetActiveBare(g.active);
+				c.SetActiveBare(g.active || g.prefab);
 				c.tag = g.tag;
 				c.layer = g.layer;
 				map[g] = c;

@@ -1,5 +1,5 @@
 // Stands in for Unity's Social (no game service signed in), Caching (nothing cached), AssetBundle (holds what it is
-// given) and the on-screen TouchScreenKeyboard (nobody types: it stays open with its first text).
+// given) and the on-screen TouchScreenKeyboard (it stays open with its first text until a test types with Type).
 using System;
 using System.Collections.Generic;
 namespace UnityEngine
@@ -56,12 +56,24 @@ namespace UnityEngine
 			autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
 		public string text;
 		public bool active = true, done;
+		static TouchScreenKeyboard shown;
 
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type, bool autocorrection)
 		{
 			TouchScreenKeyboard k = new TouchScreenKeyboard();
 			k.text = text ?? "";
+			shown = k;
 			return k;
+		}
+
+		// Stand-in setter: the player types text on the keyboard on screen and taps Done.
+		public static void Type(string text)
+		{
+			if (shown == null) return;
+			shown.text = text;
+			shown.done = true;
+			shown.active = false;
+			shown = null;
 		}
 	}
 }
