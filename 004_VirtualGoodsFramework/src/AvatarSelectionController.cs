@@ -37,9 +37,8 @@ public class AvatarSelectionController : MonoBehaviour
       }
       counter++;
     }
-    // PlayAnim receives the filtered list's index, which equals the sprite's own animation index
-    // only while the owned avatars come first in order.
-    avatarSprite.PlayAnim(index);
+    // index is in the owned list, so the animation is played by name.
+    avatarSprite.PlayAnim(availableAvatars[index].name);
   }
 
   /// <summary>
@@ -72,7 +71,7 @@ public class AvatarSelectionController : MonoBehaviour
     if (index == availableAvatars.Count) {
       index = 0;
     }
-    avatarSprite.PlayAnim(index);
+    avatarSprite.PlayAnim(availableAvatars[index].name);
   }
 
   void OnPreviousAvatar() {
@@ -81,6 +80,6 @@ public class AvatarSelectionController : MonoBehaviour
     if (index < 0) {
       index = availableAvatars.Count - 1;
     }
-    avatarSprite.PlayAnim(index);
+    avatarSprite.PlayAnim(availableAvatars[index].name);
   }
 }

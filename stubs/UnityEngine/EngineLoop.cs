@@ -274,8 +274,8 @@ namespace UnityEngine
 				if (mb != null) { mb.StopAllCoroutines(); mb.CancelInvoke(); }
 			}
 			foreach (GameObject g in all) g.destroyed = true;
-			if (go != null) go.transform.DetachBare();
-			else if (comp != null) comp.gameObject.components.Remove(comp);
+			if ((object)go != null) go.transform.DetachBare();	// (object): a destroyed object already compares == null
+			else if ((object)comp != null) comp.gameObject.components.Remove(comp);
 			obj.destroyed = true;
 		}
 	}

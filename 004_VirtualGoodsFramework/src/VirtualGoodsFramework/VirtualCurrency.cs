@@ -118,9 +118,8 @@ namespace VirtualGoodsFramework
 				return amount;
 			}
 			set	{
-				// Setting routes through Award, which takes the absolute value, so setting 10 on a
-				// balance of 30 adds 20 instead of lowering it.
-				Award(value - amount);
+				// Award takes the absolute value, so a lower balance goes through Spend.
+				if (value < amount) Spend(amount - value); else Award(value - amount);
 			}
 		}
 
