@@ -68,7 +68,7 @@ namespace UnityEngine
 				pending.RemoveAt(0);
 				if (!load.additive) {
 					foreach (GameObject go in EngineLoop.objects.ToArray())
-						if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad) EngineLoop.DestroyNow(go);
+						if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad && !go.prefab) EngineLoop.DestroyNow(go);	// prefabs are assets
 					loadedLevelName = load.name;
 					loadedLevel = load.index;
 					Time.levelLoadTime = Time.timeD;

@@ -222,6 +222,16 @@ public static class HospitalScene
 		go.tag = tag;
 		T player = go.AddComponent<T>();
 		player.walkAudioSource = go.AddComponent<AudioSource>();
+		// its sprite's looping clips and their definitions (a clip that cannot play ends the player's current action)
+		string[] clips = { Walkable.ANIM_IDLE, Walkable.ANIM_WALK_N, Walkable.ANIM_WALK_E, Walkable.ANIM_WALK_S, Walkable.ANIM_WALK_W,
+			Walkable.ANIM_WALK_NE, Walkable.ANIM_WALK_NW, Walkable.ANIM_WALK_SE, Walkable.ANIM_WALK_SW, global::Player.ANIM_SHRUG, global::Player.ANIM_WAVE };
+		player.animationDefinitions = new AnimationDefinition[clips.Length];
+		UVAnimation[] anims = new UVAnimation[clips.Length];
+		for (int i = 0; i < clips.Length; i++) {
+			player.animationDefinitions[i] = new AnimationDefinition { id = clips[i], animationName = clips[i] };
+			anims[i] = new UVAnimation(clips[i], 8, 15f) { loopCycles = -1 };
+		}
+		go.GetComponent<PackedSprite>().animations = anims;
 		return player;
 	}
 

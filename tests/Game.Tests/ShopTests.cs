@@ -24,6 +24,12 @@ public class ShopTests : EngineTest {
 		i.SendMessageUpwards(handler, i);
 	}
 
+	// The shop stops listening to billing and currencies only when it is closed.
+	public override void Dispose() {
+		if (WorldScene.Catalogue) WorldScene.Catalogue.Hide();
+		base.Dispose();
+	}
+
 	// The world map's shop pin opens the catalogue on the given page.
 	static void OpenShop(int level, string page) {
 		WorldScene.Build(level).SendMessage("OnCatologue");
@@ -87,6 +93,7 @@ public class ShopTests : EngineTest {
 		Assert.Equal("The purchase failed. You have not been charged.", message.Text);
 		Assert.True(WorldScene.Popup.dismissButton.gameObject.active);
 		Assert.Equal(10, Currency("muffins").Amount);
+		WorldScene.Popup.SendMessage("OnDismissPressed");
 	}
 
 	[Fact]
@@ -98,6 +105,7 @@ public class ShopTests : EngineTest {
 		EngineLoop.RunFrames(2);
 		Assert.StartsWith("Restoration of previosly purchased non-consumable items have failed.", WorldScene.Popup.messageText.Text);
 		Assert.Equal(0, Good("levels-150").quantity);
+		WorldScene.Popup.SendMessage("OnDismissPressed");
 	}
 
 	[Fact]

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 using VirtualGoodsFramework;
@@ -105,6 +104,8 @@ public class WorldMapTests : EngineTest {
 		Assert.True(WorldScene.Popup.dismissButton.gameObject.active);
 		Assert.Equal(0, Good("docoffice").quantity);
 		Assert.Equal(3, Muffins.Amount);
+		WorldScene.Popup.SendMessage("OnDismissPressed");
+		Assert.True(InteractionInputManager.instance.enabled);	// the map answers again
 	}
 
 	[Fact]
