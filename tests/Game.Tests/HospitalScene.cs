@@ -106,6 +106,7 @@ public static class HospitalScene
 		morgue.AddComponent<Morgue>();
 		GameObject table = p.Add("MorgueTable", morgue);
 		table.AddComponent<TransformScalePulser>();
+		table.AddComponent<PackedSprite>();
 		table.AddComponent<VisitableObject>();
 		table.AddComponent<InteractableObject>().target = InteractableObject.Target.Doctor;
 		p.MorgueTable = table.AddComponent<MorgueTable>();
@@ -200,6 +201,7 @@ public static class HospitalScene
 	public static Patient RegisterPatient(string id, params Type[] components)
 	{
 		GameObject go = Prefab(id);
+		go.tag = "Patient";	// ScoreMultiplier counts acts on patients by this tag
 		Patient patient = go.AddComponent<Patient>();
 		patient.id = id;
 		foreach (Type t in components) go.AddComponent(t);
@@ -261,15 +263,16 @@ public static class HospitalScene
 	static void RegisterPrefabs()
 	{
 		Item<Chair>("chair", "Chair", InteractableObject.Target.Self);
-		Bed bed = Item<Bed>("bed", "Bed", InteractableObject.Target.DoctorAndNurse);
-		bed.shockPatientSprite = Make("ShockSprite", bed.gameObject, 0f, 0f).AddComponent<PackedSprite>();
-		Item<DiagnosisMachine>("xray", "DiagnosisMachine", InteractableObject.Target.Doctor).id = "xray";
-		Item<Computer>("computer", "Computer", InteractableObject.Target.Doctor).id = "computer";
+		Item<Bed>("bed", "Bed", InteractableObject.Target.DoctorAndNurse, bed => {
+			bed.shockPatientSprite = Make("ShockSprite", bed.gameObject, 0f, 0f).AddComponent<PackedSprite>();
+			bed.gameObject.AddComponent<CardiacArrestController>().flatLineAudioSource = bed.gameObject.AddComponent<AudioSource>();
+		});
+		Item<DiagnosisMachine>("xray", "DiagnosisMachine", InteractableObject.Target.Doctor);
+		Item<DefibrillatorMachine>("defibrillator", "Untagged", InteractableObject.Target.Doctor);
+		Item<Computer>("computer", "Computer", InteractableObject.Target.Doctor);
 		Item<Sink>("sink", "Sink", InteractableObject.Target.DoctorAndNurse);
-		Item<TrashCan>("trashcan", "Trash", InteractableObject.Target.Nurse).gameObject.AddComponent<TrashHealthMonitor>();
-		Pharmacy pharmacy = Item<Pharmacy>("pharmacy", "Pharmacy", InteractableObject.Target.Nurse);
-		pharmacy.id = "pharmacy";
-		pharmacy.readyAudioSource = pharmacy.gameObject.AddComponent<AudioSource>();
+		Item<TrashCan>("trashcan", "Trash", InteractableObject.Target.Nurse, t => t.gameObject.AddComponent<TrashHealthMonitor>());
+		Item<Pharmacy>("pharmacy", "Pharmacy", InteractableObject.Target.Nurse, ph => ph.readyAudioSource = ph.gameObject.AddComponent<AudioSource>());
 
 		GameObject bar = Prefab("patient-healthbar");
 		bar.AddComponent<PatientHealthBar>().healthBarRenderer = bar.AddComponent<MeshRenderer>();
@@ -290,6 +293,17 @@ public static class HospitalScene
 		reaction.AddComponent<PlayerReaction>().iconSizes = new Vector2[4];
 		Register("reaction", reaction);
 
+		// the floating feedback (points, coins, XP ...) that FloatyFeedbackManager finds by these names
+		foreach (string id in new[] { "Cleanliness+", "Cleanliness-", "Mood+", "Mood-", "XP+", "Coins+", "Coins-", "Lvl+", "XP-OF+",
+			"Points+", "Points-", "Action+", "CheckupTool+", "CureTool+", "Discharge", "TrashPoints+", "Adrenaline+" }) {
+			GameObject f = Prefab(id);
+			FloatyFeedback floaty = f.AddComponent<FloatyFeedback>();
+			floaty.mode = FloatyFeedback.ModeEnum.NoMotion;
+			floaty.spriteText = Make("Text", f, 0f, 0f).AddComponent<SpriteText>();
+			if (id == "Action+") f.AddComponent<FloatyFeedbackActionConfigurator>().notationRenderer = f.AddComponent<MeshRenderer>();
+			Register(id, f);
+		}
+
 		// every patient of hh2.xml (the illness id is the prefab name)
 		XmlDocument doc = new XmlDocument();
 		doc.LoadXml(((TextAsset)Resources.Load("hh2", typeof(TextAsset))).text);
@@ -299,7 +313,7 @@ public static class HospitalScene
 	}
 
 	// A hospital item as its prefab holds it: the component, its hookable id, tap target, pulser and visit spot.
-	static T Item<T>(string id, string tag, InteractableObject.Target target) where T : PhysicalObject
+	public static T Item<T>(string id, string tag, InteractableObject.Target target, Action<T> fill = null) where T : PhysicalObject
 	{
 		if (PrefabManager.instance.Find(id) != null) return PrefabManager.instance.Find(id).GetComponent<T>();
 		GameObject go = Prefab(id);
@@ -311,6 +325,9 @@ public static class HospitalScene
 		InteractableObject tap = typeof(T) == typeof(Bed) ? go.AddComponent<InteractableBedObject>()
 			: typeof(T) == typeof(Computer) ? go.AddComponent<InteractableEmailObject>() : go.AddComponent<InteractableObject>();
 		tap.target = target;
+		Machine machine = item as Machine;
+		if (machine != null) machine.id = id;
+		if (fill != null) fill(item);
 		Register(id, go);
 		return item;
 	}
