@@ -99,11 +99,7 @@ public class ButtonPowerupPanelController : MonoBehaviour {
       VirtualGoodsFramework.VirtualGood good = VirtualGoodsManager.instance.FindGoodByName(id);
       if (good != null) {
         int quantity = good.Spend(1);
-        // When the last unit is spent the count is not updated here, so the label and the tool
-        // stay as they were.
-        if (quantity > 0) {
-          UpdateToolQuantity(id, good.quantity);
-        }
+        UpdateToolQuantity(id, quantity);
       }
 
       if (OnToolUsed != null) OnToolUsed(id);

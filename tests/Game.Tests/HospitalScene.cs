@@ -308,8 +308,14 @@ public static class HospitalScene
 		XmlDocument doc = new XmlDocument();
 		doc.LoadXml(((TextAsset)Resources.Load("hh2", typeof(TextAsset))).text);
 		foreach (XmlElement e in doc.GetElementsByTagName("patient"))
-			if (e.ParentNode.Name == "patients" && e.GetAttribute("template") != "true" && PrefabManager.instance.Find(e.GetAttribute("id")) == null)
+			if (e.ParentNode.Name == "patients" && e.GetAttribute("template") != "true" && PrefabManager.instance.Find(e.GetAttribute("id")) == null) {
 				RegisterPatient(e.GetAttribute("id"));
+				if (e.GetElementsByTagName("contagion").Count > 0) {	// its particles (Contagion.SpawnParticles)
+					GameObject particles = Prefab("contagion-" + e.GetAttribute("id"));
+					particles.AddComponent<ParticleEmitter>();
+					Register(particles.name, particles);
+				}
+			}
 	}
 
 	// A hospital item as its prefab holds it: the component, its hookable id, tap target, pulser and visit spot.

@@ -156,7 +156,7 @@ namespace VirtualGoodsFramework
 		}
 
 		/// <summary>
-		/// Spends up to amount and returns how many were spent (0 when none was owned).
+		/// Spends up to amount and returns the quantity left.
 		/// </summary>
 		public int Spend(int amount) {
 			int spent = Mathf.Min(Mathf.Abs(amount), quantity);
@@ -168,7 +168,7 @@ namespace VirtualGoodsFramework
 					OnVirtualGoodSpent(this);
 				}
 			}
-			return spent;
+			return quantity;
 		}
 
 		private void Add(int amount, bool capped) {
