@@ -288,6 +288,11 @@ public static class HospitalScene
 		mood.moodBarRenderer = Make("Mood", smart, 0f, 0f).AddComponent<MeshRenderer>();
 		mood.sprite = mood.moodBarRenderer.gameObject.AddComponent<PackedSprite>();
 		Register("patient-smartbar", smart);
+		GameObject progress = Prefab("temporalprogressbar");	// the timer over an object in use
+		TemporalProgressBar tpb = progress.AddComponent<TemporalProgressBar>();
+		tpb.frameRenderer = progress.AddComponent<MeshRenderer>();
+		tpb.progressBarRenderer = Make("Bar", progress, 0f, 0f).AddComponent<MeshRenderer>();
+		Register("temporalprogressbar", progress);
 		GameObject reaction = Prefab("reaction");
 		reaction.AddComponent<PackedSprite>();
 		reaction.AddComponent<PlayerReaction>().iconSizes = new Vector2[4];
@@ -327,6 +332,7 @@ public static class HospitalScene
 		go.AddComponent<HookableObject>().id = id;
 		go.AddComponent<TransformScalePulser>();
 		go.AddComponent<VisitableObject>();
+		go.AddComponent<TemporalProgressBarOwner>();
 		T item = go.AddComponent<T>();
 		InteractableObject tap = typeof(T) == typeof(Bed) ? go.AddComponent<InteractableBedObject>()
 			: typeof(T) == typeof(Computer) ? go.AddComponent<InteractableEmailObject>() : go.AddComponent<InteractableObject>();

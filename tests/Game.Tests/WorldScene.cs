@@ -111,6 +111,7 @@ public static class WorldScene
 		AddLocation(ui, "docoffice", "docoffice", Def.HealingCenterType.DoctorsOffice, 1, 3);
 		AddLocation(ui, "localclinic", "localclinic", Def.HealingCenterType.LocalClinic, 5, 1);
 		AddLocation(ui, "muffinshop", "", Def.HealingCenterType.NotApplicable, 0, 6);
+		AddLocation(ui, "graveyard", "graveyard", Def.HealingCenterType.Graveyard, 0, 7);
 		AddCatalogue();
 		Wake();
 		return Map;
