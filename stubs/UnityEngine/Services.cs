@@ -38,9 +38,6 @@ namespace UnityEngine
 		Object main;
 		public Object mainAsset { get { return main; } }
 
-		// Stand-in setter: puts an asset in the bundle (the first one becomes its main asset).
-		public void Add(string name, Object asset) { assets[name] = asset; if (main == null) main = asset; }
-
 		public bool Contains(string name) { return assets.ContainsKey(name); }
 		public Object Load(string name) { Object o; return assets.TryGetValue(name, out o) ? o : null; }
 		public Object Load(string name, Type type) { Object o = Load(name); return o != null && type.IsInstanceOfType(o) ? o : null; }

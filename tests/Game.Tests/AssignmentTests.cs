@@ -8,7 +8,7 @@ using Xunit;
 public class AssignmentTests : EngineTest {
 
 	// The analytics back end the boot installs, recording what it is told.
-	class AnalyticsLog : AnalyticsFacilitator {
+	internal class AnalyticsLog : AnalyticsFacilitator {
 		public readonly List<string> Events = new List<string>();
 		public override bool Initialize(Hashtable config) { facilitator = this; return true; }
 		public override void LogEvent(string eventName, Hashtable parameters) {
@@ -65,13 +65,16 @@ public class AssignmentTests : EngineTest {
 		Assert.Same(mailer.panel, mailer.panelManager.CurrentPanel);
 	}
 
-	// One headache patient from a fresh seat to an empty, clean bed again.
-	static void TreatHeadache(HospitalScene.Parts s, Bed bed) {
+	// One headache patient from a fresh seat to an empty, clean bed again (eachStep, if given, runs before each step).
+	internal static void TreatHeadache(HospitalScene.Parts s, Bed bed, System.Action eachStep = null) {
+		if (eachStep == null) eachStep = delegate { };
 		Chair chair = s.Chairs[0];
+		eachStep();
 		if (chair.HasPatient) { Tap(chair); Tap(s.ExitSign); }	// turn away whoever sits there
 		s.WaitingRoom.SpawnPatient("headache", chair);
 		Patient patient = chair.Patient;
 		Tap(chair); Tap(bed);	// admitted
+		eachStep();
 		Tap(bed);				// check-up: no machine needed, a prescription at once
 		Until(() => s.Doctor.HasPrescriptions, 20f);
 		Tap(s.Computer);		// to the pharmacy
@@ -80,8 +83,10 @@ public class AssignmentTests : EngineTest {
 		Until(() => s.Nurse.HasCureFor(bed), 10f);
 		Tap(bed);
 		Until(() => bed.HasCure, 10f);
+		eachStep();
 		Tap(bed);				// the doctor gives it
 		Until(() => patient.IsHealed, 60f);
+		eachStep();
 		Tap(bed);				// discharged
 		Until(() => bed.IsDirty, 10f);
 		Tap(bed);				// cleaned
