@@ -12,7 +12,7 @@ public class ShopTests : EngineTest {
 
 	static string Saved(string key) { return DataManager.instance.Player.GetMechanicsData(key); }
 
-	static CatologueItem Item(string id) {
+	internal static CatologueItem Item(string id) {
 		foreach (CatologueItem i in Object.FindObjectsOfType<CatologueItem>())
 			if (i.ItemId == id) return i;
 		return null;

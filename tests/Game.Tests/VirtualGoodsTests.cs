@@ -8,11 +8,7 @@ public class VirtualGoodsTests : EngineTest {
 
 	static VirtualCurrency Wallet(string name) { return VirtualGoodsManager.instance.FindCurrencyByName(name); }
 
-	static CatologueItem Item(string id) {
-		foreach (CatologueItem i in Object.FindObjectsOfType<CatologueItem>())
-			if (i.ItemId == id) return i;
-		return null;
-	}
+	static CatologueItem Item(string id) { return ShopTests.Item(id); }
 
 	// A tap on one of an item's buy buttons (its interceptor sends the handler up to the category); billing answers
 	// on the next frame and the shop's muffin label follows half a second later.
