@@ -76,6 +76,17 @@ public class GraveyardTests : EngineTest {
 	}
 
 	[Fact]
+	public void OneTapOnTheGraveTheDoctorStandsAtGivesOneFind() {
+		Graveyard(0);
+		Grave grave = Graves()[0];
+		Vector3 at = grave.transform.position;
+		Doctor.instance.transform.position = new Vector3(at.x, 0f, at.z);	// on the grave's spot (the grave sits higher): a walk that ends at once
+		Dig(grave);
+		EngineLoop.Run(1f);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<GraveyardLoot>());
+	}
+
+	[Fact]
 	public void TheGraveyardStaysClosedForAnHourAfterAVisit() {
 		Graveyard(0);	// a visit
 		Restart();		// the game closed and opened again: back on the world map
