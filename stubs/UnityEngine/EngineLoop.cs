@@ -106,7 +106,8 @@ namespace UnityEngine
 				if (!mb.destroyed && mb.gameObject.active) Messages.Send(mb, message, value, hasValue);
 		}
 
-		// Destroys every object and clears coroutines, invokes, posted actions, input, time, Application and Screen state.
+		// Destroys every object and clears coroutines, invokes, posted actions, input, time, Application and Screen state;
+		// Random starts again from the same seed.
 		// PlayerPrefs are saved to (and later read again from) the data folder, which stays.
 		public static void Reset()
 		{
@@ -135,6 +136,7 @@ namespace UnityEngine
 			Application.Reset();
 			Resources.Reset();
 			Debug.isDebugBuild = false;
+			Random.seed = 1;
 			Quitting = false;
 			LastException = null;
 		}
