@@ -1,5 +1,6 @@
 // Plays the part of the game's first scene, which Unity would load from the scene file: the objects and the
 // inspector fields that Bootstrapper and the managers it finds rely on. The start and the tests build it alike.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -33,18 +34,8 @@ public static class FirstScene
 		Make("Glory", null).AddComponent<GloryManager>().tag = "Glory";
 
 		// popup UI for the boot's error messages
-		GameObject popupGO = Make("UI-Popup", null);
-		popupGO.tag = "UI-Popup";
-		PopupUIController popup = popupGO.AddComponent<PopupUIController>();
-		popup.panelManager = popupGO.AddComponent<UIPanelManager>();
-		popup.panel = Make("Panel", popupGO).AddComponent<UIPanel>();
-		popup.stubPanel = Make("StubPanel", popupGO).AddComponent<UIPanel>();
-		popup.messageText = Make("Message", popupGO).AddComponent<SpriteText>();
-		popup.busyIndicator = Make("Busy", popupGO).AddComponent<TransformScalePulserIgnoreTimescale>();
-		popup.dismissButton = Make("Dismiss", popupGO).AddComponent<UIButton>();
-		popup.yesButton = Make("Yes", popupGO).AddComponent<UIButton>();
-		popup.noButton = Make("No", popupGO).AddComponent<UIButton>();
-		ManagedCamera popupCam = Make("Camera", popupGO).AddComponent<ManagedCamera>();
+		PopupUIController popup = Popup(Make);
+		ManagedCamera popupCam = Make("Camera", popup.gameObject).AddComponent<ManagedCamera>();
 		popupCam.when = ManagedCamera.When.Manual;
 		popupCam.destroyWhenDone = false;	// the network popups set it up again
 
@@ -74,6 +65,32 @@ public static class FirstScene
 		ab.progressBar = loading.GetComponent<LoadingScreenProgressBar>();
 		Wake();
 		return screen;
+	}
+
+	// The popup every scene holds (tag UI-Popup): its panels, message, busy sign and dismiss/yes/no buttons.
+	// make makes each scene object (inactive) as the scene's builder does; the tests build their scenes' popup with it too.
+	public static PopupUIController Popup(Func<string, GameObject, GameObject> make)
+	{
+		PopupUIController popup = PanelUI<PopupUIController>(make, "UI-Popup", null);
+		GameObject go = popup.gameObject;
+		go.tag = "UI-Popup";
+		popup.messageText = make("Message", go).AddComponent<SpriteText>();
+		popup.busyIndicator = make("Busy", go).AddComponent<TransformScalePulserIgnoreTimescale>();
+		popup.dismissButton = make("Dismiss", go).AddComponent<UIButton>();
+		popup.yesButton = make("Yes", go).AddComponent<UIButton>();
+		popup.noButton = make("No", go).AddComponent<UIButton>();
+		return popup;
+	}
+
+	// A UI object with its panel manager, panel and stub panel (hiding it brings in the stub).
+	public static T PanelUI<T>(Func<string, GameObject, GameObject> make, string name, GameObject parent) where T : UIBaseWithPanel
+	{
+		GameObject go = make(name, parent);
+		T ui = go.AddComponent<T>();
+		ui.panelManager = go.AddComponent<UIPanelManager>();
+		ui.panel = make("Panel", go).AddComponent<UIPanel>();
+		ui.stubPanel = make("StubPanel", go).AddComponent<UIPanel>();
+		return ui;
 	}
 
 	static LoadingScreen AddLoadingScreen(GameObject go)

@@ -37,17 +37,7 @@ public class AssignmentTests : EngineTest {
 		VirtualGoodsManager.instance.AnalyticsFacilitator = analytics;
 		return HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "docoffice", p => {
 			HospitalScene.Item<Computer>("computer", "Computer", InteractableObject.Target.Doctor).receiveAssignments = true;
-			GameObject ui = p.Add("HealingCenterUI", p.UI);
-			GameObject m = p.Add("Unicornmailer", ui);
-			mailer = m.AddComponent<Unicornmailer>();
-			mailer.panelManager = m.AddComponent<UIPanelManager>();
-			mailer.panel = p.Add("Panel", m).AddComponent<UIPanel>();
-			mailer.stubPanel = p.Add("Stub", m).AddComponent<UIPanel>();
-			mailer.closeButton = p.Add("Close", m).AddComponent<UIButton>();
-			mailer.fromField = p.Add("From", m).AddComponent<SpriteText>();
-			mailer.subjectField = p.Add("Subject", m).AddComponent<SpriteText>();
-			mailer.bodyField = p.Add("Body", m).AddComponent<SpriteText>();
-			ui.AddComponent<HealingCenterUIController>().unicornMailer = mailer;
+			mailer = HospitalScene.Mailer(p, p.Add("HealingCenterUI", p.UI));
 
 			GameObject assignment = HospitalScene.Prefab("headache4");
 			assignment.AddComponent<Assignment>();
@@ -78,11 +68,7 @@ public class AssignmentTests : EngineTest {
 		Tap(bed);				// check-up: no machine needed, a prescription at once
 		Until(() => s.Doctor.HasPrescriptions, 20f);
 		Tap(s.Computer);		// to the pharmacy
-		Until(() => s.Pharmacy.HasPreparedCures, 20f);
-		Tap(s.Pharmacy);		// the nurse fetches the pill and puts it on the bed
-		Until(() => s.Nurse.HasCureFor(bed), 10f);
-		Tap(bed);
-		Until(() => bed.HasCure, 10f);
+		ScenarioTests.BringCure(s, bed);	// the nurse fetches the pill and puts it on the bed
 		eachStep();
 		Tap(bed);				// the doctor gives it
 		Until(() => patient.IsHealed, 60f);

@@ -57,6 +57,12 @@ public static class HospitalScene
 			if (Room != null) Room.hooks = Hooks.ToArray();
 			return hook;
 		}
+
+		// A UI object of the scene with its panel manager, panel and stub panel (as FirstScene.PanelUI builds them).
+		public T PanelUI<T>(string name, GameObject parent) where T : UIBaseWithPanel
+		{
+			return FirstScene.PanelUI<T>((objectName, objectParent) => Add(objectName, objectParent), name, parent);
+		}
 	}
 
 	// Builds and wakes the scene. setUp runs after the managers are ready and before the scene wakes: it may change
@@ -237,13 +243,23 @@ public static class HospitalScene
 		return player;
 	}
 
+	// The mail screen under parent; parent also gets the HealingCenterUIController that shows the mail the doctor reads.
+	public static Unicornmailer Mailer(Parts p, GameObject parent)
+	{
+		Unicornmailer mailer = p.PanelUI<Unicornmailer>("Unicornmailer", parent);
+		GameObject go = mailer.gameObject;
+		mailer.closeButton = p.Add("Close", go).AddComponent<UIButton>();
+		mailer.fromField = p.Add("From", go).AddComponent<SpriteText>();
+		mailer.subjectField = p.Add("Subject", go).AddComponent<SpriteText>();
+		mailer.bodyField = p.Add("Body", go).AddComponent<SpriteText>();
+		parent.AddComponent<HealingCenterUIController>().unicornMailer = mailer;
+		return mailer;
+	}
+
 	static EndOfDayUI EndOfDay(Parts p)
 	{
-		GameObject go = p.Add("EndOfDayUI", p.UI);
-		EndOfDayUI ui = go.AddComponent<EndOfDayUI>();
-		ui.panelManager = go.AddComponent<UIPanelManager>();
-		ui.panel = p.Add("Panel", go).AddComponent<UIPanel>();
-		ui.stubPanel = p.Add("StubPanel", go).AddComponent<UIPanel>();
+		EndOfDayUI ui = p.PanelUI<EndOfDayUI>("EndOfDayUI", p.UI);
+		GameObject go = ui.gameObject;
 		ui.difficultyImage = p.Add("Difficulty", go).AddComponent<PackedSprite>();
 		ui.starImage = p.Add("Star", go).AddComponent<PackedSprite>();
 		ui.titleText = p.Add("Title", go).AddComponent<SpriteText>();

@@ -76,11 +76,7 @@ public class IllnessTests : EngineTest {
 		Until(() => s.Doctor.HasPrescriptions || bed.HasCure, 10f);
 		if (!bed.HasCure) {
 			Tap(s.Computer);
-			Until(() => s.Pharmacy.HasPreparedCures, 20f);
-			Tap(s.Pharmacy);
-			Until(() => s.Nurse.HasCureFor(bed), 10f);
-			Tap(bed);
-			Until(() => bed.HasCure, 10f);
+			ScenarioTests.BringCure(s, bed);
 		}
 		Tap(bed);
 		Until(() => patient.State >= Patient.StateEnum.Recovering, 20f);

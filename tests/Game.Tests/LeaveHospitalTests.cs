@@ -9,17 +9,7 @@ public class LeaveHospitalTests : EngineTest {
 		PopupUIController popup = null;
 		QuitToWorldButton q = null;
 		HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "docoffice", p => {
-			GameObject go = p.Add("UI-Popup");
-			go.tag = "UI-Popup";
-			popup = go.AddComponent<PopupUIController>();
-			popup.panelManager = go.AddComponent<UIPanelManager>();
-			popup.panel = p.Add("Panel", go).AddComponent<UIPanel>();
-			popup.stubPanel = p.Add("StubPanel", go).AddComponent<UIPanel>();
-			popup.messageText = p.Add("Message", go).AddComponent<SpriteText>();
-			popup.busyIndicator = p.Add("Busy", go).AddComponent<TransformScalePulserIgnoreTimescale>();
-			popup.dismissButton = p.Add("Dismiss", go).AddComponent<UIButton>();
-			popup.yesButton = p.Add("Yes", go).AddComponent<UIButton>();
-			popup.noButton = p.Add("No", go).AddComponent<UIButton>();
+			popup = FirstScene.Popup((name, parent) => p.Add(name, parent));
 			q = p.Add("Button-Quit", p.UI).AddComponent<QuitToWorldButton>();
 			p.Add("AndroidInputManager").AddComponent<AndroidInputManager>();
 		});

@@ -38,22 +38,9 @@ public class ScenarioTests : EngineTest {
 			c.text = p.Add("ClockText", clock).AddComponent<SpriteText>();
 			c.signRenderer = p.Add("Sign", clock).AddComponent<MeshRenderer>();
 			c.tutorialSignRenderer = p.Add("TutorialSign", clock).AddComponent<MeshRenderer>();
-			GameObject counter = p.Add("Counter", p.UI);
-			ScenarioCounterUI cu = counter.AddComponent<ScenarioCounterUI>();
-			cu.panelManager = counter.AddComponent<UIPanelManager>();
-			cu.panel = p.Add("CounterPanel", counter).AddComponent<UIPanel>();
-			cu.stubPanel = p.Add("CounterStub", counter).AddComponent<UIPanel>();
-			cu.counterText = p.Add("CounterText", counter).AddComponent<SpriteText>();
-			GameObject mail = p.Add("Mail", p.UI);
-			Unicornmailer m = mail.AddComponent<Unicornmailer>();
-			m.panelManager = mail.AddComponent<UIPanelManager>();
-			m.panel = p.Add("MailPanel", mail).AddComponent<UIPanel>();
-			m.stubPanel = p.Add("MailStub", mail).AddComponent<UIPanel>();
-			m.closeButton = p.Add("Close", mail).AddComponent<UIButton>();
-			m.fromField = p.Add("From", mail).AddComponent<SpriteText>();
-			m.subjectField = p.Add("Subject", mail).AddComponent<SpriteText>();
-			m.bodyField = p.Add("Body", mail).AddComponent<SpriteText>();
-			p.UI.AddComponent<HealingCenterUIController>().unicornMailer = m;
+			ScenarioCounterUI counter = p.PanelUI<ScenarioCounterUI>("Counter", p.UI);
+			counter.counterText = p.Add("CounterText", counter.gameObject).AddComponent<SpriteText>();
+			HospitalScene.Mailer(p, p.UI);
 			p.Add("ScenarioAnalytics").AddComponent<ScenarioAnalytics>();
 			string scene = GameManager.instance.SelectedScenario.scene;
 			p.Add("glory-" + scene, GameObject.FindWithTag("Glory")).AddComponent<HighScore>().id = scene;
@@ -135,6 +122,12 @@ public class ScenarioTests : EngineTest {
 
 	// The prescribed cure goes from the pharmacy with the nurse to the bed, where the doctor applies it.
 	internal static void Deliver(HospitalScene.Parts s, Bed bed) {
+		BringCure(s, bed);
+		Tap(bed);
+	}
+
+	// The nurse fetches the prepared cure at the pharmacy (unless she carries it already) and puts it on the bed.
+	internal static void BringCure(HospitalScene.Parts s, Bed bed) {
 		if (!s.Nurse.HasCureFor(bed)) {
 			Until(() => s.Pharmacy.HasPreparedCures, 20f);
 			Tap(s.Pharmacy);
@@ -142,7 +135,6 @@ public class ScenarioTests : EngineTest {
 		Until(() => s.Nurse.HasCureFor(bed), 20f);
 		Tap(bed);
 		Until(() => bed.HasCure, 20f);
-		Tap(bed);
 	}
 
 	[Fact]

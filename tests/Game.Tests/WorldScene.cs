@@ -44,17 +44,7 @@ public static class WorldScene
 		cam.AddComponent<Camera>();
 		cam.AddComponent<InteractionInputManager>();
 
-		GameObject popup = Make("UI-Popup", null);
-		popup.tag = "UI-Popup";
-		Popup = popup.AddComponent<PopupUIController>();
-		Popup.panelManager = popup.AddComponent<UIPanelManager>();
-		Popup.stubPanel = Add<UIPanel>("StubPanel", popup);
-		Popup.panel = Add<UIPanel>("Panel", popup);
-		Popup.messageText = Add<SpriteText>("Message", popup);
-		Popup.busyIndicator = Add<TransformScalePulserIgnoreTimescale>("Busy", popup);
-		Popup.dismissButton = Add<UIButton>("Dismiss", popup);
-		Popup.yesButton = Add<UIButton>("Yes", popup);
-		Popup.noButton = Add<UIButton>("No", popup);
+		Popup = FirstScene.Popup(Make);
 
 		GameObject ui = Make("UI", null);
 		ui.tag = "UI";
@@ -173,12 +163,9 @@ public static class WorldScene
 		CatologueUIController c = root.AddComponent<CatologueUIController>();
 		c.uiManager = root.AddComponent<UIManager>();
 		c.uiManager.uiCameras = new EZCameraSettings[] { new EZCameraSettings() };
-		GameObject go = Make("Catalogue", root);
-		Catalogue = c.catologue = go.AddComponent<Catologue>();
+		Catalogue = c.catologue = FirstScene.PanelUI<Catologue>(Make, "Catalogue", root);
 		Catalogue.catologueUIController = c;
-		Catalogue.panelManager = go.AddComponent<UIPanelManager>();
-		Catalogue.stubPanel = Add<UIPanel>("Stub", go);
-		Catalogue.panel = Add<UIPanel>("Panel", go);
+		GameObject go = Catalogue.gameObject;
 		Catalogue.categoryButtons = new UIStateToggleBtn[5];
 		for (int i = 0; i < 5; i++) Catalogue.categoryButtons[i] = Add<UIStateToggleBtn>("Tab" + i, go);
 		Catalogue.imageHeading = Add<PackedSprite>("Heading", go);
