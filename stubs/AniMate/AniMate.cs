@@ -55,8 +55,6 @@ namespace Ani
 				EngineLoop.Post(Step);
 			}
 
-			public bool Done { get { return done; } }
-
 			public override bool keepWaiting { get { return !done; } }
 
 			void Step()

@@ -1,6 +1,6 @@
 // Stand-in for the EZ GUI plug-in (Above and Beyond Software), its controls (UIButton, UIStateToggleBtn,
-// UISlider): controls that hold their state (text, control state, frame, toggle state, slider value,
-// and the script/method a tap would call). Nothing taps them here; tests call the game's handlers.
+// UISlider): controls that hold their state (text, control state, frame, toggle state, slider value).
+// Nothing taps them here; tests call the game's handlers.
 using System;
 using UnityEngine;
 
@@ -8,8 +8,6 @@ public class UIButton : AutoSpriteBase
 {
 	public enum CONTROL_STATE { NORMAL, OVER, ACTIVE, DISABLED }
 
-	public MonoBehaviour scriptWithMethodToInvoke;
-	public string methodToInvoke = "";
 	public AudioSource soundOnClick;
 	public int FixedFrame;
 	string text = "";

@@ -24,8 +24,6 @@ public class SpriteText : MonoBehaviour
 
 	public void Hide(bool tf) { hidden = tf; }
 
-	public bool IsHidden() { return hidden; }
-
 	public void SetFont(TextAsset fontDef, Material fontMaterial)
 	{
 		font = fontDef;

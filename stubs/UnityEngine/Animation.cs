@@ -12,16 +12,12 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		public float length { get; set; }
-		public WrapMode wrapMode;
 	}
 
 	public class AnimationState
 	{
 		internal Animation owner;
 		internal float start, pos; // start on the clock while enabled; pos = time while not
-		public string name;
-		public AnimationClip clip;
 		public bool enabled;
 		public float length, speed = 1f, weight;
 		public int layer;
@@ -53,28 +49,14 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public WrapMode wrapMode = WrapMode.Once;
-		public bool playAutomatically = true;
 		AnimationClip defaultClip;
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
-		public AnimationClip clip {
-			get { return defaultClip; }
-			set { defaultClip = value; if (value != null && !states.ContainsKey(value.name ?? "")) AddClip(value, value.name ?? ""); }
-		}
 		// null for a clip this animation does not have
 		public AnimationState this[string name] {
 			get { AnimationState s; return name != null && states.TryGetValue(name, out s) ? s : null; }
 		}
 
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			AnimationState s = new AnimationState();
-			s.owner = this; s.name = newName; s.clip = clip;
-			s.length = clip != null ? clip.length : 0f; s.wrapMode = clip != null ? clip.wrapMode : WrapMode.Default;
-			states[newName] = s;
-		}
-
-		public bool isPlaying { get { foreach (AnimationState s in states.Values) if (s.Playing) return true; return false; } }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.Playing; }
 
 		public bool Play() { return Play(PlayMode.StopSameLayer); }
@@ -127,8 +109,6 @@ namespace UnityEngine
 		public bool enabled = true, emit = true;
 		public float minEmission, maxEmission;
 		public int particleCount;
-		public void Emit() { Emit(Mathf.RoundToInt(Random.Range(minEmission, maxEmission))); }
-		public void Emit(int count) { particleCount += count; }
 		public void ClearParticles() { particleCount = 0; }
 	}
 }

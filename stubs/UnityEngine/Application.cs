@@ -18,10 +18,8 @@ namespace UnityEngine
 
 		// The build's level list (index = position); a name not in it is added when first loaded.
 		public static readonly List<string> levels = new List<string>();
-		public static int levelCount { get { return levels.Count; } }
 		public static string loadedLevelName { get; private set; }
 		public static int loadedLevel { get; private set; }
-		public static bool isLoadingLevel { get { return pending.Count > 0; } }
 		// Raised when a level load is asked (level name).
 		public static event Action<string> OnLevelLoadRequested;
 		// Raised when the load takes effect at the end of the frame: old objects are gone (unless additive), before
@@ -35,17 +33,12 @@ namespace UnityEngine
 		static string folder = Path.Combine(Path.GetTempPath(), "unity-standin-data");
 		public static void SetDataFolder(string path) { folder = Path.GetFullPath(path).TrimEnd('/'); }
 		public static string persistentDataPath { get { return folder; } }
-		public static string temporaryCachePath { get { return folder + "/Cache"; } }
 		public static string dataPath { get { return folder + "/Data"; } }
 
 		public static void LoadLevel(string name) { Request(name, -1, false); }
-		public static void LoadLevel(int index) { Request(null, index, false); }
 		public static void LoadLevelAdditive(string name) { Request(name, -1, true); }
-		public static void LoadLevelAdditive(int index) { Request(null, index, true); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Request(name, -1, false); }
-		public static AsyncOperation LoadLevelAsync(int index) { return Request(null, index, false); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Request(name, -1, true); }
-		public static AsyncOperation LoadLevelAdditiveAsync(int index) { return Request(null, index, true); }
 
 		static AsyncOperation Request(string name, int index, bool additive)
 		{
@@ -71,7 +64,6 @@ namespace UnityEngine
 						if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad && !go.prefab) EngineLoop.DestroyNow(go);	// prefabs are assets
 					loadedLevelName = load.name;
 					loadedLevel = load.index;
-					Time.levelLoadTime = Time.timeD;
 				}
 				Action<string, bool> h = OnLevelLoaded;
 				if (h != null) h(load.name, load.additive);

@@ -13,7 +13,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, ignoreListenerVolume;
+		public bool loop;
 		bool playing;
 		float start, pos; // start on the clock of the current play; pos = position while stopped or paused
 
@@ -22,17 +22,6 @@ namespace UnityEngine
 		public bool isPlaying {
 			get { return playing && clip != null && (loop || Time.time < start + Duration); }
 		}
-		public float time {
-			get {
-				if (!playing || clip == null) return pos;
-				float t = (Time.time - start) * Math.Abs(pitch);
-				return clip.length <= 0f ? 0f : loop ? Mathf.Repeat(t, clip.length) : Math.Min(t, clip.length);
-			}
-			set {
-				pos = Math.Max(0f, value);
-				if (playing) start = Time.time - pos / Math.Max(Math.Abs(pitch), 1E-06f);
-			}
-		}
 
 		public void Play()
 		{
@@ -40,8 +29,6 @@ namespace UnityEngine
 			start = Time.time - pos / Math.Max(Math.Abs(pitch), 1E-06f);
 			pos = 0f;
 		}
-		// delay in samples at 44.1 kHz
-		public void Pause() { if (playing) { pos = time; playing = false; } }
 		public void Stop() { playing = false; pos = 0f; }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
@@ -51,7 +38,6 @@ namespace UnityEngine
 	public class AudioListener : Behaviour
 	{
 		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	public class AudioLowPassFilter : Behaviour

@@ -10,7 +10,6 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public float depth;
 		public int cullingMask = -1;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
@@ -23,8 +22,6 @@ namespace UnityEngine
 			get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
 			set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
 		}
-		public float pixelWidth { get { return pixelRect.width; } }
-		public float pixelHeight { get { return pixelRect.height; } }
 		public float aspect { get { Rect p = pixelRect; return p.height > 0f ? p.width / p.height : 1f; } }
 
 		// The enabled camera tagged MainCamera on an active object.
@@ -57,24 +54,11 @@ namespace UnityEngine
 			Vector2 h = Half(v.z);
 			return transform.position + transform.rotation * new Vector3((v.x * 2f - 1f) * h.x, (v.y * 2f - 1f) * h.y, v.z);
 		}
-		public Vector3 WorldToViewportPoint(Vector3 p)
-		{
-			Vector3 l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-			Vector2 h = Half(l.z);
-			return new Vector3(h.x == 0f ? 0.5f : (l.x / h.x + 1f) / 2f, h.y == 0f ? 0.5f : (l.y / h.y + 1f) / 2f, l.z);
-		}
-		public Vector3 ViewportToScreenPoint(Vector3 v)
-		{
-			Rect p = pixelRect;
-			return new Vector3(p.x + v.x * p.width, p.y + v.y * p.height, v.z);
-		}
 		public Vector3 ScreenToViewportPoint(Vector3 s)
 		{
 			Rect p = pixelRect;
 			return new Vector3(p.width == 0f ? 0f : (s.x - p.x) / p.width, p.height == 0f ? 0f : (s.y - p.y) / p.height, s.z);
 		}
-		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(ScreenToViewportPoint(s)); }
-		public Vector3 WorldToScreenPoint(Vector3 p) { return ViewportToScreenPoint(WorldToViewportPoint(p)); }
 		public Ray ViewportPointToRay(Vector3 v)
 		{
 			if (orthographic) return new Ray(ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane)), transform.rotation * Vector3.forward);

@@ -11,17 +11,9 @@ namespace UnityEngine
 		public static event Action<string, string> OnLog;
 
 		public static void Log(object message) { Write("Log", message); }
-		public static void Log(object message, Object context) { Write("Log", message); }
 		public static void LogWarning(object message) { Write("Warning", message); }
-		public static void LogWarning(object message, Object context) { Write("Warning", message); }
 		public static void LogError(object message) { Write("Error", message); }
-		public static void LogError(object message, Object context) { Write("Error", message); }
 		public static void LogException(Exception exception) { Write("Exception", exception); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void Break() { }
 
 		static void Write(string level, object message)
 		{

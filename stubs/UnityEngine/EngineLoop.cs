@@ -98,8 +98,6 @@ namespace UnityEngine
 				}
 		}
 
-		// Sends OnApplicationPause(paused) to every live behaviour (the device pausing/resuming the app).
-		public static void Pause(bool paused) { SendToAll("OnApplicationPause", paused, true); }
 		internal static void SendToAll(string message, object value, bool hasValue)
 		{
 			foreach (MonoBehaviour mb in behaviours.ToArray())

@@ -44,15 +44,11 @@ namespace UnityEngine
 		// they stay asleep and unfound, and Instantiate makes active, live copies.
 		internal bool prefab;
 		public GameObject MakePrefab() { foreach (GameObject g in Hierarchy()) g.prefab = true; return this; }
-		public bool activeSelf { get { return m_active; } }
-		public bool activeInHierarchy { get { return m_active && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy); } }
-		public void SetActive(bool value) { active = value; }
 		public void SetActiveRecursively(bool state)
 		{
 			active = state;
 			foreach (Transform child in m_transform.children.ToArray()) child.gameObject.SetActiveRecursively(state);
 		}
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		// --- components ---
 		Component Make(Type type)
@@ -81,9 +77,8 @@ namespace UnityEngine
 			adding.Add(componentType);
 			try {
 				foreach (RequireComponentAttribute req in componentType.GetCustomAttributes(typeof(RequireComponentAttribute), true))
-					foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-						if (t != null && GetComponent(t) == null)
-							AddComponent(t == typeof(Collider) ? typeof(BoxCollider) : t);
+					if (req.m_Type0 != null && GetComponent(req.m_Type0) == null)
+						AddComponent(req.m_Type0 == typeof(Collider) ? typeof(BoxCollider) : req.m_Type0);
 			} finally { adding.Remove(componentType); }
 			Component c = Make(componentType);
 			MonoBehaviour mb = c as MonoBehaviour;
@@ -105,11 +100,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-			return null;
-		}
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components) if (!c.destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
@@ -229,11 +219,6 @@ namespace UnityEngine
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 	}
 }

@@ -1,5 +1,5 @@
 // Stands in for UnityEngine.Input. The start and the tests set the state with the stand-in's own setters
-// (SetTouches, SetMousePosition, SetMouseButton, SetKey, SetKeyDown, SetAxis); "Down"/"Up" states and touches last one frame.
+// (SetTouches, SetKeyDown); "Down" states and touches last one frame.
 using System;
 using System.Collections.Generic;
 
@@ -8,59 +8,38 @@ namespace UnityEngine
 	public static class Input
 	{
 		static Touch[] m_touches = new Touch[0];
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), tapped = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), tapped = new HashSet<KeyCode>();
 		static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		public static Vector3 mousePosition { get; private set; }
 		public static Vector3 acceleration { get; set; }
-		public static bool multiTouchEnabled { get; set; }
 		public static Touch[] touches { get { return (Touch[])m_touches.Clone(); } }
 		public static int touchCount { get { return m_touches.Length; } }
-		public static Touch GetTouch(int index) { return m_touches[index]; }
 		public static bool GetMouseButton(int button) { return mouseHeld[button]; }
 		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
 		public static bool GetKey(KeyCode key) { return held.Contains(key) || tapped.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool anyKey { get { return held.Count > 0 || tapped.Count > 0 || mouseHeld[0] || mouseHeld[1] || mouseHeld[2]; } }
-		public static bool anyKeyDown { get { return down.Count > 0 || mouseDown[0] || mouseDown[1] || mouseDown[2]; } }
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 
 		// --- the stand-in's setters ---
 		// Touches seen during the next frame only.
 		public static void SetTouches(params Touch[] touches) { m_touches = touches ?? new Touch[0]; }
-		public static void SetMousePosition(Vector3 position) { mousePosition = position; }
-		// Pressing gives GetMouseButtonDown for one frame, releasing GetMouseButtonUp for one frame.
-		public static void SetMouseButton(int button, bool pressed)
-		{
-			if (mouseHeld[button] == pressed) return;
-			mouseHeld[button] = pressed;
-			if (pressed) mouseDown[button] = true; else mouseUp[button] = true;
-		}
-		public static void SetKey(KeyCode key, bool pressed)
-		{
-			if (pressed ? !held.Add(key) : !held.Remove(key)) return;
-			(pressed ? down : up).Add(key);
-		}
 		// A key pressed and released within the next frame.
 		public static void SetKeyDown(KeyCode key) { down.Add(key); tapped.Add(key); }
-		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
 		internal static void EndFrame()
 		{
 			m_touches = new Touch[0];
-			up.Clear();
-			foreach (KeyCode k in tapped) if (!held.Contains(k)) up.Add(k);
 			down.Clear(); tapped.Clear();
 			for (int i = 0; i < 3; i++) mouseDown[i] = mouseUp[i] = false;
 		}
 		internal static void Reset()
 		{
 			m_touches = new Touch[0];
-			held.Clear(); down.Clear(); up.Clear(); tapped.Clear(); axes.Clear();
+			held.Clear(); down.Clear(); tapped.Clear(); axes.Clear();
 			for (int i = 0; i < 3; i++) mouseHeld[i] = mouseDown[i] = mouseUp[i] = false;
 			mousePosition = Vector3.zero;
 			acceleration = Vector3.zero;
@@ -72,7 +51,6 @@ namespace UnityEngine
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
 		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}

@@ -9,7 +9,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started, onEnabled;
-		public bool useGUILayout = true;
 
 		// Awake once the object is active; OnEnable/OnDisable when "active and enabled" changes.
 		internal void Refresh()
@@ -29,7 +28,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, Math.Max(repeatRate, 0f)); }
 		public void CancelInvoke() { EngineLoop.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { EngineLoop.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking() { return EngineLoop.invokes.Exists(i => i.owner == this); }
 		public bool IsInvoking(string methodName) { return EngineLoop.invokes.Exists(i => i.owner == this && i.method == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine, null); }
@@ -46,11 +44,7 @@ namespace UnityEngine
 		}
 		// By name only stops coroutines that were started by name (as in Unity).
 		public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(c => c.owner == this && c.methodName == methodName); }
-		public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(c => c.owner == this && c.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutines(c => c == routine); }
 		public void StopAllCoroutines() { EngineLoop.StopCoroutines(c => c.owner == this); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	// The coroutine runner waits while keepWaiting is true (checked once a frame, after Update).
@@ -83,7 +77,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public int priority { get; set; }
 		public bool allowSceneActivation { get; set; }
 		public AsyncOperation() { allowSceneActivation = true; }
 		public override bool keepWaiting { get { return !isDone; } }

@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal bool keepOnLoad;
 
 		public virtual string name { get { return m_name; } set { m_name = value; } }
-		public int GetInstanceID() { return id; }
 		internal Object CloneBare() { Object o = (Object)MemberwiseClone(); o.id = ++lastId; o.keepOnLoad = false; return o; }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }

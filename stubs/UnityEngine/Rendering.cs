@@ -107,7 +107,6 @@ namespace UnityEngine
 		public bool mipmap = true;
 
 		public Texture2D() { }
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			w = width; h = height; this.format = format; this.mipmap = mipmap;

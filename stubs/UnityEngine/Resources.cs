@@ -12,7 +12,6 @@ namespace UnityEngine
 		public TextAsset() { }
 		public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text ?? ""); }
 		internal TextAsset(byte[] bytes) { m_bytes = bytes; }
-		public byte[] bytes { get { return m_bytes; } }
 		public string text {
 			get {
 				int bom = m_bytes.Length >= 3 && m_bytes[0] == 0xEF && m_bytes[1] == 0xBB && m_bytes[2] == 0xBF ? 3 : 0;
@@ -42,7 +41,6 @@ namespace UnityEngine
 		}
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		// A file (any extension) gives a TextAsset; art asked by its type that no file provides is a blank object of
 		// that type; a prefab (GameObject) or untyped asset with no file is null.
 		public static Object Load(string path, Type systemTypeInstance)
@@ -62,18 +60,6 @@ namespace UnityEngine
 			found.name = Path.GetFileName(path);
 			cache[key] = found;
 			return found;
-		}
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-		public static Object[] LoadAll(string path, Type systemTypeInstance)
-		{
-			List<Object> list = new List<Object>();
-			string dir = Folder == null ? null : Path.Combine(Folder, path);
-			if (dir != null && Directory.Exists(dir))
-				foreach (string f in Directory.GetFiles(dir)) {
-					Object o = Load((path.Length > 0 ? path + "/" : "") + Path.GetFileNameWithoutExtension(f), systemTypeInstance);
-					if (o != null && !list.Contains(o)) list.Add(o);
-				}
-			return Object.ToArray(list, systemTypeInstance);
 		}
 		static string FindFile(string path)
 		{

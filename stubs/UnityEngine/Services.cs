@@ -7,8 +7,6 @@ namespace UnityEngine
 	public interface ILocalUser
 	{
 		bool authenticated { get; }
-		string userName { get; }
-		void Authenticate(Action<bool> callback);
 	}
 
 	public static class Social
@@ -16,8 +14,6 @@ namespace UnityEngine
 		class NoUser : ILocalUser
 		{
 			public bool authenticated { get { return false; } }
-			public string userName { get { return ""; } }
-			public void Authenticate(Action<bool> callback) { if (callback != null) callback(false); }
 		}
 		static readonly ILocalUser user = new NoUser();
 		public static ILocalUser localUser { get { return user; } }

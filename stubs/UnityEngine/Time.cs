@@ -11,11 +11,8 @@ namespace UnityEngine
 		public static float time { get { return (float)timeD; } }
 		public static float deltaTime { get; private set; }
 		public static float realtimeSinceStartup { get { return (float)realtime; } }
-		public static float timeSinceLevelLoad { get { return (float)(timeD - levelLoadTime); } }
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale { get { return m_timeScale; } set { m_timeScale = Math.Max(0f, value); } }
-		internal static double levelLoadTime;
 
 		internal static void Advance(float dt)
 		{
@@ -26,7 +23,7 @@ namespace UnityEngine
 		}
 		internal static void Reset()
 		{
-			timeD = realtime = levelLoadTime = 0;
+			timeD = realtime = 0;
 			deltaTime = 0f;
 			frameCount = 0;
 			m_timeScale = 1f;

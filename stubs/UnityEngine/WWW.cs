@@ -33,8 +33,6 @@ namespace UnityEngine
 		void Fail(string error) { m_error = error; m_bytes = new byte[0]; m_done = true; }
 
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s ?? ""); }
 
 		public bool isDone { get { Poll(); return m_done; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
