@@ -2,6 +2,8 @@
 // inspector fields that Bootstrapper and the managers it finds rely on. The start and the tests build it alike.
 using System;
 using System.Collections.Generic;
+using System.Xml;
+using GloryTracker;
 using UnityEngine;
 
 public static class FirstScene
@@ -9,13 +11,9 @@ public static class FirstScene
 	static readonly List<GameObject> made = new List<GameObject>();
 
 	// Builds the first scene and wakes it as a level load does (fields set before Awake); the boot starts with the next frame.
-	public static Bootstrapper Build()
+	// newsUrl is the news feed's address (none: the reader's error path runs and the boot goes on).
+	public static Bootstrapper Build(string newsUrl = null)
 	{
-		GameObject cam = Make("Main Camera", null);
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
-		cam.AddComponent<AudioListener>();
-
 		// managers kept across level loads
 		GameObject managers = Make("Managers", null);
 		managers.AddComponent<DontDestroy>();
@@ -30,27 +28,91 @@ public static class FirstScene
 		managers.AddComponent<LoadLevelChainer>();
 		managers.AddComponent<GameManager>().whenToInitialize = GameManager.When.Manual;
 		managers.AddComponent<StatisticsManager>().statistics = new int[StatisticsManager.NUM_STATISTICS + 1];
+		RSSFeedReader news = managers.AddComponent<RSSFeedReader>();
+		news.url = newsUrl;
 		Make("VirtualGoods", null).AddComponent<VirtualGoodsManager>().tag = "VirtualGoods";
-		Make("Glory", null).AddComponent<GloryManager>().tag = "Glory";
+		GameObject glory = Make("Glory", null);
+		glory.AddComponent<GloryManager>().tag = "Glory";
+		Glories(glory);
 
-		// popup UI for the boot's error messages
-		PopupUIController popup = Popup(Make);
-		ManagedCamera popupCam = Make("Camera", popup.gameObject).AddComponent<ManagedCamera>();
-		popupCam.when = ManagedCamera.When.Manual;
-		popupCam.destroyWhenDone = false;	// the network popups set it up again
-
-		// loading screen, led by the boot (Manual) to the world map
+		// loading screen, led by the boot (Manual) to the world map; the world comes in additively and, once it is
+		// loaded, LoadingHandler removes this root with its camera and popup
 		GameObject loading = Make("Loading", null);
 		LoadingScreen screen = AddLoadingScreen(loading);
 		screen.whenToLoadNextLevel = LoadingScreen.WhenEnum.Manual;
 		screen.overrideLevelToLoad = "world";
+		screen.isAsync = true;
+		loading.AddComponent<LoadingHandler>();
+		GameObject cam = Make("Camera", loading);
+		cam.AddComponent<Camera>();
+		cam.AddComponent<AudioListener>();
+
+		// popup UI for the boot's error messages
+		PopupUIController popup = Popup(Make);
+		popup.transform.parent = loading.transform;
+		ManagedCamera popupCam = Make("Camera", popup.gameObject).AddComponent<ManagedCamera>();
+		popupCam.when = ManagedCamera.When.Manual;
+		popupCam.destroyWhenDone = false;	// the network popups set it up again
+
 		Bootstrapper boot = loading.AddComponent<Bootstrapper>();
 		boot.loadingScreen = screen;
 		boot.progressBar = loading.GetComponent<LoadingScreenProgressBar>();
+		boot.rssFeedReader = news;
 		loading.AddComponent<AssetBootstrapper>().loadingScreen = screen;
 
 		Wake();
 		return boot;
+	}
+
+	// The glory system as the Glory object holds it: every achievement with the trigger that feeds it and takes its award
+	// messages, a best score for each scenario's scene (ScenarioDriver updates it by scene), and the tutorials' progress.
+	static void Glories(GameObject g)
+	{
+		Tiered(g, "PatientDischargeCounter", 2, "OnWow", 10, "OnAmazingPatience", 25, "OnOutstandingPatience", 50, "OnPhenomenalPatience");
+		g.AddComponent<TriggerPatientsDischarged>().xpForWow = 25;
+		Tiered(g, "PatientDeathCounter", 1, "OnOops", 5, "OnOopsAgain", 20, "OnSonOfA", 50, "OnGenocide");
+		g.AddComponent<TriggerPatientsDied>().xpForOops = 5;
+		Glory<AchievementCounterToAward>(g, "headache", "OnAward").targetValue = 2;
+		TriggerPatientCountDischarged headaches = g.AddComponent<TriggerPatientCountDischarged>();
+		headaches.patientId = "headache";
+		headaches.xpReward = 35;
+		headaches.titleReward = "title_surgeon";
+		Glory<AchievementCounterToAward>(g, "fire", "OnAward").targetValue = 1;
+		TriggerFirePatientDoused doused = g.AddComponent<TriggerFirePatientDoused>();
+		doused.patientId = "fire";
+		doused.xpReward = 45;
+		Tiered(g, "DaysPlayedCounter", 3, "OnAboveAverage", 10, "OnDedicated", 30, "OnWorkaholic", 100, "OnTireless");
+		g.AddComponent<TriggerDaysPlayed>();
+		foreach (string id in new[] { "FilthyBum", "PigSty", "SuperShiny" }) Glory<Achievement>(g, id, "");
+		g.AddComponent<TriggerFilthyBum>();
+		g.AddComponent<TriggerPigSty>();
+		g.AddComponent<TriggerSuperShiny>();
+		Glory<AchievementCounter>(g, "totalscoreearned", "");
+		g.AddComponent<TriggerTotalScoreEarned>();
+		Glory<Achievement>(g, "MasterChef", "OnMasterChefAward");
+		g.AddComponent<TriggerMasterChef>();
+		Glory<AchievementMultiFlagged>(g, "TutorialProgress", "OnTutorialProgress").numFlags = 6;
+		g.AddComponent<TriggerTutorialProgress>();
+
+		XmlDocument doc = new XmlDocument();
+		doc.LoadXml(((TextAsset)Resources.Load("hh2", typeof(TextAsset))).text);
+		foreach (XmlElement scenario in doc.GetElementsByTagName("scenario")) Glory<HighScore>(g, scenario.GetAttribute("scene"), "");
+	}
+
+	static T Glory<T>(GameObject g, string id, string message) where T : Glory
+	{
+		T glory = g.AddComponent<T>();
+		glory.id = id;
+		glory.messageToSendOnAward = message;
+		return glory;
+	}
+
+	static void Tiered(GameObject g, string id, params object[] tiers)
+	{
+		AchievementTiered glory = Glory<AchievementTiered>(g, id, "");
+		glory.achievements = new TieredAchievementData[tiers.Length / 2];
+		for (int i = 0; i < tiers.Length; i += 2)
+			glory.achievements[i / 2] = new TieredAchievementData { target = (int)tiers[i], messageToSendOnAward = (string)tiers[i + 1] };
 	}
 
 	// The scene "loading-world-in"/"loading-world-out" (build it from Application.OnLevelLoaded): its AssetBootstrapper

@@ -1,5 +1,6 @@
 // The start: does the engine's part for the game's first scene, runs frames until the game asks for the world map,
-// then quits as the player would (quit handlers save). Arguments: [data folder (default ./data)] [Resources folder].
+// then quits as the player would (quit handlers save). Arguments: [data folder (default ./data)] [Resources folder]
+// [news feed address, e.g. file:///tmp/news.xml or a loopback http address].
 using UnityEngine;
 
 public static class Program
@@ -16,7 +17,7 @@ public static class Program
 
 		string asked = null;
 		Application.OnLevelLoadRequested += name => asked = name;
-		Bootstrapper boot = FirstScene.Build();
+		Bootstrapper boot = FirstScene.Build(args.Length > 2 ? args[2] : null);
 
 		// what the loading screen and the popup show
 		SpriteText screen = boot.loadingScreen.loadingText;
@@ -32,6 +33,8 @@ public static class Program
 		if (world) {
 			GameManager gm = GameManager.instance;
 			System.Console.WriteLine("player: level " + gm.Level + ", xp " + gm.XP + ", coins " + gm.Currency + ", muffins " + gm.Muffins + ", stars " + gm.Stars);
+			if (RSSFeedReader.instance.HasData)
+				foreach (RSSFeedReader.FeedItem item in RSSFeedReader.instance.FeedItems) System.Console.WriteLine("[News] " + item.title);
 		}
 		Application.Quit();
 		System.Console.WriteLine(world ? "boot done: the game asked for level world; progress saved in " + Application.persistentDataPath : "boot stopped before level world");

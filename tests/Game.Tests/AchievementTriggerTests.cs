@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using GloryTracker;
 using UnityEngine;
 using Xunit;
@@ -13,66 +12,13 @@ public class AchievementTriggerTests : EngineTest {
 
 	public override void Dispose() {
 		analytics.Detach();
-		// TriggerPatientsDied never unsubscribes (it lives on the kept glory object): drop the destroyed one's handler
-		FieldInfo f = typeof(Patient).GetField("OnPatientDied", BindingFlags.NonPublic | BindingFlags.Static);
-		Delegate died = (Delegate)f.GetValue(null);
-		if (died != null)
-			foreach (Delegate d in died.GetInvocationList())
-				if (d.Target is TriggerPatientsDied) died = Delegate.Remove(died, d);
-		f.SetValue(null, died);
 		base.Dispose();
 	}
 
-	// The first scene's managers, with the glory system as it holds them: every achievement and the trigger
-	// that feeds it on the Glory object, where the award messages go.
-	GameObject Glories() {
+	// The first scene's managers, with the glory system as it holds them; the XP given is logged.
+	void Glories() {
 		HospitalScene.Managers();
 		analytics.Initialize(null);
-		GameObject g = GloryManager.instance.gameObject;
-		g.active = false;
-		Tiered(g, "PatientDischargeCounter", 2, "OnWow", 10, "OnAmazingPatience", 25, "OnOutstandingPatience", 50, "OnPhenomenalPatience");
-		TriggerPatientsDischarged discharged = g.AddComponent<TriggerPatientsDischarged>();
-		discharged.xpForWow = 25;
-		Tiered(g, "PatientDeathCounter", 1, "OnOops", 5, "OnOopsAgain", 20, "OnSonOfA", 50, "OnGenocide");
-		g.AddComponent<TriggerPatientsDied>().xpForOops = 5;
-		Glory<AchievementCounterToAward>(g, "headache", "OnAward").targetValue = 2;
-		TriggerPatientCountDischarged headaches = g.AddComponent<TriggerPatientCountDischarged>();
-		headaches.patientId = "headache";
-		headaches.xpReward = 35;
-		headaches.titleReward = "title_surgeon";
-		Glory<AchievementCounterToAward>(g, "fire", "OnAward").targetValue = 1;
-		TriggerFirePatientDoused doused = g.AddComponent<TriggerFirePatientDoused>();
-		doused.patientId = "fire";
-		doused.xpReward = 45;
-		Tiered(g, "DaysPlayedCounter", 3, "OnAboveAverage", 10, "OnDedicated", 30, "OnWorkaholic", 100, "OnTireless");
-		g.AddComponent<TriggerDaysPlayed>();
-		foreach (string id in new[] { "FilthyBum", "PigSty", "SuperShiny" }) Glory<Achievement>(g, id, "");
-		g.AddComponent<TriggerFilthyBum>();
-		g.AddComponent<TriggerPigSty>();
-		g.AddComponent<TriggerSuperShiny>();
-		Glory<AchievementCounter>(g, "totalscoreearned", "");
-		g.AddComponent<TriggerTotalScoreEarned>();
-		Glory<Achievement>(g, "MasterChef", "OnMasterChefAward");
-		g.AddComponent<TriggerMasterChef>();
-		Glory<AchievementMultiFlagged>(g, "TutorialProgress", "OnTutorialProgress").numFlags = 6;
-		g.AddComponent<TriggerTutorialProgress>();
-		g.active = true;
-		GloryManager.instance.LoadFromLocal();
-		return g;
-	}
-
-	static T Glory<T>(GameObject g, string id, string message) where T : Glory {
-		T glory = g.AddComponent<T>();
-		glory.id = id;
-		glory.messageToSendOnAward = message;
-		return glory;
-	}
-
-	static void Tiered(GameObject g, string id, params object[] tiers) {
-		AchievementTiered glory = Glory<AchievementTiered>(g, id, "");
-		glory.achievements = new TieredAchievementData[tiers.Length / 2];
-		for (int i = 0; i < tiers.Length; i += 2)
-			glory.achievements[i / 2] = new TieredAchievementData { target = (int)tiers[i], messageToSendOnAward = (string)tiers[i + 1] };
 	}
 
 	bool Awarded(string id) {	// as saved

@@ -1,16 +1,18 @@
 using System;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class BootTests : EngineTest {
 
 	// Builds the first scene as the start does and runs it until the game asks for a level (returned) or shows a popup.
-	internal static string Boot() {
+	internal static string Boot(string newsUrl = null) {
 		string asked = null;
 		Action<string> onAsk = name => asked = name;
 		Application.OnLevelLoadRequested += onAsk;
 		try {
-			FirstScene.Build();
+			FirstScene.Build(newsUrl);
 			SpriteText popup = GameObject.FindGameObjectWithTag("UI-Popup").GetComponent<PopupUIController>().messageText;
 			EngineLoop.RunUntil(() => asked != null || popup.Text.Length > 0, 60f);
 			return asked;
@@ -20,20 +22,26 @@ public class BootTests : EngineTest {
 	}
 
 	[Fact]
-	public void TheBootLoadsProgressCatalogueAndScenariosAndAsksForTheWorldAndASecondRunReadsTheProgress() {
-		Assert.Equal("world", Boot());
+	public void TheBootLoadsProgressCatalogueScenariosAndNewsAndAsksForTheWorldAndASecondRunReadsTheProgress() {
+		string feed = Path.Combine(DataFolder, "news.xml");
+		File.WriteAllText(feed, "<rss><channel><item><title>New clinic opens</title></item><item><title>Wash your hands</title></item></channel></rss>");
+		Assert.Equal("world", Boot(new Uri(feed).AbsoluteUri));
 		GameManager gm = GameManager.instance;
 		Assert.Equal(500, gm.Currency);
 		Assert.Contains(gm.ScenarioCorpus.scenarios[Def.HealingCenterType.MedicalSchool], s => s.id == "tutorial1");
 		Assert.Equal("doctor-female-whiteskin-blondehair", DataManager.instance.Player.GetMechanicsData("doctorskin"));
+		Assert.Equal(new[] { "New clinic opens", "Wash your hands" }, RSSFeedReader.instance.FeedItems.Select(i => i.title));
 		gm.XP = 3;
 		gm.AwardCurrency(40, 0f);
+		GloryManager.instance.UpdateGlory("triage1", 120);	// a scenario's best score, as ScenarioDriver keeps it
 		Application.Quit();
 
 		Restart();
 		Assert.Equal("world", Boot());
 		Assert.Equal(3, GameManager.instance.XP);
 		Assert.Equal(540, GameManager.instance.Currency);
+		Assert.Equal(120L, GloryManager.instance.GetGloryData("triage1"));
+		Assert.False(RSSFeedReader.instance.HasData);	// no feed: its error path, and the boot went on
 	}
 
 	[Fact]

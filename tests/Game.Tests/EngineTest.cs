@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 // Base of the job tests: a fresh engine and an empty data folder for each test. Restart() plays
@@ -13,7 +14,7 @@ public abstract class EngineTest : IDisposable {
 	}
 
 	protected void Restart() {
-		EngineLoop.Reset();
+		Reset();
 		Application.SetDataFolder(DataFolder);
 		EngineLoop.ThrowExceptions = true;
 	}
@@ -28,8 +29,20 @@ public abstract class EngineTest : IDisposable {
 		return c;
 	}
 
-	public virtual void Dispose() {
+	// The engine's reset, and what a new process would not hold: TriggerPatientsDied never unsubscribes (it lives
+	// on the first scene's kept glory object), so the destroyed one's handler is dropped.
+	static void Reset() {
 		EngineLoop.Reset();
+		FieldInfo f = typeof(Patient).GetField("OnPatientDied", BindingFlags.NonPublic | BindingFlags.Static);
+		Delegate died = (Delegate)f.GetValue(null);
+		if (died != null)
+			foreach (Delegate d in died.GetInvocationList())
+				if (d.Target is TriggerPatientsDied) died = Delegate.Remove(died, d);
+		f.SetValue(null, died);
+	}
+
+	public virtual void Dispose() {
+		Reset();
 		try { Directory.Delete(DataFolder, true); } catch (IOException) { }
 	}
 }

@@ -161,33 +161,10 @@ public static class HospitalScene
 		return p;
 	}
 
-	// The managers the first scene leaves (kept across level loads), readied as the boot readies them.
+	// The managers the first scene leaves (kept across level loads), readied by the boot (unless they exist).
 	public static void Managers()
 	{
-		if (UnityEngine.Object.FindObjectOfType(typeof(DataManager)) != null) return;
-		GameObject managers = new GameObject("Managers");
-		managers.active = false;
-		managers.AddComponent<DontDestroy>();
-		DataManager dm = managers.AddComponent<DataManager>();
-		dm.numPlayerMechanicsKeys = 32;
-		dm.numAchievementKeys = 64;
-		LocalizationManager lm = managers.AddComponent<LocalizationManager>();
-		managers.AddComponent<PrefabManager>();
-		managers.AddComponent<LoadLevelChainer>();
-		GameManager gm = managers.AddComponent<GameManager>();
-		gm.whenToInitialize = GameManager.When.Manual;
-		managers.AddComponent<StatisticsManager>().statistics = new int[StatisticsManager.NUM_STATISTICS + 1];
-		GameObject vg = new GameObject("VirtualGoods");
-		vg.tag = "VirtualGoods";
-		VirtualGoodsManager vgm = vg.AddComponent<VirtualGoodsManager>();
-		GameObject glory = new GameObject("Glory");
-		glory.tag = "Glory";
-		glory.AddComponent<GloryManager>();
-		managers.active = true;
-		lm.Initialize();
-		if (!dm.IsReady) dm.LoadProgress();
-		vgm.LoadFromLocal();
-		gm.Initialize();
+		if (UnityEngine.Object.FindObjectOfType(typeof(DataManager)) == null) WorldScene.Boot();
 	}
 
 	// An inactive object to fill as a prefab; Register (or MakePrefab) turns it into one.

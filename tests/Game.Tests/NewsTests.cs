@@ -55,9 +55,11 @@ public class NewsTests : EngineTest {
 		return true;
 	}
 
-	// Fetches the feed as the boot does; true when the fetched event came, false for the error event.
+	// Fetches the feed with the first scene's reader, as the boot does; true when the fetched event came, false for the error event.
 	static bool Fetch(string url) {
-		RSSFeedReader reader = Add<RSSFeedReader>("NewsFeed", r => r.url = url);
+		WorldScene.Boot();
+		RSSFeedReader reader = RSSFeedReader.instance;
+		reader.url = url;
 		bool? fetched = null;
 		RSSFeedReader.RSSFeedReaderHandler ok = r => fetched = true, failed = r => fetched = false;
 		RSSFeedReader.OnRSSFeedReaderDataFetched += ok;

@@ -42,8 +42,6 @@ public class ScenarioTests : EngineTest {
 			counter.counterText = p.Add("CounterText", counter.gameObject).AddComponent<SpriteText>();
 			HospitalScene.Mailer(p, p.UI);
 			p.Add("ScenarioAnalytics").AddComponent<ScenarioAnalytics>();
-			string scene = GameManager.instance.SelectedScenario.scene;
-			p.Add("glory-" + scene, GameObject.FindWithTag("Glory")).AddComponent<HighScore>().id = scene;
 			p.Add("Carrot").AddComponent<MeshRenderer>().gameObject.tag = "Carrot";
 			p.Add("Chicken").AddComponent<MeshRenderer>().gameObject.tag = "Chicken";
 			p.WaitingRoomPrefab.gameObject.AddComponent<WaitingRoomAutomator>();
@@ -139,8 +137,9 @@ public class ScenarioTests : EngineTest {
 
 	[Fact]
 	public void ATriageStartsWhenItsMailIsDismissedAndItsWinPaysTheRewardsKeepsTheScoreAndIsReported() {
+		HospitalScene.Managers();
 		var recorder = new Recorder();
-		recorder.Initialize(null);
+		recorder.Initialize(null);	// in place of the boot's
 		var s = Play(Def.HealingCenterType.DoctorsOffice, "triage1");
 		var gm = GameManager.instance;
 		Assert.IsType<ScenarioTriage>(s.Hospital.GetComponent<ScenarioDriver>());

@@ -21,9 +21,6 @@ public class TutorialTests : EngineTest {
 			tb.extender = HospitalScene.Prefab("Extender", bubble).AddComponent<PackedSprite>();
 			tb.capRight = HospitalScene.Prefab("CapRight", bubble).AddComponent<PackedSprite>();
 			HospitalScene.Register("talkbubble", bubble);
-			AchievementMultiFlagged progress = p.Add("TutorialProgress", GameObject.FindWithTag("Glory")).AddComponent<AchievementMultiFlagged>();
-			progress.id = "TutorialProgress";
-			progress.numFlags = 6;
 			if (more != null) more(p);
 		});
 	}

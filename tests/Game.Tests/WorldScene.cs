@@ -2,6 +2,7 @@
 // Boot() leaves the managers as the boot does, Build() adds the map's objects with the fields the scene sets.
 using System.Collections.Generic;
 using UnityEngine;
+using Xunit;
 
 public static class WorldScene
 {
@@ -14,24 +15,24 @@ public static class WorldScene
 
 	static readonly List<GameObject> made = new List<GameObject>();
 
-	// The managers kept across loads, as the boot leaves them: progress and catalogue loaded, the game initialized,
-	// for a player at this level (a saved level stays) who has been through the welcome tour.
+	// The first scene (host/FirstScene.cs) booted as the start boots it, until its loading screen has brought in the
+	// world and gone: the managers it keeps, readied by the boot.
+	public static void Boot()
+	{
+		Assert.Equal("world", BootTests.Boot());
+		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType(typeof(LoadingScreen)) == null, 5f));
+	}
+
+	// The same for a player at this level (a saved level stays) who has been through the welcome tour.
 	public static void Boot(int level)
 	{
-		GameObject managers = Make("Managers", null);
-		managers.AddComponent<DontDestroy>();
-		DataManager dm = managers.AddComponent<DataManager>();
-		dm.numPlayerMechanicsKeys = 32;
-		managers.AddComponent<LocalizationManager>();
-		managers.AddComponent<PrefabManager>();
-		managers.AddComponent<LoadLevelChainer>();
-		managers.AddComponent<GameManager>().whenToInitialize = GameManager.When.Manual;
-		Add<VirtualGoodsManager>("VirtualGoods", null).tag = "VirtualGoods";
-		Wake();
-		if (dm.Player.GetMechanicsData("level").Length == 0) dm.Player.SetMechanicsData("level", level);
+		Boot();
+		DataManager dm = DataManager.instance;
+		if (dm.Player.GetMechanicsData("level").Length == 0) {
+			dm.Player.SetMechanicsData("level", level);
+			GameManager.instance.Recall();
+		}
 		dm.SetData(WelcomeUI.PREFS_WELCOME_KEY, "-1");
-		VirtualGoodsManager.instance.LoadFromLocal();
-		GameManager.instance.Initialize();
 	}
 
 	// The world map: camera with the input manager, popup, map UI with its locations, panels and scenario
