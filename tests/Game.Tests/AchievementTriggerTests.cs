@@ -34,7 +34,7 @@ public class AchievementTriggerTests : EngineTest {
 
 	// A short career day in the doctor's office.
 	static HospitalScene.Parts Office(int seconds) {
-		HospitalScene.Parts s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "docoffice", p => p.WaitingRoomPrefab.GetComponent<DayManager>().secondsPerDay = seconds);
+		HospitalScene.Parts s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "doctorsoffice", p => p.WaitingRoomPrefab.GetComponent<DayManager>().secondsPerDay = seconds);
 		Until(() => s.Day.TotalSeconds > 0, 10f);
 		return s;
 	}

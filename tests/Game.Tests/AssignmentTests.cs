@@ -35,7 +35,7 @@ public class AssignmentTests : EngineTest {
 		HospitalScene.Managers();
 		analytics.Initialize(null);
 		VirtualGoodsManager.instance.AnalyticsFacilitator = analytics;
-		return HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "docoffice", p => {
+		return HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "doctorsoffice", p => {
 			HospitalScene.Item<Computer>("computer", "Computer", InteractableObject.Target.Doctor).receiveAssignments = true;
 			mailer = HospitalScene.Mailer(p, p.Add("HealingCenterUI", p.UI));
 

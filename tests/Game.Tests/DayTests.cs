@@ -8,7 +8,7 @@ public class DayTests : EngineTest {
 
 	[Fact]
 	public void TheCareerDayStartsAndAPatientOfThePlayersLevelIsSeated() {
-		var s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "docoffice");
+		var s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "doctorsoffice");
 		Assert.True(EngineLoop.RunUntil(() => s.Chairs.Any(c => c.HasPatient), 20f));
 
 		Patient patient = s.Chairs.First(c => c.HasPatient).Patient;
@@ -21,7 +21,7 @@ public class DayTests : EngineTest {
 
 	[Fact]
 	public void EnoughXPRaisesTheLevelGivesAMuffinAndSkillPointsAndIsSaved() {
-		var s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "docoffice");
+		var s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "doctorsoffice");
 		EngineLoop.Run(3f);
 		var gm = GameManager.instance;
 		int muffins = gm.Muffins;
@@ -42,7 +42,7 @@ public class DayTests : EngineTest {
 
 	[Fact]
 	public void TheDayEndsShowsItsScoreAndGoesOnToTheNextDayOrTheWorldMap() {
-		var s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "docoffice", p => {
+		var s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "doctorsoffice", p => {
 			p.WaitingRoomPrefab.GetComponent<DayManager>().secondsPerDay = 20;
 			StatisticsManager.instance.statistics[StatisticsManager.highestDocOfficeDayScore] = 900;
 		});

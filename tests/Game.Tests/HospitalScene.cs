@@ -206,7 +206,9 @@ public static class HospitalScene
 		GameObject go = p.Add(name);
 		go.tag = tag;
 		T player = go.AddComponent<T>();
+		player.playerType = player is Nurse ? global::Player.PlayerType.Nurse : global::Player.PlayerType.Doctor;
 		player.walkAudioSource = go.AddComponent<AudioSource>();
+		go.AddComponent<PlayerQueueEnabler>();	// the queue's size, from the saved mechanics
 		// its sprite's looping clips and their definitions (a clip that cannot play ends the player's current action)
 		string[] clips = { Walkable.ANIM_IDLE, Walkable.ANIM_WALK_N, Walkable.ANIM_WALK_E, Walkable.ANIM_WALK_S, Walkable.ANIM_WALK_W,
 			Walkable.ANIM_WALK_NE, Walkable.ANIM_WALK_NW, Walkable.ANIM_WALK_SE, Walkable.ANIM_WALK_SW, global::Player.ANIM_SHRUG, global::Player.ANIM_WAVE };

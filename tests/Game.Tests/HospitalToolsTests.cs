@@ -114,7 +114,7 @@ public class HospitalToolsTests : EngineTest {
 
 	// A hospital with a second, locked room: one bed slot inside and the unlock button at its door.
 	static void HospitalWithLockedRoom() {
-		HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "docoffice", p => {
+		HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "doctorsoffice", p => {
 			GameObject roomGO = p.Add("Room-psychiatric");
 			Room room = roomGO.AddComponent<Room>();
 			room.id = "psychiatric";
@@ -158,7 +158,7 @@ public class HospitalToolsTests : EngineTest {
 
 	[Fact]
 	public void ACheckupToolChosenInThePanelIsSpentAtTheNextCheckup() {
-		HospitalScene.Parts s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "docoffice");
+		HospitalScene.Parts s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "doctorsoffice");
 		VirtualGoodsFramework.VirtualGood otoscope = Owned("otoscope", 2);
 		ButtonPowerupPanelController button;
 		ButtonToolSelector tool = ToolPanel(Def.ToolSelectionType.Checkup, "otoscope", out button);
@@ -187,7 +187,7 @@ public class HospitalToolsTests : EngineTest {
 	[Fact]
 	public void AdmittingPatientsInARowRaisesTheMultiplierAndItDecaysAfterTheLevelsTime() {
 		Scoreboard board = null;
-		HospitalScene.Parts s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "docoffice", p => {
+		HospitalScene.Parts s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "doctorsoffice", p => {
 			board = p.Add("Scoreboard", p.UI).AddComponent<Scoreboard>();
 			board.scoreText = p.Add("Score", board.gameObject).AddComponent<SpriteText>();
 			board.multiplierSprite = p.Add("Multiplier", board.gameObject).AddComponent<PackedSprite>();
@@ -213,7 +213,7 @@ public class HospitalToolsTests : EngineTest {
 
 	[Fact]
 	public void TheStreakClimbsOnlyOnANewRecordAndAnotherKindOfObjectBreaksIt() {
-		HospitalScene.Parts s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "docoffice");
+		HospitalScene.Parts s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "doctorsoffice");
 		ScoreMultiplier sm = s.ScoreMultiplier;
 		GameObject bed = s.Beds[0].gameObject, xray = s.Machine("xray").gameObject;
 

@@ -262,7 +262,7 @@ public class IllnessTests : EngineTest {
 
 	[Fact]
 	public void AContagiousPatientInfectsItsNeighbour() {
-		var s = Hospital(Def.HealingCenterType.DoctorsOffice, "docoffice", 2, p => { });
+		var s = Hospital(Def.HealingCenterType.DoctorsOffice, "doctorsoffice", 2, p => { });
 		Patient neighbour = Admit(s, "headache", s.Beds[1]);
 		Patient infected = null;
 		Patient.PatientActionHandler caught = patient => infected = patient;

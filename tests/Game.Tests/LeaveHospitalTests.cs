@@ -8,7 +8,7 @@ public class LeaveHospitalTests : EngineTest {
 	static PopupUIController Hospital(out QuitToWorldButton quit) {
 		PopupUIController popup = null;
 		QuitToWorldButton q = null;
-		HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "docoffice", p => {
+		HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "doctorsoffice", p => {
 			popup = FirstScene.Popup((name, parent) => p.Add(name, parent));
 			q = p.Add("Button-Quit", p.UI).AddComponent<QuitToWorldButton>();
 			p.Add("AndroidInputManager").AddComponent<AndroidInputManager>();

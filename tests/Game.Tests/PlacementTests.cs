@@ -10,7 +10,7 @@ public class PlacementTests : EngineTest {
 	static HospitalScene.Parts Hospital(out PlacementButton button, out PlacementUI ui) {
 		PlacementButton b = null;
 		PlacementUI u = null;
-		HospitalScene.Parts s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "docoffice", p => {
+		HospitalScene.Parts s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "doctorsoffice", p => {
 			p.AddHook("chair-3", "", -20f, -60f, Def.PhysicalObjectType.Chair);
 			foreach (Hook hook in p.Hooks) {
 				GameObject marker = p.Add("activator", hook.gameObject);
@@ -44,7 +44,7 @@ public class PlacementTests : EngineTest {
 	}
 
 	static string Layout() {
-		return DataManager.instance.GetData("scene-docoffice");
+		return DataManager.instance.GetData("scene-doctorsoffice");
 	}
 
 	[Fact]

@@ -19,7 +19,7 @@ public class TreatmentTests : EngineTest {
 
 	[Fact]
 	public void APatientIsAdmittedDiagnosedPrescribedCuredDischargedAndTheBedCleaned() {
-		var s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "docoffice");
+		var s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "doctorsoffice");
 		var gm = GameManager.instance;
 		Chair chair = Seat(s, "collegestudent");
 		Patient patient = chair.Patient;

@@ -72,7 +72,7 @@ public class WorldMapTests : EngineTest {
 		map.SendMessage("OnLocationPlay");
 		EngineLoop.Step();
 		Assert.Equal("loading-world-out", Application.loadedLevelName);
-		Assert.Equal("docoffice", LoadLevelChainer.instance.NextLevel);
+		Assert.Equal("doctorsoffice", LoadLevelChainer.instance.NextLevel);
 		Assert.Null(GameManager.instance.SelectedScenario);
 	}
 

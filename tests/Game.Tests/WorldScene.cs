@@ -99,7 +99,7 @@ public static class WorldScene
 		Scenarios.tutorialDoneIndicator = Add<PackedSprite>("Done", s);
 
 		AddLocation(ui, "medicalschool", "medicalschool", Def.HealingCenterType.MedicalSchool, 0, 8);
-		AddLocation(ui, "docoffice", "docoffice", Def.HealingCenterType.DoctorsOffice, 1, 3);
+		AddLocation(ui, "docoffice", "doctorsoffice", Def.HealingCenterType.DoctorsOffice, 1, 3);
 		AddLocation(ui, "localclinic", "localclinic", Def.HealingCenterType.LocalClinic, 5, 1);
 		AddLocation(ui, "muffinshop", "", Def.HealingCenterType.NotApplicable, 0, 6);
 		AddLocation(ui, "graveyard", "graveyard", Def.HealingCenterType.Graveyard, 0, 7);
