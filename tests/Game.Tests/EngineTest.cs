@@ -29,16 +29,20 @@ public abstract class EngineTest : IDisposable {
 		return c;
 	}
 
-	// The engine's reset, and what a new process would not hold: TriggerPatientsDied never unsubscribes (it lives
-	// on the first scene's kept glory object), so the destroyed one's handler is dropped.
+	// The engine's reset, and what a new process would not hold: handlers of static events whose objects are gone
+	// (some never unsubscribe, such as TriggerPatientsDied on the kept glory object or the boot's network popup).
 	static void Reset() {
 		EngineLoop.Reset();
-		FieldInfo f = typeof(Patient).GetField("OnPatientDied", BindingFlags.NonPublic | BindingFlags.Static);
-		Delegate died = (Delegate)f.GetValue(null);
-		if (died != null)
-			foreach (Delegate d in died.GetInvocationList())
-				if (d.Target is TriggerPatientsDied) died = Delegate.Remove(died, d);
-		f.SetValue(null, died);
+		foreach (Assembly assembly in new[] { typeof(GameManager).Assembly, typeof(IABAndroidManager).Assembly })
+			foreach (Type type in assembly.GetTypes())
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
+					if (type.ContainsGenericParameters || !typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+					Delegate handlers = (Delegate)f.GetValue(null);
+					if (handlers == null) continue;
+					foreach (Delegate d in handlers.GetInvocationList())
+						if (d.Target is UnityEngine.Object) handlers = Delegate.Remove(handlers, d);
+					f.SetValue(null, handlers);
+				}
 	}
 
 	public virtual void Dispose() {

@@ -262,7 +262,7 @@ public static class HospitalScene
 			bed.shockPatientSprite = Make("ShockSprite", bed.gameObject, 0f, 0f).AddComponent<PackedSprite>();
 			bed.gameObject.AddComponent<CardiacArrestController>().flatLineAudioSource = bed.gameObject.AddComponent<AudioSource>();
 		});
-		Item<DiagnosisMachine>("xray", "DiagnosisMachine", InteractableObject.Target.Doctor);
+		Item<DiagnosisMachine>("xray", "DiagnosisMachine", InteractableObject.Target.SelfThenDoctor);	// a tap recharges it first
 		Item<DefibrillatorMachine>("defibrillator", "Untagged", InteractableObject.Target.Doctor);
 		Item<Computer>("computer", "Computer", InteractableObject.Target.Doctor);
 		Item<Sink>("sink", "Sink", InteractableObject.Target.DoctorAndNurse);

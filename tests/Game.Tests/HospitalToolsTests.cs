@@ -157,9 +157,9 @@ public class HospitalToolsTests : EngineTest {
 	}
 
 	[Fact]
-	public void ACheckupToolChosenInThePanelIsSpentAtTheNextCheckup() {
+	public void ACheckupToolChosenInThePanelIsSpentAtTheNextCheckupAndTheLastOneGivesBackTheStethoscope() {
 		HospitalScene.Parts s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "doctorsoffice");
-		VirtualGoodsFramework.VirtualGood otoscope = Owned("otoscope", 2);
+		VirtualGoodsFramework.VirtualGood otoscope = Owned("otoscope", 1);
 		ButtonPowerupPanelController button;
 		ButtonToolSelector tool = ToolPanel(Def.ToolSelectionType.Checkup, "otoscope", out button);
 		button.transform.parent = s.UI.transform;	// the doctor tells the UI (tag "UI") which tool it used
@@ -178,8 +178,9 @@ public class HospitalToolsTests : EngineTest {
 		int points = s.Hospital.Points;
 		bed.SendMessage("Interaction");	// the doctor walks over for the check-up
 		Assert.True(EngineLoop.RunUntil(() => patient.State == Patient.StateEnum.CheckedOn, 20f));
-		Assert.Equal(1, otoscope.quantity);
-		Assert.Equal("1", button.button.Text);
+		Assert.Equal(0, otoscope.quantity);	// the last one: the label empties and the doctor is back to the stethoscope
+		Assert.Equal("", button.button.Text);
+		Assert.Equal(Def.CheckupTool.stethoscope, s.Doctor.CheckupTool);
 		Assert.True(s.Hospital.Points >= points + 10);	// the tool's own points come on top
 		Assert.Equal(1, StatisticsManager.instance.statistics[9]);	// check-up tools used
 	}

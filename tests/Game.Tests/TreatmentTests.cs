@@ -45,7 +45,11 @@ public class TreatmentTests : EngineTest {
 		Tap(bed);	// the doctor walks over for the check-up and pockets an x-ray order
 		Until(() => patient.State == Patient.StateEnum.CheckedOn, 20f);
 		Until(() => s.Doctor.QueueCount == 0, 5f);
-		Tap(xray);	// hands the order in; the machine diagnoses it
+		xray.CurrentCharges = 0;	// used up: the tap buys its 3 bars back, 5 coins each
+		int purse = gm.Currency;
+		Tap(xray);	// recharges it and hands the order in; the machine diagnoses it
+		Assert.Equal(purse - 15, gm.Currency);
+		Assert.Equal(3, xray.CurrentCharges);
 		Until(() => xray.HasPreparedPrescriptions, 20f);
 		Tap(xray);	// picks up the prescription
 		Until(() => s.Doctor.HasPrescriptions, 10f);

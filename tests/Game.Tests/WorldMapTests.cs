@@ -90,10 +90,10 @@ public class WorldMapTests : EngineTest {
 	}
 
 	[Fact]
-	public void AHospitalOfferShortOfMuffinsBuysMuffinsWhichBillingLeavesUnpaid() {
+	public void AHospitalOfferShortOfMuffinsBuysMuffinsWhichBillingLeavesUnpaidAndBuysTheHospitalOncePaid() {
 		WorldScene.Build(1);
 		Muffins.Spend(7);
-		WorldScene.AddInitializer();
+		WorldInitializer offer = WorldScene.AddInitializer();
 		EngineLoop.Run(1.1f);
 		SpriteText message = WorldScene.Popup.messageText;
 		Assert.Equal("You need 2 more muffins to unlock Doctor's Office. Buy muffins now?", message.Text);
@@ -106,6 +106,18 @@ public class WorldMapTests : EngineTest {
 		Assert.Equal(3, Muffins.Amount);
 		WorldScene.Popup.SendMessage("OnDismissPressed");
 		Assert.True(InteractionInputManager.instance.enabled);	// the map answers again
+
+		IABAndroid.AnswerPaid(true);
+		try {
+			VirtualGoodsManager.instance.IsBillingAvailable = true;	// as the boot finds it when billing answers paid
+			offer.PresentHospitalPurchaseModal();
+			WorldScene.Popup.SendMessage("OnYesButtonPressed");
+			EngineLoop.RunFrames(2);
+			Assert.Equal("Thank you! Your purchase was successful.", message.Text);
+			Assert.Equal(1, Good("docoffice").quantity);
+		} finally {
+			IABAndroid.AnswerPaid(false);
+		}
 	}
 
 	[Fact]
