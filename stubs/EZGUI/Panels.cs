@@ -1,7 +1,8 @@
 // Stand-in for the EZ GUI plug-in (Above and Beyond Software), its panels and UI manager (UIPanel,
-// UIPanelManager, UIManager, EZCameraSettings): BringIn makes a panel the current one and shows it (its
-// object active again; the one before goes on a history that MoveBack returns to), Dismiss leaves no current panel. UIManager holds its UI
-// cameras; no pointer ever hits the UI here.
+// UIPanelManager, UIManager, EZCameraSettings): BringIn makes a panel the current one and shows it whole (it and its
+// children active); the one it replaces is put away (it and its children inactive) and goes on a history that MoveBack
+// returns to, showing that one whole the same way; Dismiss puts the current panel away and leaves none. UIManager holds
+// its UI cameras; no pointer ever hits the UI here.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -25,28 +26,36 @@ public class UIPanelManager : MonoBehaviour
 	public void BringIn(UIPanel panel, MENU_DIRECTION dir)
 	{
 		if (current != null && current != panel) history.Add(current);
-		current = panel;
-		if (panel != null) panel.gameObject.active = true;
+		Show(panel);
 	}
 
-	// the child panel with this index
+	// the panel put away (with its children) for this one, shown with its children
+	void Show(UIPanel panel)
+	{
+		if (current != null && current != panel) current.gameObject.SetActiveRecursively(false);
+		current = panel;
+		if (panel != null) panel.gameObject.SetActiveRecursively(true);
+	}
+
+	// the child panel with this index, shown or put away
 	public void BringIn(int panelIndex)
 	{
-		foreach (UIPanel p in GetComponentsInChildren<UIPanel>()) {
+		foreach (UIPanel p in gameObject.GetComponentsInChildren<UIPanel>(true)) {
 			if (p.index == panelIndex) { BringIn(p); return; }
 		}
 	}
 
 	public void Dismiss(MENU_DIRECTION dir)
 	{
-		current = null;
+		Show(null);
 	}
 
 	public void MoveBack()
 	{
-		if (history.Count == 0) { current = null; return; }
-		current = history[history.Count - 1];
+		if (history.Count == 0) { Show(null); return; }
+		UIPanel back = history[history.Count - 1];
 		history.RemoveAt(history.Count - 1);
+		Show(back);
 	}
 }
 

@@ -57,6 +57,11 @@ public class ShopTests : EngineTest {
 		Assert.Equal("600", Saved("robot-nurse"));
 		Assert.Equal("600", Saved("robot-wr"));
 		Assert.Equal("4,600", Saved("doctor-queue"));
+
+		// Next turns the power-ups page (16 slots hold all its goods, so the second page is empty)
+		WorldScene.Catalogue.catologueUIController.SendMessage("OnNextPage");
+		Assert.False(WorldScene.Catalogue.powerupsItemPanel.GetComponent<CatologueCategory>().prevPageButton.IsHidden());
+		Assert.Null(Item("buff-xp"));
 	}
 
 	[Fact]

@@ -33,6 +33,11 @@ public class WorldMapTests : EngineTest {
 		Assert.True(bubble.buttonCatologue.gameObject.active);
 		Assert.True(bubble.buttonMuffins.gameObject.active);
 		Assert.Equal(UIButton.CONTROL_STATE.DISABLED, bubble.buttonMuffins.controlState);	// billing unsupported
+
+		map.SendMessage("OnLocationClose");
+		Assert.True(WorldScene.Tap("medicalschool"));
+		Assert.True(bubble.buttonPlay.gameObject.active);	// the shop hid it; the bubble is shown again whole
+		Assert.False(bubble.buttonCatologue.gameObject.active);
 	}
 
 	[Fact]
