@@ -114,7 +114,7 @@ public class DiagnosisMachine : Machine
     }
     
     /// <summary>
-    /// Counts any non-null slot, including one of type Empty.
+    /// Counts any non-null slot, including one of type Unspecified.
     /// </summary>
     public virtual bool HasOrders
     {

@@ -16,7 +16,7 @@ public class ExitSign : MonoBehaviour
     public void Pulsate()
     {
         // With no HospitalManager the sign always pulses. Otherwise it pulses only when the mode
-        // is Always.
+        // is Full.
         if( hm == null || ( hm != null && hm.objectPulsateMode == HospitalManager.PulsateMode.Full ) )
         {
             pulser.Pulsate();

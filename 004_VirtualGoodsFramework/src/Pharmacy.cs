@@ -111,7 +111,7 @@ public class Pharmacy : Machine
 			preparedCures.Remove(itemToRemove);
 		}
 		
-		// Pulsing stops only when no real cure is left, since null or Nothing entries may remain.
+		// Pulsing stops only when no real cure is left, since null or Unspecified entries may remain.
 		bool stopPulsate = true;
 		foreach (PocketableItem preparedCure in preparedCures)
 		{

@@ -154,7 +154,7 @@ public abstract class PhysicalObject : MonoBehaviour
 	
 	public void Pulsate()
 	{
-		// Without a manager the object always pulses; otherwise it pulses only in the All mode.
+		// Without a manager the object always pulses; otherwise it pulses only in the Full mode.
 		// PulsateForce ignores the mode.
 		if(hm == null || (hm != null && hm.objectPulsateMode == HospitalManager.PulsateMode.Full))
 		{
