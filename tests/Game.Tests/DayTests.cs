@@ -42,10 +42,8 @@ public class DayTests : EngineTest {
 
 	[Fact]
 	public void TheDayEndsShowsItsScoreAndGoesOnToTheNextDayOrTheWorldMap() {
-		var s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "docoffice", p => {
-			p.WaitingRoomPrefab.GetComponent<DayManager>().secondsPerDay = 20;
-			StatisticsManager.instance.statistics[StatisticsManager.highestDocOfficeDayScore] = 900;
-		});
+		var s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "docoffice",
+			p => p.WaitingRoomPrefab.GetComponent<DayManager>().secondsPerDay = 20);
 		Assert.True(EngineLoop.RunUntil(() => s.Day.DayIsOver, 40f));
 		s.Hospital.AwardPoints(350);
 		int coins = GameManager.instance.Currency;
@@ -58,7 +56,6 @@ public class DayTests : EngineTest {
 		int points = s.Hospital.Points;
 		Assert.Equal("Day Over", ui.titleText.Text);
 		Assert.Equal(points.ToString(), ui.pointsText.Text);
-		Assert.Equal("900", ui.bestPointsText.Text);
 		Assert.Equal((points / 100).ToString(), ui.coinRewardText.Text);
 		Assert.Equal(coins + points / 100, GameManager.instance.Currency);	// the day's gold bonus
 		Assert.Equal("No patients were discharged today. Tomorrow will be better.", ui.resultText.Text);
@@ -73,5 +70,23 @@ public class DayTests : EngineTest {
 		Assert.Equal("world", LoadLevelChainer.instance.NextLevel);
 		EngineLoop.Step();
 		Assert.Equal("loading-world-in", Application.loadedLevelName);
+	}
+
+	// The best day scores are statistics 13..17 (MedSchool, DocOffice, LocalClinic, Metro, Research).
+	[Fact]
+	public void EachHealingCentresEndOfDayShowsItsOwnBestDayScore() {
+		Def.HealingCenterType[] types = { Def.HealingCenterType.MedicalSchool, Def.HealingCenterType.DoctorsOffice,
+			Def.HealingCenterType.LocalClinic, Def.HealingCenterType.MetroHospital, Def.HealingCenterType.ResearchCenter };
+		HospitalScene.Managers();
+		for (int i = 0; i < types.Length; i++)
+			StatisticsManager.instance.statistics[StatisticsManager.highestMedSchoolDayScore + i] = 1300 + 100 * i;
+		for (int i = 0; i < types.Length; i++) {
+			Application.LoadLevel(types[i].ToString().ToLower());
+			EngineLoop.Step();
+			var s = HospitalScene.Build(types[i], types[i].ToString().ToLower());
+			s.Day.RemaingSeconds = 1;
+			EngineLoop.Run(2.5f);
+			Assert.Equal((1300 + 100 * i).ToString(), s.EndOfDay.bestPointsText.Text);
+		}
 	}
 }

@@ -4,16 +4,11 @@ using Xunit;
 public class LocalizationTests : EngineTest {
 
 	[Fact]
-	public void IntEnumAndStringKeysGiveTheFilesTextAndAKeyTheFileLacksGivesItsName() {
+	public void ATagAndAStringKeyGiveTheFilesTextAndAKeyTheFileLacksGivesItsName() {
 		LocalizationManager lm = Add<LocalizationManager>("Localization");
-		Assert.Equal("Contacting the store...", lm.Get(597));
 		Assert.Equal("Contacting the store...", lm.Get(LocalizedTags.Text.T_UI_PURCHASE_IN_PROGRESS));
 		Assert.Equal("Day Over", lm.Get("ui.EndOfDay.title"));
-
 		Assert.Equal("T_ASGN_CRAZYGUY_4", lm.Get(LocalizedTags.Text.T_ASGN_CRAZYGUY_4));
-		Assert.Equal("T_ASGN_CRAZYGUY_4", lm.Get(556));
-		Assert.Equal("99999", lm.Get(99999));
-		Assert.Equal("ui.EndOfDay.nothing", lm.Get("ui.EndOfDay.nothing"));
 	}
 
 	[Fact]
