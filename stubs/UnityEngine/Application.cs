@@ -13,13 +13,11 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static bool isPlaying = true;
 		public static int targetFrameRate = -1;
-		public static bool runInBackground;
 		public static string lastOpenedURL;
 
-		// The build's level list (index = position); a name not in it is added when first loaded.
-		public static readonly List<string> levels = new List<string>();
+		// The build's level list (index = position, sent with OnLevelWasLoaded); a level is added when first loaded.
+		static readonly List<string> levels = new List<string>();
 		public static string loadedLevelName { get; private set; }
-		public static int loadedLevel { get; private set; }
 		// Raised when a level load is asked (level name).
 		public static event Action<string> OnLevelLoadRequested;
 		// Raised when the load takes effect at the end of the frame: old objects are gone (unless additive), before
@@ -35,18 +33,15 @@ namespace UnityEngine
 		public static string persistentDataPath { get { return folder; } }
 		public static string dataPath { get { return folder + "/Data"; } }
 
-		public static void LoadLevel(string name) { Request(name, -1, false); }
-		public static void LoadLevelAdditive(string name) { Request(name, -1, true); }
-		public static AsyncOperation LoadLevelAsync(string name) { return Request(name, -1, false); }
-		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Request(name, -1, true); }
+		public static void LoadLevel(string name) { Request(name, false); }
+		public static void LoadLevelAdditive(string name) { Request(name, true); }
+		public static AsyncOperation LoadLevelAsync(string name) { return Request(name, false); }
+		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Request(name, true); }
 
-		static AsyncOperation Request(string name, int index, bool additive)
+		static AsyncOperation Request(string name, bool additive)
 		{
-			if (name == null) name = index >= 0 && index < levels.Count ? levels[index] : "Level" + index;
-			else {
-				index = levels.IndexOf(name);
-				if (index < 0) { levels.Add(name); index = levels.Count - 1; }
-			}
+			int index = levels.IndexOf(name);
+			if (index < 0) { levels.Add(name); index = levels.Count - 1; }
 			Load load = new Load { name = name, index = index, additive = additive, op = new AsyncOperation() };
 			pending.Add(load);
 			Debug.Log("Application: loading level " + name + (additive ? " (additive)" : ""));
@@ -63,7 +58,6 @@ namespace UnityEngine
 					foreach (GameObject go in EngineLoop.objects.ToArray())
 						if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad && !go.prefab) EngineLoop.DestroyNow(go);	// prefabs are assets
 					loadedLevelName = load.name;
-					loadedLevel = load.index;
 				}
 				Action<string, bool> h = OnLevelLoaded;
 				if (h != null) h(load.name, load.additive);
@@ -89,14 +83,13 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			isEditor = isWebPlayer = runInBackground = false;
+			isEditor = isWebPlayer = false;
 			platform = RuntimePlatform.Android;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			isPlaying = true;
 			targetFrameRate = -1;
 			lastOpenedURL = null;
 			loadedLevelName = "";
-			loadedLevel = 0;
 			pending.Clear();
 			OnLevelLoadRequested = null;
 			OnLevelLoaded = null;

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static float DeltaTime = 1f / 30f;
 		// Tests may set this: exceptions from game messages/coroutines are then rethrown instead of only logged.
 		public static bool ThrowExceptions;
-		public static Exception LastException;
 		public static bool Quitting { get; internal set; }
 		public static bool InFrame { get; private set; }
 
@@ -136,7 +135,6 @@ namespace UnityEngine
 			Debug.isDebugBuild = false;
 			Random.seed = 1;
 			Quitting = false;
-			LastException = null;
 		}
 		static void ClearQueues()
 		{
@@ -149,7 +147,6 @@ namespace UnityEngine
 		internal static void Report(Exception e)
 		{
 			while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-			LastException = e;
 			Debug.LogException(e);
 			if (ThrowExceptions) ExceptionDispatchInfo.Capture(e).Throw();
 		}

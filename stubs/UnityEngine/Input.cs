@@ -1,6 +1,6 @@
 // Stands in for UnityEngine.Input. The start and the tests set the state with the stand-in's own setters
-// (SetTouches, SetKeyDown); "Down" states and touches last one frame.
-using System;
+// (SetTouches, SetKeyDown); key presses and touches last one frame. There is no mouse (never pressed, at 0,0) and
+// every axis is 0.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,42 +8,31 @@ namespace UnityEngine
 	public static class Input
 	{
 		static Touch[] m_touches = new Touch[0];
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), tapped = new HashSet<KeyCode>();
-		static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 
-		public static Vector3 mousePosition { get; private set; }
-		public static Vector3 acceleration { get; set; }
+		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static Touch[] touches { get { return (Touch[])m_touches.Clone(); } }
 		public static int touchCount { get { return m_touches.Length; } }
-		public static bool GetMouseButton(int button) { return mouseHeld[button]; }
-		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
-		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
-		public static bool GetKey(KeyCode key) { return held.Contains(key) || tapped.Contains(key); }
+		public static bool GetMouseButton(int button) { return false; }
+		public static bool GetMouseButtonDown(int button) { return false; }
+		public static bool GetMouseButtonUp(int button) { return false; }
+		public static bool GetKey(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool anyKey { get { return held.Count > 0 || tapped.Count > 0 || mouseHeld[0] || mouseHeld[1] || mouseHeld[2]; } }
-		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
+		public static bool anyKey { get { return down.Count > 0; } }
+		public static float GetAxis(string axisName) { return 0f; }
 
 		// --- the stand-in's setters ---
 		// Touches seen during the next frame only.
 		public static void SetTouches(params Touch[] touches) { m_touches = touches ?? new Touch[0]; }
 		// A key pressed and released within the next frame.
-		public static void SetKeyDown(KeyCode key) { down.Add(key); tapped.Add(key); }
+		public static void SetKeyDown(KeyCode key) { down.Add(key); }
 
 		internal static void EndFrame()
 		{
 			m_touches = new Touch[0];
-			down.Clear(); tapped.Clear();
-			for (int i = 0; i < 3; i++) mouseDown[i] = mouseUp[i] = false;
+			down.Clear();
 		}
-		internal static void Reset()
-		{
-			m_touches = new Touch[0];
-			held.Clear(); down.Clear(); tapped.Clear(); axes.Clear();
-			for (int i = 0; i < 3; i++) mouseHeld[i] = mouseDown[i] = mouseUp[i] = false;
-			mousePosition = Vector3.zero;
-			acceleration = Vector3.zero;
-		}
+		internal static void Reset() { EndFrame(); }
 	}
 
 	public struct Touch

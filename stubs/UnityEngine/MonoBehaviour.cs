@@ -77,8 +77,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation { get; set; }
-		public AsyncOperation() { allowSceneActivation = true; }
 		public override bool keepWaiting { get { return !isDone; } }
 	}
 }

@@ -1,4 +1,4 @@
-// Stands in for Unity's Vector2, Vector3 and Vector4 (real arithmetic).
+// Stands in for Unity's Vector2 and Vector3 (real arithmetic).
 using System;
 namespace UnityEngine
 {
@@ -83,11 +83,5 @@ namespace UnityEngine
 		}
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
 		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
-	}
-
-	public struct Vector4
-	{
-		public float x, y, z, w;
-		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
 }

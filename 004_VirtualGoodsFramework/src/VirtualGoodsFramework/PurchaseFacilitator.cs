@@ -11,8 +11,6 @@ namespace VirtualGoodsFramework
 	public abstract class PurchaseFacilitator {
 
 		public class ProductData {
-			public string productId;
-			public string price;
 		}
 
 		public delegate void PurchaseHandler(string productId, string message);
