@@ -13,14 +13,15 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static bool isPlaying = true;
 		public static int targetFrameRate = -1;
+		// Stand-in's own: the last address OpenURL was given.
 		public static string lastOpenedURL;
 
 		// The build's level list (index = position, sent with OnLevelWasLoaded); a level is added when first loaded.
 		static readonly List<string> levels = new List<string>();
 		public static string loadedLevelName { get; private set; }
-		// Raised when a level load is asked (level name).
+		// Stand-in's own: raised when a level load is asked (level name).
 		public static event Action<string> OnLevelLoadRequested;
-		// Raised when the load takes effect at the end of the frame: old objects are gone (unless additive), before
+		// Stand-in's own: raised when the load takes effect at the end of the frame: old objects are gone (unless additive), before
 		// OnLevelWasLoaded is sent; the start and the tests build the level's objects here (level name, additive).
 		public static event Action<string, bool> OnLevelLoaded;
 
@@ -28,6 +29,7 @@ namespace UnityEngine
 		static readonly List<Load> pending = new List<Load>();
 
 		// The device's data folder: persistentDataPath, and dataPath = folder + "/Data". PlayerPrefs live here.
+		// Stand-in setter: SetDataFolder.
 		static string folder = Path.Combine(Path.GetTempPath(), "unity-standin-data");
 		public static void SetDataFolder(string path) { folder = Path.GetFullPath(path).TrimEnd('/'); }
 		public static string persistentDataPath { get { return folder; } }

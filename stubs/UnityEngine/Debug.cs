@@ -7,7 +7,7 @@ namespace UnityEngine
 	{
 		// A release player unless a test says otherwise.
 		public static bool isDebugBuild;
-		// Raised for every line (level "Log", "Warning", "Error" or "Exception", message); tests may watch it.
+		// Stand-in's own: raised for every line (level "Log", "Warning", "Error" or "Exception", message); tests may watch it.
 		public static event Action<string, string> OnLog;
 
 		public static void Log(object message) { Write("Log", message); }

@@ -11,8 +11,9 @@ namespace UnityEngine
 	{
 		// Length of one frame in seconds (unscaled).
 		public static float DeltaTime = 1f / 30f;
-		// Tests may set this: exceptions from game messages/coroutines are then rethrown instead of only logged.
+		// Stand-in setter for the tests: exceptions from game messages/coroutines are then rethrown instead of only logged.
 		public static bool ThrowExceptions;
+		// Set once Application.Quit has run; the loop then runs no more frames.
 		public static bool Quitting { get; internal set; }
 		public static bool InFrame { get; private set; }
 

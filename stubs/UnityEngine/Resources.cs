@@ -26,7 +26,7 @@ namespace UnityEngine
 		static string folder;
 		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-		// The Resources folder; by default 004_VirtualGoodsFramework/Resources found upward from the working or program folder.
+		// Stand-in setter: the Resources folder; by default 004_VirtualGoodsFramework/Resources found upward from the working or program folder.
 		public static string Folder {
 			get { return folder ?? (folder = Search(Directory.GetCurrentDirectory()) ?? Search(AppContext.BaseDirectory)); }
 			set { folder = value; cache.Clear(); }
