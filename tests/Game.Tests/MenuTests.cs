@@ -8,23 +8,6 @@ using Xunit;
 // Menu jobs: statistics screen, settings, pause menu, help links, rate prompt, NuGUI menus.
 public class MenuTests : EngineTest {
 
-	// The managers of the first scene (as FirstScene.Build holds them), kept across level loads, with the
-	// boot's steps that fill them: the catalogue (step 9) and the progress, which StatisticsManager recalls (step 7).
-	internal static GameObject Managers() {
-		GameObject go = new GameObject("Managers");
-		go.active = false;
-		go.AddComponent<DontDestroy>();
-		go.AddComponent<DataManager>().numPlayerMechanicsKeys = 32;
-		go.AddComponent<PrefabManager>();
-		go.AddComponent<LoadLevelChainer>();
-		go.AddComponent<GameManager>().whenToInitialize = GameManager.When.Manual;
-		go.AddComponent<StatisticsManager>().statistics = new int[StatisticsManager.NUM_STATISTICS + 1];
-		go.active = true;
-		VirtualGoodsManager.instance.LoadFromLocal();
-		DataManager.instance.LoadProgress();
-		return go;
-	}
-
 	internal static Camera NewCamera(string name, string tag) {
 		GameObject go = new GameObject(name);
 		go.tag = tag;
@@ -39,11 +22,11 @@ public class MenuTests : EngineTest {
 
 	[Fact]
 	public void StatisticsScreenShowsTheSavedStatistics() {
-		Managers();
+		WorldScene.Boot();
 		GameManager.instance.AwardCurrency(100, 0.5f);	// a patient discharged in a good mood: 150 coins
 		Application.Quit();
 		Restart();
-		Managers();
+		WorldScene.Boot();
 
 		// the row prefab, from the bundle's preload list
 		GameObject row = new GameObject("statistic");
@@ -147,7 +130,7 @@ public class MenuTests : EngineTest {
 		Action<string, string> watch = (level, text) => { if (text.StartsWith("EtceteraAndroid: ask for review")) asked.Add(text); };
 		Debug.OnLog += watch;
 		try {
-			Managers();
+			WorldScene.Boot();
 			for (int visit = 0; visit < 2; visit++) {
 				Application.LoadLevel("world");
 				EngineLoop.Step();

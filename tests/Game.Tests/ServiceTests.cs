@@ -10,7 +10,7 @@ public class ServiceTests : EngineTest {
 
 	[Fact]
 	public void PlayHavenRewardsGiveTheirGoods() {
-		MenuTests.Managers();
+		WorldScene.Boot();
 		GameManager gm = GameManager.instance;
 		int muffins = gm.Muffins, coins = gm.Currency, stars = gm.Stars;
 		HandlePlayHavenReward handler = Add<HandlePlayHavenReward>("PlayHaven");
@@ -24,7 +24,7 @@ public class ServiceTests : EngineTest {
 
 	[Fact]
 	public void APlayHavenMuffinOfferGoesThroughBillingAndEndsUnpaid() {
-		MenuTests.Managers();
+		WorldScene.Boot();
 		int muffins = GameManager.instance.Muffins;
 		Add<HandlePlayHavenPurchaseRequest>("PlayHaven");
 		List<string> calls = new List<string>();
@@ -60,7 +60,7 @@ public class ServiceTests : EngineTest {
 	[Fact]
 	public void DeveloperConsoleAwardsCoinsLoadsTheWorldAndAnswersUnknownCommands() {
 		Debug.isDebugBuild = true;
-		MenuTests.Managers();
+		WorldScene.Boot();
 		MenuTests.NewCamera("Main Camera", "MainCamera").gameObject.AddComponent<InteractionInputManager>();
 		Console console = Add<Console>("Console", c => { c.closeAfterOneCommand = true; c.gameObject.AddComponent<DontDestroy>(); });
 		int coins = GameManager.instance.Currency;
@@ -91,7 +91,7 @@ public class ServiceTests : EngineTest {
 
 	[Fact]
 	public void CloudSaveShipsTheConfiguredAndDataManagerKeysAndRetrievesThem() {
-		MenuTests.Managers();
+		WorldScene.Boot();
 		DataManager.instance.SetInt("hh2-welcomed", 2);
 		PlayerPrefs.SetFloat("volume-music", 0.3f);
 		NetworkSaveManager cloud = Add<NetworkSaveManager>("NetworkSave", n =>
