@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -29,20 +30,23 @@ public abstract class EngineTest : IDisposable {
 		return c;
 	}
 
+	// The static delegate fields of the game and the stand-ins.
+	static readonly FieldInfo[] staticHandlers = new[] { typeof(GameManager).Assembly, typeof(IABAndroidManager).Assembly }
+		.SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters)
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+		.Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)).ToArray();
+
 	// The engine's reset, and what a new process would not hold: handlers of static events whose objects are gone
 	// (some never unsubscribe, such as TriggerPatientsDied on the kept glory object or the boot's network popup).
 	static void Reset() {
 		EngineLoop.Reset();
-		foreach (Assembly assembly in new[] { typeof(GameManager).Assembly, typeof(IABAndroidManager).Assembly })
-			foreach (Type type in assembly.GetTypes())
-				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
-					if (type.ContainsGenericParameters || !typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-					Delegate handlers = (Delegate)f.GetValue(null);
-					if (handlers == null) continue;
-					foreach (Delegate d in handlers.GetInvocationList())
-						if (d.Target is UnityEngine.Object) handlers = Delegate.Remove(handlers, d);
-					f.SetValue(null, handlers);
-				}
+		foreach (FieldInfo f in staticHandlers) {
+			Delegate handlers = (Delegate)f.GetValue(null);
+			if (handlers == null) continue;
+			foreach (Delegate d in handlers.GetInvocationList())
+				if (d.Target is UnityEngine.Object) handlers = Delegate.Remove(handlers, d);
+			f.SetValue(null, handlers);
+		}
 	}
 
 	public virtual void Dispose() {
