@@ -23,7 +23,9 @@ public static class Program
 		SpriteText screen = boot.loadingScreen.loadingText;
 		SpriteText popup = GameObject.FindGameObjectWithTag("UI-Popup").GetComponent<PopupUIController>().messageText;
 		string shown = "", message = "";
+		// frames on the real clock, as the engine runs them: a frame's time passes before the next frame
 		EngineLoop.RunUntil(() => {
+			System.Threading.Thread.Sleep((int)(EngineLoop.DeltaTime * 1000f));
 			if (screen.Text != shown) System.Console.WriteLine("[Screen] " + (shown = screen.Text));
 			if (popup.Text != message) System.Console.WriteLine("[Popup] " + (message = popup.Text));
 			return asked == "world" || message.Length > 0;
