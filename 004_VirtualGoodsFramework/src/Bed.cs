@@ -539,10 +539,9 @@ public class Bed : PhysicalObject {
 		occupant.OnDischargedFromBed(this);
 		
 		if (!Occupant.IsDead) {
-			int moodIncrement = GameManager.instance.AwardCurrency(occupant.currencyAward, occupant.Mood);
-			// Buffs are fractions added to 1; for example 40 coins with a 0.25 buff shows 50. Only
-			// the displayed number is scaled here.
-			moodIncrement = (int)(moodIncrement * (1f + this.Doctor.CoinBuffMultiplier));
+			// Buffs are fractions added to 1; for example 40 coins with a 0.25 buff credits and shows
+			// 50.
+			int moodIncrement = GameManager.instance.AwardCurrency((int)(occupant.currencyAward * (1f + this.Doctor.CoinBuffMultiplier)), occupant.Mood);
 			FloatyFeedback f = 
 				FloatyFeedbackManager.instance.SpawnFeedback(FloatyFeedbackManager.DirectionEnum.Positive, FloatyFeedbackManager.TypeEnum.Currency, gameObject, this.Doctor.gameObject);
 			if ( f != null ) {

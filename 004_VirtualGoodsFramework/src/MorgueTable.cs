@@ -89,10 +89,8 @@ public class MorgueTable : PhysicalObject {
         StopPulsate();
 
         Doctor.instance.SendMessage("ActOnObjectComplete", gameObject);
-        int award = GameManager.instance.AwardCurrency(occupant.currencyAward, 0f);
-        // The coin buff only changes the number shown: with an award of 10 and a 0.5 buff it shows
-        // 15.
-        award = (int)(award * (1 + this.Doctor.CoinBuffMultiplier));
+        // The coin buff scales the coins credited and shown: an award of 10 with a 0.5 buff gives 15.
+        int award = GameManager.instance.AwardCurrency((int)(occupant.currencyAward * (1 + this.Doctor.CoinBuffMultiplier)), 0f);
         FloatyFeedback candidateCurrencyFeedback = FloatyFeedbackManager.instance.SpawnFeedback(FloatyFeedbackManager.DirectionEnum.Positive, FloatyFeedbackManager.TypeEnum.Currency, this.gameObject, this.Doctor.gameObject);
         if (candidateCurrencyFeedback != null) {
             candidateCurrencyFeedback.SetText(award.ToString());

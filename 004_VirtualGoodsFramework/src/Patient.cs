@@ -1272,11 +1272,10 @@ public class Patient : MonoBehaviour {
 		// reward doctor with coin & xp
 		if(isVip) {
 			// coin
-			int coinAwarded = GameManager.instance.AwardCurrency((int)(currencyAward / 2f), Mood);
-			// The mood is passed to GameManager.AwardCurrency, then the result is scaled by the
-			// doctor's coin buff and truncated. Example: currencyAward 30 gives 15, and with a 0.2
-			// buff the shown coin is (int)(15 * 1.2) = 18.
-			coinAwarded = (int)(coinAwarded * (1f + Doctor.CoinBuffMultiplier));
+			// Half the award is scaled by the doctor's coin buff and truncated, then credited with the
+			// mood through GameManager.AwardCurrency. Example: currencyAward 30 gives 15, and with a
+			// 0.2 buff and no mood the credited and shown coin is (int)(15 * 1.2) = 18.
+			int coinAwarded = GameManager.instance.AwardCurrency((int)(currencyAward / 2f * (1f + Doctor.CoinBuffMultiplier)), Mood);
 			FloatyFeedback coinFeedback = FloatyFeedbackManager.instance.SpawnFeedback(
 				FloatyFeedbackManager.DirectionEnum.Positive, 
 				FloatyFeedbackManager.TypeEnum.Currency,
@@ -1361,8 +1360,7 @@ public class Patient : MonoBehaviour {
 			// reward doctor with coin & xp if this is a VIP
 			if(isVip) {
 				// coin
-				int coinAwarded = GameManager.instance.AwardCurrency((int)(currencyAward / 2f), Mood);
-				coinAwarded = (int)(coinAwarded * (1f + Doctor.CoinBuffMultiplier));
+				int coinAwarded = GameManager.instance.AwardCurrency((int)(currencyAward / 2f * (1f + Doctor.CoinBuffMultiplier)), Mood);
 				FloatyFeedback coinFeedback = FloatyFeedbackManager.instance.SpawnFeedback(
 					FloatyFeedbackManager.DirectionEnum.Positive, 
 					FloatyFeedbackManager.TypeEnum.Currency,

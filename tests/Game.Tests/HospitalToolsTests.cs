@@ -88,6 +88,32 @@ public class HospitalToolsTests : EngineTest {
 	}
 
 	[Fact]
+	public void ARunningCoinBoostAddsTheBoostedCoinsThatTheDischargesFloatyShows() {
+		var s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "doctorsoffice", p => {
+			DataManager.instance.Player.SetMechanicsData("buff-coin", 600);	// "More coins for 10 minutes"
+			DoctorBuffEnabler buff = p.Doctor.gameObject.AddComponent<DoctorBuffEnabler>();
+			buff.type = DoctorBuffEnabler.BuffType.Coin;
+			buff.persistenceKey = "buff-coin";
+			buff.buffMultiplier = 0.5f;
+		});
+		Assert.True(EngineLoop.RunUntil(() => s.Day.TotalSeconds > 0, 10f));
+		Bed bed = s.Beds[0];
+		s.WaitingRoom.SpawnPatient("collegestudent", s.Chairs[0]);
+		Patient patient = s.Chairs[0].Patient;
+		s.Chairs[0].SendMessage("Interaction");
+		bed.SendMessage("Interaction");
+		patient.Mood = 0f;
+		int coins = GameManager.instance.Currency;
+
+		bed.OnPatientDischarged();
+		int boosted = (int)(patient.currencyAward * 1.5f);
+		Assert.Equal(coins + boosted, GameManager.instance.Currency);
+		FloatyFeedback floaty = UnityEngine.Object.FindObjectsOfType(typeof(FloatyFeedback)).Cast<FloatyFeedback>()
+			.Single(f => f.name == "Coins+(Clone)" && f.spriteText.Text != "");	// the pool's others show nothing
+		Assert.Equal(boosted.ToString(), floaty.spriteText.Text);
+	}
+
+	[Fact]
 	public void APowerUpChosenFromThePanelSpeedsTheDoctorForItsTimeAndSpendsOne() {
 		HospitalScene.Managers();
 		VirtualGoodsFramework.VirtualGood shoes = Owned("shoes", 2);
