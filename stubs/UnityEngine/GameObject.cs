@@ -204,10 +204,15 @@ namespace UnityEngine
 			}
 			return null;
 		}
+		// The most recently made of the active objects with the tag: a scene woken beside a loading scene (loaded
+		// additively, before the loading root goes) finds its own objects, not the loading scene's.
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
-			foreach (GameObject go in EngineLoop.objects) if (!go.destroyed && go.m_active && go.tag == tag) return go;
+			for (int i = EngineLoop.objects.Count - 1; i >= 0; i--) {
+				GameObject go = EngineLoop.objects[i];
+				if (!go.destroyed && go.m_active && go.tag == tag) return go;
+			}
 			return null;
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag)

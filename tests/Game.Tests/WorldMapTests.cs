@@ -95,6 +95,19 @@ public class WorldMapTests : EngineTest {
 	}
 
 	[Fact]
+	public void AMapWokenWithTheWorldsLoadBesideTheLoadingSceneOffersTheHospitalInItsOwnPopup() {
+		Application.OnLevelLoaded += (name, additive) => {
+			if (name != "world") return;
+			DataManager.instance.SetData(WelcomeUI.PREFS_WELCOME_KEY, "-1");	// past the welcome tour
+			WorldScene.BuildMap();
+			WorldScene.AddInitializer();
+		};
+		WorldScene.Boot();
+		EngineLoop.Run(1.1f);
+		Assert.Equal("Unlock Doctor's Office for 5 muffins?", WorldScene.Popup.messageText.Text);
+	}
+
+	[Fact]
 	public void AHospitalOfferShortOfMuffinsBuysMuffinsWhichBillingLeavesUnpaidAndBuysTheHospitalOncePaid() {
 		WorldScene.Build(1);
 		Muffins.Spend(7);

@@ -1,5 +1,6 @@
 // Plays the part of the world map scene ("world") for the tests, as host/FirstScene does for the first scene:
-// Boot() leaves the managers as the boot does, Build() adds the map's objects with the fields the scene sets.
+// Boot() leaves the managers as the boot does, BuildMap() adds the map's objects with the fields the scene sets
+// (Build() does both in turn).
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -35,14 +36,21 @@ public static class WorldScene
 		dm.SetData(WelcomeUI.PREFS_WELCOME_KEY, "-1");
 	}
 
-	// The world map: camera with the input manager, popup, map UI with its locations, panels and scenario
-	// selection, and the catalogue with the purchase handlers.
+	// The world map after the boot.
 	public static WorldMapUIController Build(int level)
 	{
 		Boot(level);
+		return BuildMap();
+	}
+
+	// The world map: camera with the input manager, popup, map UI with its locations, panels and scenario
+	// selection, and the catalogue with the purchase handlers.
+	public static WorldMapUIController BuildMap()
+	{
 		GameObject cam = Make("Main Camera", null);
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
+		cam.AddComponent<AudioListener>();
 		cam.AddComponent<InteractionInputManager>();
 
 		Popup = FirstScene.Popup(Make);
