@@ -96,11 +96,10 @@ public class HospitalToolsTests : EngineTest {
 			buff.persistenceKey = "buff-coin";
 			buff.buffMultiplier = 0.5f;
 		});
-		Assert.True(EngineLoop.RunUntil(() => s.Day.TotalSeconds > 0, 10f));
+		Chair chair = TreatmentTests.Seat(s, "collegestudent");
+		Patient patient = chair.Patient;
 		Bed bed = s.Beds[0];
-		s.WaitingRoom.SpawnPatient("collegestudent", s.Chairs[0]);
-		Patient patient = s.Chairs[0].Patient;
-		s.Chairs[0].SendMessage("Interaction");
+		chair.SendMessage("Interaction");
 		bed.SendMessage("Interaction");
 		patient.Mood = 0f;
 		int coins = GameManager.instance.Currency;

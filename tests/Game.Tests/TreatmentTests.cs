@@ -10,7 +10,7 @@ public class TreatmentTests : EngineTest {
 	static void Until(System.Func<bool> condition, float seconds) { Assert.True(EngineLoop.RunUntil(condition, seconds)); }
 
 	// Waits for the day's clock (the patients are validated by then), then seats one in the first empty chair.
-	static Chair Seat(HospitalScene.Parts s, string id) {
+	internal static Chair Seat(HospitalScene.Parts s, string id) {
 		Until(() => s.Day.TotalSeconds > 0, 10f);
 		Chair chair = s.Chairs.First(c => !c.HasPatient);
 		s.WaitingRoom.SpawnPatient(id, chair);
