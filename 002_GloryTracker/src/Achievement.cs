@@ -299,7 +299,7 @@ public class AchievementTiered : Glory
 			
 			if(valueCount >= tier.target)
 			{
-				if(((gloryData.tierAwarded >> i) & 1) == 0) 
+				if(((gloryData.tierAwarded >> Array.IndexOf(achievements, tier)) & 1) == 0) 
 				{
 					for(int j = 0; j < achievements.Length; j++)
 					{
