@@ -202,7 +202,8 @@ public abstract class Glory : MonoBehaviour, Persistable
 
 		if(audioClip != null)
 		{
-			AudioSource.PlayClipAtPoint(audioClip, Camera.current.transform.position);
+			Camera cam = Camera.current != null ? Camera.current : Camera.main;
+			AudioSource.PlayClipAtPoint(audioClip, cam != null ? cam.transform.position : transform.position);
 		}
 		
 		AwardHandler();
