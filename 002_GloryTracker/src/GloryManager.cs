@@ -344,6 +344,7 @@ public class GloryManager : MonoBehaviour
 				case DisplayMode.Custom:
 					if(customListeners != null)
 					{
+						customListeners.RemoveAll(l => l == null);
 						foreach(GameObject listener in customListeners)
 						{
 							listener.SendMessage(OnAchievementAward, glory, SendMessageOptions.DontRequireReceiver);
@@ -421,6 +422,7 @@ public class GloryManager : MonoBehaviour
 				case DisplayMode.Custom:
 					if(customListeners != null)
 					{
+						customListeners.RemoveAll(l => l == null);
 						foreach(GameObject listener in customListeners)
 						{
 							listener.SendMessage(OnLeaderboardAward, glory, SendMessageOptions.DontRequireReceiver);
@@ -486,6 +488,7 @@ public class GloryManager : MonoBehaviour
 				case DisplayMode.Custom:
 					if(customListeners != null)
 					{
+						customListeners.RemoveAll(l => l == null);
 						foreach(GameObject listener in customListeners)
 						{
 							listener.SendMessage(OnHighScoreAward, glory, SendMessageOptions.DontRequireReceiver);
