@@ -135,13 +135,19 @@ public class DataManager : MonoBehaviour {
 
 	/// <summary>
 	/// The profile setter ignores values outside 0 to MAX_SAVEABLE_PROFILES-1, in which case the
-	/// current profile's player data is reloaded.
+	/// current profile's player and progress data are reloaded.
 	/// </summary>
 	public void ActivateProfile(int profile) {
 		game.ActiveProfile = profile;
+		player = new PlayerPersist();
+		player.NumAchievements = numAchievementKeys;
+		player.NumMechanics = numPlayerMechanicsKeys;
 		if (!Unpersister.Read(player, KeyPlayer)) {
 			Debug.LogError("critical error with reading persistance data!");
 		}
+		var tmpState = new StatePersist();
+		tmpState.NumMechanics = numStateMechanicsKeys;
+		state = Unpersister.Read(tmpState, KeyState) ? tmpState : null;
 	}
 
 	public void SavePlayer() {
@@ -160,6 +166,7 @@ public class DataManager : MonoBehaviour {
 		if (state == null) {
 			state = new StatePersist();
 			state.NumMechanics = numStateMechanicsKeys;
+			Unpersister.Read(state, KeyState);
 		}
 		if (!Persister.Write(state, KeyState)) {
 			Debug.LogError("critical error with saving progress persistance data!");
@@ -217,6 +224,7 @@ public class DataManager : MonoBehaviour {
 			if (state == null) {
 				state = new StatePersist();
 				state.NumMechanics = numStateMechanicsKeys;;
+				Unpersister.Read(state, KeyState);
 			}
 			return state; 
 		} 
@@ -526,14 +534,9 @@ public class DataManager : MonoBehaviour {
 				if (secure) {
 					// Validate CRC and data
 					string crc = lines[0];
-					var sb = new System.Text.StringBuilder();
-					// Lines are joined without separators, so line breaks are dropped from the
-					// data before it is checked and returned. This matches the writer only for
-					// single-line data.
-					for (int i = 1; i < lines.Length; i++) {
-						sb.Append(lines[i]);
-					}
-					string data = sb.ToString();
+					// The data is everything after the first line break, exactly as written.
+					string text = System.IO.File.ReadAllText(path);
+					string data = text.Substring(text.IndexOf('\n') + 1);
 					if (CRC32.IsValidData(data, crc)) {
 						return data;
 					} else {
@@ -564,13 +567,10 @@ public class DataManager : MonoBehaviour {
 				if (secure) {
 					// Validate CRC and data
 					string crc = lines[0];
-					var sb = new System.Text.StringBuilder();
-					// Here each line is rejoined with a line ending before the check, and the
+					// Here the text after the checksum line is checked exactly as written, and the
 					// returned array still includes the checksum line at index 0.
-					for (int i = 1; i < lines.Length; i++) {
-						sb.AppendLine(lines[i]);
-					}
-					string data = sb.ToString();
+					string text = System.IO.File.ReadAllText(path);
+					string data = text.Substring(text.IndexOf('\n') + 1);
 					if (CRC32.IsValidData(data, crc)) {
 						return lines;
 					} else {

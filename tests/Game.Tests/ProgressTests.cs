@@ -4,8 +4,8 @@ using Xunit;
 
 public class ProgressTests : EngineTest {
 
-	DataManager NewDataManager() {
-		return Add<DataManager>("DataManager", dm => { dm.numPlayerMechanicsKeys = 4; dm.numStateMechanicsKeys = 4; });
+	DataManager NewDataManager(bool autoLoadProgress = true) {
+		return Add<DataManager>("DataManager", dm => { dm.numPlayerMechanicsKeys = 4; dm.numStateMechanicsKeys = 4; dm.autoLoadProgress = autoLoadProgress; });
 	}
 
 	[Fact]
@@ -21,6 +21,12 @@ public class ProgressTests : EngineTest {
 		var again = NewDataManager();
 		Assert.Equal("120", again.Player.GetMechanicsData("xp"));
 		Assert.Equal("tutorial1", again.State.mechanics["scenario"]);
+
+		// a pause before a scene that does not load progress itself keeps the stored progress
+		Restart();
+		NewDataManager(false).SendMessage("OnApplicationPause");
+		Restart();
+		Assert.Equal("tutorial1", NewDataManager().State.mechanics["scenario"]);
 	}
 
 	[Fact]
@@ -28,6 +34,8 @@ public class ProgressTests : EngineTest {
 		NewDataManager();
 		Assert.True(DataManager.WriteToGameData("<coins>10</coins>", "wallet"));
 		Assert.Equal("<coins>10</coins>", DataManager.ReadFromGameData("wallet"));
+		Assert.True(DataManager.WriteToGameData("<coins>10</coins>\n<coins>20</coins>", "wallets"));
+		Assert.Equal("<coins>10</coins>\n<coins>20</coins>", DataManager.ReadFromGameData("wallets"));
 
 		string path = Path.Combine(DataFolder, "GameData", "wallet");
 		File.WriteAllText(path, File.ReadAllText(path).Replace("10", "9999"));
