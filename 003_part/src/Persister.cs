@@ -20,7 +20,8 @@ public class Persister {
 	/// so an empty value is written as this marker and mapped back to an empty string on read.
 	/// </summary>
 	private const string Empty = "-"; // have to have non-empty strings
-	private XmlTextWriter xtw;
+	private XmlWriter xtw;
+	private MemoryStream stream;
 
     /// <summary>
     /// Write the specified persistable and key.
@@ -58,12 +59,13 @@ public class Persister {
 	}
 
 	public void StartSerialization() {
-		MemoryStream stream = new MemoryStream();
-		// ASCII encoding here must match the ASCII decode in EndSerialization and the ASCII
-		// re-encode in the unpersister.
-		xtw = new XmlTextWriter(stream, Encoding.ASCII);
-		xtw.Formatting = Formatting.None;
-		xtw.Namespaces = false; // don't write out namespaces
+		stream = new MemoryStream();
+		// ASCII encoding here must match the ASCII decode in EndSerialization; characters outside
+		// ASCII are written as character references, which the unpersister reads back.
+		XmlWriterSettings settings = new XmlWriterSettings();
+		settings.Encoding = Encoding.ASCII;
+		settings.NewLineHandling = NewLineHandling.None;
+		xtw = XmlWriter.Create(stream, settings);
 		xtw.WriteStartDocument();
 	}
 
@@ -132,7 +134,6 @@ public class Persister {
 		xtw.Close();
 
 		// turn the memory stream into a string
-		MemoryStream stream = xtw.BaseStream as MemoryStream;
 		byte[] xml = stream.ToArray();
 
 		Encoding enc = new ASCIIEncoding();

@@ -54,10 +54,7 @@ public class Unpersister {
 	}
 
 	public void StartDeserialization(string xml) {
-		Encoding enc = new ASCIIEncoding();
-		byte[] bytes = enc.GetBytes(xml);
-		MemoryStream stream = new MemoryStream(bytes);
-		xtr = new XmlTextReader(stream);
+		xtr = new XmlTextReader(new StringReader(xml));
 	}
 
 

@@ -12,6 +12,7 @@ public class ProgressTests : EngineTest {
 	public void MechanicsDataIsSavedAndReadBackAfterARestart() {
 		var dm = NewDataManager();
 		dm.Player.SetMechanicsData("xp", 120);
+		dm.Player.SetMechanicsData("name", "Zoë");
 		dm.State.mechanics["scenario"] = "tutorial1";
 		dm.SaveProgress();
 		foreach (string record in new[] { "Game", "Player0", "StatePlayer0" })
@@ -20,6 +21,7 @@ public class ProgressTests : EngineTest {
 		Restart();
 		var again = NewDataManager();
 		Assert.Equal("120", again.Player.GetMechanicsData("xp"));
+		Assert.Equal("Zoë", again.Player.GetMechanicsData("name"));
 		Assert.Equal("tutorial1", again.State.mechanics["scenario"]);
 
 		// a pause before a scene that does not load progress itself keeps the stored progress
