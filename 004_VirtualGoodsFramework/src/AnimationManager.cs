@@ -185,8 +185,13 @@ public class AnimationProperties {
 	}
 	
 	public void Stop(bool rewind) {
-		animation.Stop();
-		animation.Rewind();
+		float time = animation[name].time;
+		animation.Stop(name);
+		if (rewind) {
+			animation.Rewind(name);
+		} else {
+			animation[name].time = time;
+		}
 	}
 	
 }

@@ -8,7 +8,7 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public float speed, weight, normalizedTime;
+		public float speed, weight, normalizedTime, time;
 		public int layer;
 		public AnimationBlendMode blendMode;
 		public void AddMixingTransform(Transform mix) { }
@@ -31,6 +31,7 @@ namespace UnityEngine
 		public void Stop() { }
 		public void Stop(string name) { }
 		public void Rewind() { }
+		public void Rewind(string name) { }
 	}
 
 	public class ParticleEmitter : Component
