@@ -679,6 +679,7 @@ public class AssetManager
 			}
 			
 			WWW www = new WWW(uri);
+			yield return www;
 				
 			Asset.NumLoadedAssets++;
 			Debug.Log("loaded asset locally (id=" + asset.id + "): " + uri);
@@ -812,8 +813,11 @@ public class AssetManager
 			
 			bool isCached = asset.CheckIfInCache();
 			
-			if (isCached || (networkReachable && !isCached)) {
+			if (isCached || (networkReachable && IsUnityBasedCacheEnabled)) {
 				yield return StartCoroutine(asset.ReadFromCache());
+			}
+			else if (networkReachable) {
+				yield return StartCoroutine(DownloadAssetBundle(asset, false));
 			}
 			else {
 				if (!networkReachable) {
