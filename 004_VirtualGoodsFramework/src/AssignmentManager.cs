@@ -321,8 +321,8 @@ public class AssignmentManager : MonoBehaviour
 		foreach(AssignmentDef assignmentDef in validAssignments) {
 			assignmentDef.declinedByPlayer = false;
 			
-			// Already valid defs are not checked again for level, only for requisites.
-			isValid = true;
+			// Already valid defs are checked again for level and requisites.
+			isValid = GameManager.instance.Level >= assignmentDef.minLevel && (assignmentDef.maxLevel == 0 || GameManager.instance.Level <= assignmentDef.maxLevel);
 			foreach(AssignmentRequisiteDef req in assignmentDef.requisites) {
 				 switch(req.type) {
 					case AssignmentRequisiteDef.TypeEnum.bed:
