@@ -43,8 +43,9 @@ public class AvatarManager : MonoBehaviour {
 				if(vg.quantity > 0)
 					availableOptions.Add(vg.id);
 		}
-		// With no owned nurse avatars the list is empty, Random.Range(0, 0) returns 0, and
-		// indexing the list throws.
+		// With no owned nurse avatars the list is empty, so the default avatar is used.
+		if(availableOptions.Count == 0)
+			return DefaultNurseAvatar();
 		nurseAvatar = availableOptions[Random.Range(0, availableOptions.Count)];
 		return nurseAvatar;
 	}
