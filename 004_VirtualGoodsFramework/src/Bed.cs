@@ -515,6 +515,7 @@ public class Bed : PhysicalObject {
 				Destroy(occupant.gameObject);
 		}
 			occupant = null;
+			cure = null;
 			if (sendDischargeMessage) {
 				BroadcastMessage("OnPatientDischargedFromBed",this,SendMessageOptions.DontRequireReceiver);
 			}
@@ -574,6 +575,7 @@ public class Bed : PhysicalObject {
 			Destroy(patient.gameObject);
 		}
 		occupant			= null;
+		cure				= null;
 		
 		// The bed pulses for cleaning unless the nurse already has it queued.
 		if (!this.Nurse.HasBedInActionQueue(this)) {
