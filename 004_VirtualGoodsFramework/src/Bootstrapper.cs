@@ -366,6 +366,7 @@ public class Bootstrapper : MonoBehaviour
 		else
 		{
 			Debug.LogError("unable to determine if this is the latest version!");
+			waiting = false;
 		}
 	}
 

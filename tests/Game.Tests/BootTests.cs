@@ -7,12 +7,13 @@ using Xunit;
 public class BootTests : EngineTest {
 
 	// Builds the first scene as the start does and runs it until the game asks for a level (returned) or shows a popup.
-	internal static string Boot(string newsUrl = null) {
+	internal static string Boot(string newsUrl = null, string versionUrl = null) {
 		string asked = null;
 		Action<string> onAsk = name => asked = name;
 		Application.OnLevelLoadRequested += onAsk;
 		try {
-			FirstScene.Build(newsUrl);
+			Bootstrapper boot = FirstScene.Build(newsUrl);
+			if (versionUrl != null) boot.versionTestBaseUrl = versionUrl;
 			SpriteText popup = GameObject.FindGameObjectWithTag("UI-Popup").GetComponent<PopupUIController>().messageText;
 			EngineLoop.RunUntil(() => asked != null || popup.Text.Length > 0, 60f);
 			return asked;
@@ -37,11 +38,11 @@ public class BootTests : EngineTest {
 		Application.Quit();
 
 		Restart();
-		Assert.Equal("world", Boot());
+		Assert.Equal("world", Boot(null, new Uri(Path.Combine(DataFolder, "no-version")).AbsoluteUri));
 		Assert.Equal(3, GameManager.instance.XP);
 		Assert.Equal(540, GameManager.instance.Currency);
 		Assert.Equal(120L, GloryManager.instance.GetGloryData("triage1"));
-		Assert.False(RSSFeedReader.instance.HasData);	// no feed: its error path, and the boot went on
+		Assert.False(RSSFeedReader.instance.HasData);	// no feed and no version page: their error paths, and the boot went on
 	}
 
 	[Fact]
