@@ -158,7 +158,7 @@ public class CatologueCategory : MonoBehaviour {
 			object minLevelRes = good.GetResourceByName("req-minlevel");
 			bool meetsLevelRequirement = MinLevelQualifier(good);
 			bool meetsOtherRequirements = good.DoesMeetRequirements;
-			bool atMaxQuantity = good.quantity >= good.maxQuantity;
+			bool atMaxQuantity = good.maxQuantity != 0 && good.quantity >= good.maxQuantity;
 
 			catItem.SetName(good.displayName);
 			catItem.SetDescription(good.description);
