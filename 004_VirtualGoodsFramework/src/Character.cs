@@ -87,6 +87,8 @@ public class Character : UIBaseWithPanel
 		GameManager.OnDoctorTitleChanged-= HandleDoctorOnTitleChanged;
 		VirtualCurrency.OnVirtualCurrencyChange -= HandleVirtualCurrencyOnVirtualCurrencyChange;
 		SkillSelectionController.OnSkillsChanged -= HandleOnSkillsChanged;
+		// Deactivation stops running coroutines, so the level-up drain no longer owns the bar.
+		isAnimating = false;
 	}
 	
 	// Use this for initialization
