@@ -149,7 +149,7 @@ public class Console : MonoBehaviour
         if (!Debug.isDebugBuild)
         {
             // makes it like it not here
-            Destroy(this);
+            Destroy(gameObject);
         }
 
         _instance = this;
