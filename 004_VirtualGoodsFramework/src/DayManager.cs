@@ -98,6 +98,7 @@ public class DayManager : MonoBehaviour{
         Bed.OnBedCleaned -= HandleBedOnBedCleaned;
         Chair.OnPatientRemovedFromChair -= HandleChairOnPatientRemovedFromChair;
         CancelInvoke("Tick");
+        StopCoroutine("KeepTryingToStartNewDay");
         ttlSeconds = 0;
         second = 0;
         HospitalManager hospitalManager = HospitalManager.instance;
@@ -105,7 +106,7 @@ public class DayManager : MonoBehaviour{
         // through KeepTryingToStartNewDay.
         if (hospitalManager.Chairs.Count == 0 || hospitalManager.Beds.Count == 0)
         {
-            StartCoroutine(KeepTryingToStartNewDay());
+            StartCoroutine("KeepTryingToStartNewDay");
         }
         else
         {
@@ -204,7 +205,7 @@ public class DayManager : MonoBehaviour{
         
         // Exact equality: if ttlSeconds is set past secondsPerDay through RemaingSeconds, this
         // never matches and the day does not end.
-        if (ttlSeconds == secondsPerDay)
+        if (!countsUp && ttlSeconds == secondsPerDay)
         {
             EndDay();
             CheckIfHealingCenterIsEmpty();
@@ -267,6 +268,8 @@ public class DayManager : MonoBehaviour{
                         return;
                     }
                 }
+                Bed.OnBedCleaned -= HandleBedOnBedCleaned;
+                Chair.OnPatientRemovedFromChair -= HandleChairOnPatientRemovedFromChair;
                 StartCoroutine(OfficiallyEndTheDay(1f));
             }
         }

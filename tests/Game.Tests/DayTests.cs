@@ -58,6 +58,9 @@ public class DayTests : EngineTest {
 		Assert.Equal(points.ToString(), ui.pointsText.Text);
 		Assert.Equal((points / 100).ToString(), ui.coinRewardText.Text);
 		Assert.Equal(coins + points / 100, GameManager.instance.Currency);	// the day's gold bonus
+		s.Beds[0].OnCleaned();	// a bed cleaned later, as a VIP's, does not end the day again
+		EngineLoop.Run(2f);
+		Assert.Equal(coins + points / 100, GameManager.instance.Currency);
 		Assert.Equal("No patients were discharged today. Tomorrow will be better.", ui.resultText.Text);
 
 		ui.SendMessage("OnNextDayButton");
