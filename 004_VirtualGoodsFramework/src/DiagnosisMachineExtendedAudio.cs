@@ -26,9 +26,8 @@ public class DiagnosisMachineExtendedAudio : MonoBehaviour
     
     void OnDiagnosisOrderCompleted(DiagnosisMachine machine)
     {
-        // Shutdown starts only from Run; orders that complete during Startup leave the sounds
-        // running.
-        if (!machine.HasOrders && state == State.Run)
+        // Shutdown starts from Startup or Run; an interrupted startup is stopped first.
+        if (!machine.HasOrders && (state == State.Run || state == State.Startup))
         {
             StopCoroutine("Startup");
             StartCoroutine(Shutdown());
@@ -37,7 +36,7 @@ public class DiagnosisMachineExtendedAudio : MonoBehaviour
     
     void OnDiagnosisOrderRemoved(DiagnosisMachine machine)
     {
-        if (!machine.HasOrders && state == State.Run)
+        if (!machine.HasOrders && (state == State.Run || state == State.Startup))
         {
             StopCoroutine("Startup");
             StartCoroutine(Shutdown());
