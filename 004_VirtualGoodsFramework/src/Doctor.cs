@@ -1350,7 +1350,7 @@ public class Doctor : Player
 
 			foreach( PocketableItem item in pockets )
 			{
-				if( item != null && item.type == PocketableItem.TypeEnum.DiagnosisOrder && item.illness.DoesRequireMachine( machine.id ) )
+				if( item != null && item.type == PocketableItem.TypeEnum.DiagnosisOrder && item.id == machine.id )
 				{
 					patientPoints.Add( item.bed.Occupant );
 
