@@ -36,12 +36,16 @@ public class ExitSign : MonoBehaviour
     private void ObjectInteracted(GameObject gameObject)
     {
         Chair chair = Chair.CurrentlySelectedChair;
+        HospitalManager manager = hm != null ? hm : HospitalManager.instance;
         
         if( chair != null && chair.Patient != null )
         {            
             if( chair.Patient.canDeny )
             {
-                hm.Points -= chair.Patient.denyPointsPenalty;
+                if( manager != null )
+                {
+                    manager.Points -= chair.Patient.denyPointsPenalty;
+                }
                 
                 // The selection is cleared before the patient is destroyed and removed from the
                 // chair.
@@ -51,11 +55,14 @@ public class ExitSign : MonoBehaviour
                 chair.RemovePatient();
                                 
                 // Once the patient is gone, empty beds stop pulsing as targets.
-                foreach( Bed bed in hm.Beds ) 
+                if( manager != null )
                 {
-                    if( bed.IsEmpty )
+                    foreach( Bed bed in manager.Beds ) 
                     {
-                        bed.StopPulsate();
+                        if( bed.IsEmpty )
+                        {
+                            bed.StopPulsate();
+                        }
                     }
                 }
             }
