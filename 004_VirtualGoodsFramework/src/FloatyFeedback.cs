@@ -56,10 +56,14 @@ public class FloatyFeedback : MonoBehaviour, Positional
     private float x;
     private float z;
     private Transform me;
+    private Color textColorOrig;
+    private Color iconColorOrig;
     
     void Awake()
     {
         yPositionOrig = yPosition;
+        if ( textRenderer != null ) { textColorOrig = textRenderer.sharedMaterial.color; }
+        if ( iconRenderer != null ) { iconColorOrig = iconRenderer.sharedMaterial.color; }
         Reset();
     }
 
@@ -80,13 +84,13 @@ public class FloatyFeedback : MonoBehaviour, Positional
         // randomize Y a bit so no z-fighting
         yPosition = Random.Range(yPositionOrig - 1, yPositionOrig + 1);
         
-        if ( textRenderer != null ) { textRenderer.enabled = false; }
+        if ( textRenderer != null ) { textRenderer.enabled = false; textRenderer.material.color = textColorOrig; }
         else if ( spriteText != null ) { spriteText.renderer.enabled = false; }
         
         if ( particleEmitter != null ) { particleEmitter.emit = false; particleEmitter.enabled = false; }
         // Icons are indexed by PowerEnum, so the array needs one texture per power level that is
         // used.
-        if ( iconRenderer != null ) { if ( icons.Length > 0 ) { iconRenderer.material.mainTexture = icons[(int)power]; } iconRenderer.enabled = false; }
+        if ( iconRenderer != null ) { if ( icons.Length > 0 ) { iconRenderer.material.mainTexture = icons[(int)power]; } iconRenderer.enabled = false; iconRenderer.material.color = iconColorOrig; }
         foreach ( MeshRenderer rend in otherRenderers ) { rend.enabled = false; }
 
         if ( mode != ModeEnum.AniMation )
@@ -202,8 +206,8 @@ public class FloatyFeedback : MonoBehaviour, Positional
         switch ( mode )
         {
         case ModeEnum.Manual:
-            // Indexes audioClips by power without a length check, unlike PlayAudio.
-            if ( playAudio && audioClips[(int)power] != null ) { StartCoroutine( Audio(delay + audioDelay) ); }
+            // Indexes audioClips by power after a length check, like PlayAudio.
+            if ( playAudio && audioClips.Length > (int)power && audioClips[(int)power] != null ) { StartCoroutine( Audio(delay + audioDelay) ); }
             StartCoroutine( AnimateX(delay) );
             StartCoroutine( AnimateZ(delay) );
             StartCoroutine( AnimateScale(delay) );
