@@ -97,6 +97,26 @@ public class GameObjectDestroyer : MonoBehaviour
 
             case RuntimePlatform.WindowsWebPlayer:
                 return destroyForWindowsWebPlayer;
+
+            case RuntimePlatform.IPhonePlayer:
+                switch (iPhone.generation)
+                {
+                    case iPhoneGeneration.iPodTouch1Gen:
+                        return destroyFor1stGenIPod;
+                    case iPhoneGeneration.iPodTouch2Gen:
+                        return destroyFor2ndGenIPod;
+                    case iPhoneGeneration.iPodTouch3Gen:
+                        return destroyFor3rdGenIPod;
+                    case iPhoneGeneration.iPhone:
+                        return destroyFor1stGenIPhone;
+                    case iPhoneGeneration.iPhone3G:
+                        return destroyFor2ndGenIPhone;
+                    case iPhoneGeneration.iPhone3GS:
+                        return destroyFor3rdGenIPhone;
+                    case iPhoneGeneration.iPad1Gen:
+                        return destroyFor1stGenIPad;
+                }
+                break;
         }
 
         return false;

@@ -87,6 +87,7 @@ namespace UnityEngine
 		{
 			isEditor = isWebPlayer = false;
 			platform = RuntimePlatform.Android;
+			iPhone.generation = iPhoneGeneration.Unknown;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			isPlaying = true;
 			targetFrameRate = -1;
@@ -104,6 +105,14 @@ namespace UnityEngine
 		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5,
 		WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
 	}
+
+	// The handheld's model: settable, Unknown unless a run sets it.
+	public static class iPhone
+	{
+		public static iPhoneGeneration generation;
+	}
+
+	public enum iPhoneGeneration { Unknown, iPhone, iPhone3G, iPhone3GS, iPodTouch1Gen, iPodTouch2Gen, iPodTouch3Gen, iPad1Gen }
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 }
