@@ -321,7 +321,10 @@ public class GiftBoxPurchaseListener : MonoBehaviour
 				OnGiftBoxPrizeAwardBegin();
 			}
 			
-			ResetPrizes();
+			if(!enabled)
+			{
+				ResetPrizes();
+			}
             DrawPrizes(virtualGood.id);
 			
 			bool completeAndBail = true;

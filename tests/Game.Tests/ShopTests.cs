@@ -161,4 +161,26 @@ public class ShopTests : EngineTest {
 		foreach (KeyValuePair<string, int> won in goods)
 			Assert.Equal(won.Value, Good(won.Key).quantity);
 	}
+
+	// A second box bought while the first one's prizes are still being shown adds its prizes to them.
+	[Fact]
+	public void ASecondGiftBoxBoughtWhileTheFirstsPrizesShowGivesBoth() {
+		OpenShop(2, "OnChairSelected");
+		Currency("stars").Award(4);
+		int coinPrizes = 0;
+		bool ended = false;
+		GiftBoxPurchaseListener.AwardCurrencyHandler onCoins = n => coinPrizes++;
+		GiftBoxPurchaseListener.AwardHandler onEnd = () => ended = true;
+		GiftBoxPurchaseListener.OnCoinsAwarded += onCoins;
+		GiftBoxPurchaseListener.OnGiftBoxPrizeAwardEnd += onEnd;
+		try {
+			Buy("BuyWithStarsButtonPushed", "gift-small");
+			Buy("BuyWithStarsButtonPushed", "gift-small");
+			Assert.True(EngineLoop.RunUntil(() => ended, 30f));
+		} finally {
+			GiftBoxPurchaseListener.OnCoinsAwarded -= onCoins;
+			GiftBoxPurchaseListener.OnGiftBoxPrizeAwardEnd -= onEnd;
+		}
+		Assert.Equal(2, coinPrizes);	// coins are always in the box
+	}
 }
