@@ -36,7 +36,7 @@ public class GloryManager : MonoBehaviour {
 	public DisplayMode displayModeMac;
 	public DisplayMode displayModeWeb;
 	public DisplayMode displayModeIDevice;
-	private List<GameObject> customListeners;
+	private List<GameObject> customListeners = new List<GameObject>( 4 );
 	private bool autoSavingEnabled;
 	
 	/// <summary>
@@ -213,7 +213,7 @@ public class GloryManager : MonoBehaviour {
 		}
 		
 		foreach( string grp in glory.groups ) {
-			if( groups[grp].Contains( glory ) ) {
+			if( groups.ContainsKey( grp ) && groups[grp].Contains( glory ) ) {
 				groups[grp].Remove( glory );
 			}
 		}
