@@ -131,10 +131,10 @@ public void View(int id)
         if(entries.ContainsKey(id))
         {
             Help entry = entries[id];
+            bool wasUnread = entry.unlocked && !entry.viewed;
             entry.viewed = true;
-            // The count falls on every call, even when the entry is already viewed or was never
-            // unlocked.
-            numNotViewed--;
+            // The count falls only when an unlocked entry is viewed for the first time.
+            if(wasUnread) numNotViewed--;
             if(saveOnChange) 
             {
                 Persist();
