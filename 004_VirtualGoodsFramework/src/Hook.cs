@@ -307,6 +307,7 @@ public class Hook : MonoBehaviour {
                 if (shookableObject != null) {
                     shookableObject.Hook();
                 }
+                subhook.attachedHookableItemId = sitemId;
             } else if (subHookItemIds.Length > subHookIdx
                        && subHookItemIds[subHookIdx].Length > 0) {
                 // if there is a default subhook id then the subhook must
@@ -338,6 +339,7 @@ public class Hook : MonoBehaviour {
         if (hookableObject != null) {
             hookableObject.Hook();
         }
+        attachedHookableItemId = hookableItemId;
 
         if (!doNoPathScan && updatePath) {
             GameObject path = GameObject.FindGameObjectWithTag("Path");
