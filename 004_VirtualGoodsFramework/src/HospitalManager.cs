@@ -496,20 +496,21 @@ public class HospitalManager : MonoBehaviour
 						patientDef.level = Convert.ToInt32(attributeLevel.Value);
 
 						// Without an inherit attribute, or with an unknown template,
-						// patientDef.data is not set here.
+						// patientDef.data is parsed with no template.
+						PatientData inheritedPatientData = null;
 						if (attributeInherit != null) 
 						{
 							string inheritedId = attributeInherit.Value;
 							if (patientDataTemplates.ContainsKey (inheritedId)) 
 							{
-								PatientData inheritedPatientData = patientDataTemplates [inheritedId];
-								patientDef.data = ParsePatientDataXML (patientDef.id, patientNode, inheritedPatientData);
+								inheritedPatientData = patientDataTemplates [inheritedId];
 							} 
 							else if (Application.isEditor) 
 							{
 								Debug.LogError ("unable to find patient data template: " + inheritedId);
 							}
 						}
+						patientDef.data = ParsePatientDataXML (patientDef.id, patientNode, inheritedPatientData);
 
 						//get inner data
 						foreach (XmlNode node in patientNode.ChildNodes)
