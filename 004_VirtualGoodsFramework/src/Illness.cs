@@ -28,10 +28,12 @@ public class Illness {
 	public Contagion contagion;
 	
 	/// <summary>
-	/// Throws if requiredMachines is null; returns null when no entry matches.
+	/// Returns null when requiredMachines is null or no entry matches.
 	/// </summary>
 	public RequiredMachineDef MachineById(string id)
 	{
+		if(requiredMachines == null)
+			return null;
 		foreach(RequiredMachineDef rm in requiredMachines)
 		{
 			if(rm.machineId == id)
@@ -41,10 +43,12 @@ public class Illness {
 	}
 
 	/// <summary>
-	/// Also throws on a null requiredMachines, even though Copy allows that case.
+	/// Returns false on a null requiredMachines, a case Copy also allows.
 	/// </summary>
 	public bool DoesRequireMachine(string id)
 	{
+		if(requiredMachines == null)
+			return false;
 		foreach(RequiredMachineDef machine in requiredMachines)
 		{
 			if(machine.machineId == id)
