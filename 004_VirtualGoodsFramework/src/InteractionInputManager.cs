@@ -170,20 +170,20 @@ public class InteractionInputManager : MonoBehaviour
 				// panning and activation.
 				if(reportSingleFingerMultiTap && touch.tapCount > 1)
 				{
-					if(OnMultiTap != null)
+					if(touch.phase == TouchPhase.Began && OnMultiTap != null)
 					{
 						OnMultiTap(touch.tapCount);
 					}
 				
-					if(touch.tapCount == 2 && OnDoubleTap != null)
+					if(touch.phase == TouchPhase.Began && touch.tapCount == 2 && OnDoubleTap != null)
 					{
 						OnDoubleTap(2);
 					}
-					else if(touch.tapCount == 3 && OnTripleTap != null)
+					else if(touch.phase == TouchPhase.Began && touch.tapCount == 3 && OnTripleTap != null)
 					{
 						OnTripleTap(3);
 					}
-					else if(touch.tapCount == 4 && OnQuadrupleTap != null)
+					else if(touch.phase == TouchPhase.Began && touch.tapCount == 4 && OnQuadrupleTap != null)
 					{
 						OnQuadrupleTap(4);
 					}
