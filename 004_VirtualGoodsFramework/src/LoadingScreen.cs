@@ -173,8 +173,9 @@ public class LoadingScreen : MonoBehaviour {
 			
 		}
 		
-		if( asyncOperation.isDone ) {
+		if( asyncOperation.isDone && !hold ) {
 			
+			CancelInvoke( "CheckAsync" );
 			Invoke( "Load", artificialPostDelay );
 		}
 				
