@@ -55,6 +55,7 @@ public class MachineRegistry : MonoBehaviour {
     /// </summary>
     public List<Machine> GetMachinesById(string id) {
         if (this.registry.ContainsKey(id)) {
+            this.registry[id].RemoveAll(m => m == null);
             return this.registry[id];
         } else {
             return new List<Machine>(0);
