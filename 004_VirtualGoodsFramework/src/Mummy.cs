@@ -116,8 +116,8 @@ public class Mummy : Walkable
 	}
 	
 	/// <summary>
-	/// Picks a random active visitable object other than the current one; with an empty list it
-	/// keeps the old destination.
+	/// Picks a random active visitable object other than the current one; with none it keeps the
+	/// old destination, or tries again shortly when it has none.
 	/// </summary>
 	void SelectDestination()
 	{
@@ -125,10 +125,11 @@ public class Mummy : Walkable
 		if (hm != null)
 		{
 			VisitableObject visitableObject = currentDestination;
+			List<VisitableObject> lista = hm.VisitableObjects;
+			bool hasOther = lista.Exists(v => v != null && v != currentDestination && v.gameObject.active);
 			do
 			{
-				List<VisitableObject> lista = hm.VisitableObjects;
-				if (lista.Count > 0)
+				if (hasOther)
 				{
 					visitableObject = lista[UnityEngine.Random.Range(0, lista.Count)];
 				}
@@ -138,6 +139,11 @@ public class Mummy : Walkable
 				}
 			} while (visitableObject == currentDestination || !visitableObject.gameObject.active);
 	
+			if (visitableObject == null)
+			{
+				Invoke("SelectDestination", 0.2f);
+				return;
+			}
 			currentDestination = visitableObject;
 			PathingPad pad = visitableObject.FindClosestPathPad(transform.position);
 			float dist = Vector3.Distance(transform.position, pad.transform.position);
