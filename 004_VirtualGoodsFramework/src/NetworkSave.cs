@@ -226,6 +226,16 @@ public class NetworkSaveManager : MonoBehaviour {
 		}
 	}
 	
+	private void OnDestroy() {
+		RemoveFacilitatorHandlers();
+	}
+	
+	private void RemoveFacilitatorHandlers() {
+		NetworkSaveFacilitator.OnNetworkSaveCompleted -= new NetworkSaveFacilitator.NetworkSaveRequestCompletedHandler( OnNetworkSaveCompleted );
+		NetworkSaveFacilitator.OnNetworkSaveError -= new NetworkSaveFacilitator.NetworkSaveRequestErrorHandler( OnNetworkSaveError );
+		NetworkSaveFacilitator.OnNetworkSaveFetchCompleted -= new NetworkSaveFacilitator.NetworkSaveRequestFetchHandler( OnNetworkSaveFetchCompleted );
+	}
+	
 	public static NetworkSaveManager instance
 	{
 		get
@@ -251,6 +261,7 @@ public class NetworkSaveManager : MonoBehaviour {
 		// subscribes this manager's handlers to the static facilitator events, which drive the
 		// step-by-step retrieval.
 		set {
+			RemoveFacilitatorHandlers();
 			facilitator = value;
 			
 			if( facilitator != null ) {
@@ -408,8 +419,8 @@ public class NetworkSaveManager : MonoBehaviour {
 				}
 			}
 			
-			facilitator.GetData( keyForDataManagerKeyList, managedKeys.ToArray() );
 			retrievedDataManagerKeyList = true;
+			facilitator.GetData( keyForDataManagerKeyList, managedKeys.ToArray() );
 		}
 		else {
 			retrievalInProgress = false;
