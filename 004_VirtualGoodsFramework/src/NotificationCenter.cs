@@ -219,7 +219,7 @@ public class NotificationCenter : MonoBehaviour
 			return;
 		}
 
-		foreach (GameObject observer in list) 
+		foreach (GameObject observer in new ArrayList(list)) 
 		{
 			// null object, so we keep track of it to possibly remove it from the observer list
 			if(observer == null)
