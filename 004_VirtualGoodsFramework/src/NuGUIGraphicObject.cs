@@ -60,11 +60,10 @@ public class NuGUIGraphicObject : NuGUIObject {
 		get {
 			return uv;
 		}
-		// Both the stored value and the sprite are updated only while visible; a UV set while
-		// hidden is dropped.
+		// The stored value is always kept; the sprite is updated once it exists.
 		set {
-			if ( visible ) {
-				uv = value;
+			uv = value;
+			if ( sprite != null ) {
 				sprite.LowerLeftUV = value;
 			}
 		}
