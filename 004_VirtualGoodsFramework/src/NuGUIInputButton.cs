@@ -210,6 +210,8 @@ public class NuGUIInputButton : NuGUIInputObject {
 						}
 					}
 				}
+				
+				DownValid = false;
 			}
 			else {
 				// An up without a valid down only restores the normal look; no sound and no
