@@ -35,9 +35,9 @@ public class NuGUIInputHorizontalSlider : NuGUIInputObject {
 		}
 
 		leftMostLocation = Location.x;
-		// The slide distance is multiplied by the vertical screen scale even though the flag
-		// tested is the width one.
-		rightMostLocation = Location.x + (slideDistance * ( scaleWidthToScreenWidth ? screenScale.y : 1 ) );
+		// The slide distance is multiplied by the horizontal screen scale when the width flag
+		// is set.
+		rightMostLocation = Location.x + (slideDistance * ( scaleWidthToScreenWidth ? screenScale.x : 1 ) );
 	}
 	
 	public float Value {
@@ -114,7 +114,10 @@ public class NuGUIInputHorizontalSlider : NuGUIInputObject {
 	}
 	
 	public virtual void OnGUIMoved( Touch touch ) { 
-		// Follows the raw touch x without checking disabled, clamped to the slider's range.
+		// Follows the raw touch x unless disabled, clamped to the slider's range.
+		if ( disabled ) {
+			return;
+		}
 		float x = touch.position.x;
 		
 		// clamp to min/max
