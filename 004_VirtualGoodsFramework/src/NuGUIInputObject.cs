@@ -33,7 +33,7 @@ public abstract class NuGUIInputObject : NuGUIGraphicObject
 		// When this is false the collider keeps its size while hidden.
 		if (hideColliderWhenInvisible)
 		{
-			if (visible)
+			if (visible && enabled)
 				UpdateCollider();
 			else
 				DisableCollider();
@@ -48,7 +48,7 @@ public abstract class NuGUIInputObject : NuGUIGraphicObject
 			colliderSize.x = width;
 		if (colliderSize.y == 0)
 			colliderSize.y = height;
-		if (visible)
+		if (visible && enabled)
 			UpdateCollider();
 	}
 
