@@ -77,7 +77,7 @@ public class NuGUIMenuManager : MonoBehaviour
 		if(null != menuStack)
 			menuStack.Clear();
 		
-		SetMenu(rootMenu, false);
+		SetMenu(rootMenu, false, false);
 	}
 	
 	public void Disable()
@@ -230,6 +230,9 @@ public class NuGUIMenuManager : MonoBehaviour
 		
 		if(stackSz > 0)
 		{
+			if(!menuStack.Contains(idx))
+				return false;
+			
 			int nextIdx = menuStack[stackSz - 1];
 			
 			// Entries above the first one whose menu Index equals idx are dropped. Index equals
@@ -242,7 +245,8 @@ public class NuGUIMenuManager : MonoBehaviour
 				nextIdx = menuStack[stackSz - 1];
 			}
 			
-			SetMenu(menuStack[stackSz - 1], false);
+			SetMenu(menuStack[stackSz - 1], false, false);
+			menuStack.RemoveAt(stackSz - 1);
 			
 			if(fade)
 				Fade();
