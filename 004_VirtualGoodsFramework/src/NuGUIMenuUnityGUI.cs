@@ -96,9 +96,9 @@ public abstract class NuGUIMenuUnityGUI : NuGUIMenu
 	protected void LabelWithDropShadow(Rect rect, String text, int styleMain, int styleDropShadow,
 		int xOffset, int yOffset)
 	{
-		// The shadow label is drawn first so the main label paints over it; both share the same
-		// rect.
-		GUI.Label(rect, text, guiSkin.customStyles[styleDropShadow]);
+		// The shadow label is drawn first so the main label paints over it; the shadow rect is
+		// shifted by the given offsets.
+		GUI.Label(new Rect(rect.x + xOffset, rect.y + yOffset, rect.width, rect.height), text, guiSkin.customStyles[styleDropShadow]);
 		GUI.Label(rect, text, guiSkin.customStyles[styleMain]);
 	}
 
