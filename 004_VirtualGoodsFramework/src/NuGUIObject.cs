@@ -104,13 +104,14 @@ public abstract class NuGUIObject : MonoBehaviour
 				{
 					NuGUIObject temp = (NuGUIObject)(comps[i]);
 					
-					if(temp != this)
+					if(temp != this && (temp.transform == this.transform || NearestGUIAncestor(temp.transform.parent) == this.transform))
 					{
 						this.children[j] = temp;
 						this.children[j].parent = this;
 						j++;
 					}
 				}
+				Array.Resize(ref this.children, j);
 			}
 		}
 
@@ -126,6 +127,17 @@ public abstract class NuGUIObject : MonoBehaviour
 		currentLocation = location;
 		actualWidth = width;
 		actualHeight = height;
+	}
+
+	private static Transform NearestGUIAncestor(Transform t)
+	{
+		while(t != null)
+		{
+			if(t.GetComponent(typeof(NuGUIObject)) != null)
+				return t;
+			t = t.parent;
+		}
+		return null;
 	}
 
 	/// <summary>
@@ -159,9 +171,9 @@ public abstract class NuGUIObject : MonoBehaviour
 			// Make children objects move with parent
 			if(this.children != null && this.children.Length > 0)
 			{
-				// The delta is old minus new, so children move by the opposite amount to the
-				// parent: moving from (10,10) to (30,10) shifts each child by (-20,0).
-				Vector2 delta = this.currentLocation - value;
+				// The delta is new minus old, so children move by the same amount as the
+				// parent: moving from (10,10) to (30,10) shifts each child by (20,0).
+				Vector2 delta = value - this.currentLocation;
 				foreach(NuGUIObject child in this.children)
 				{
 					if(child != null)
@@ -190,11 +202,11 @@ public abstract class NuGUIObject : MonoBehaviour
 			// Make children objects move with parent
 			if(children != null && children.Length > 0)
 			{
-				// Unlike Location, this loop has no null check, so a null entry in children
-				// throws.
-				float deltax = currentLocation.x - value;
+				// As in Location, null entries in children are skipped.
+				float deltax = value - currentLocation.x;
 				foreach(NuGUIObject child in children)
-					child.LocationX += deltax;
+					if(child != null)
+						child.LocationX += deltax;
 			}
 
 			currentLocation.x = value;
@@ -210,9 +222,10 @@ public abstract class NuGUIObject : MonoBehaviour
 			// Make children objects move with parent
 			if(children != null && children.Length > 0)
 			{
-				float deltay = currentLocation.y - value;
+				float deltay = value - currentLocation.y;
 				foreach(NuGUIObject child in children)
-					child.LocationY += deltay;
+					if(child != null)
+						child.LocationY += deltay;
 			}
 
 			currentLocation.y = value;
@@ -244,10 +257,11 @@ public abstract class NuGUIObject : MonoBehaviour
 				screenScale.x = (float)Screen.width/(float)guiManager.referenceScreenWidth;
 				if(parent == null)
 					transform.localScale = screenScale;
-				// actualWidth changes only when scaling is on; otherwise Width keeps its previous
-				// value while width is updated.
+				// actualWidth is scaled when scaling is on; otherwise it takes width unscaled.
 				actualWidth = width * screenScale.x;
 			}
+			else
+				actualWidth = width;
 			OnWidthChanged();
 		}
 	}
@@ -273,6 +287,8 @@ public abstract class NuGUIObject : MonoBehaviour
 					transform.localScale = screenScale;
 				actualHeight = height * screenScale.y;
 			}
+			else
+				actualHeight = height;
 			OnHeightChanged();
 		}
 	}
@@ -299,7 +315,8 @@ public abstract class NuGUIObject : MonoBehaviour
 			if(children != null)
 			{
 				foreach(NuGUIObject child in children)
-					child.Visible = value;
+					if(child != null)
+						child.Visible = value;
 			}
 			OnVisible();
 		}
