@@ -206,9 +206,9 @@ public class NuGUIScrollViewUnityGUI : NuGUIUnityGUIObject
 	protected override void DrawUnityGUI()
 	{
         if(customStyle)
-		    GUI.BeginScrollView(positionPortal, scrollPosition, viewPortal, alwaysShowHorizontalScrollBar, alwaysShowVerticalScrollBar, styleHorizontal, styleVertical);
+		    scrollPosition = GUI.BeginScrollView(positionPortal, scrollPosition, viewPortal, alwaysShowHorizontalScrollBar, alwaysShowVerticalScrollBar, styleHorizontal, styleVertical);
 		else
-			GUI.BeginScrollView(positionPortal, scrollPosition, viewPortal, alwaysShowHorizontalScrollBar, alwaysShowVerticalScrollBar);
+			scrollPosition = GUI.BeginScrollView(positionPortal, scrollPosition, viewPortal, alwaysShowHorizontalScrollBar, alwaysShowVerticalScrollBar);
 		
     	scrollViewContentManager.Draw(positionPortal, scrollPosition, guiSkin);
 
@@ -248,6 +248,7 @@ public class NuGUIScrollViewUnityGUI : NuGUIUnityGUIObject
 	private bool WithinWindow(Touch touch)
     {
         Vector2 pos = touch.position;
+        pos.y = Screen.height - pos.y;
 
 		return (pos.x >= positionPortal.x && pos.x <= positionPortal.x + positionPortal.width &&
 			    pos.y >= positionPortal.y && pos.y <= positionPortal.y + positionPortal.height);
