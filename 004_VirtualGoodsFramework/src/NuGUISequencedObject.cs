@@ -229,7 +229,7 @@ public class NuGUISequencedObject : NuGUIGraphicObject
         int col = FrameNum % animationColumns;
 
         // set that UV
-        UV = new Vector2(col * (width + 1), row * height) + animationUV;
+        UV = new Vector2(col * width, row * height) + animationUV;
     }
     #endregion
 }
