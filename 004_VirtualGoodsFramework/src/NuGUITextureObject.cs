@@ -70,7 +70,7 @@ public class NuGUITextureObject : NuGUIObject
 	{
 		get
 		{
-			return location.y;
+			return currentLocation.y;
 		}
 		set
 		{
