@@ -226,7 +226,7 @@ public class Nurse : Player
 
 			// Deliver gift
 			PocketableItem gift = Gift;
-			if (gift != null)
+			if (gift != null && gift.bed == bed)
 			{
 				// Ask the bed to process the gift.
 				bed.OnGivenGift(gift.gift);
@@ -236,7 +236,7 @@ public class Nurse : Player
 			
 			// Deliver adrenaline
 			PocketableItem adrenaline = Adrenaline;
-			if (adrenaline != null)
+			if (adrenaline != null && adrenaline.bed == bed)
 			{
 				// Ask the bed to process the adrenaline.
 				bed.OnGivenAdrenaline(adrenaline.adrenaline);
