@@ -138,12 +138,15 @@ public class NurseAutomator : MonoBehaviour
 	}
 
 	/// <summary>
-	/// One tick takes one unit off remainingTime; with pollTime 1 that is one second, and the mode
-	/// ends once it drops below zero.
+	/// Outside perpetual mode, one tick takes one unit off remainingTime; with pollTime 1 that is one
+	/// second, and the mode ends once it drops below zero.
 	/// </summary>
 	private void Automate()
 	{
-		remainingTime--;
+		if (!perpetual)
+		{
+			remainingTime--;
+		}
 		// See if time is up!
 		if (remainingTime < 0)
 		{
@@ -168,8 +171,11 @@ public class NurseAutomator : MonoBehaviour
 				EvaluateTrashCan();
 			}
 			
-			// Persisted every tick so the remaining time survives a restart.
-			dm.Player.SetMechanicsData("robot-nurse", remainingTime.ToString());
+			// Outside perpetual mode, persisted every tick so the remaining time survives a restart.
+			if (!perpetual)
+			{
+				dm.Player.SetMechanicsData("robot-nurse", remainingTime.ToString());
+			}
 			
 			if (OnNurseAutomatorTimerUpdated != null)
 			{
