@@ -50,6 +50,8 @@ public class PathFollower : MonoBehaviour
 		// Already at the end: FindPoint has stopped and sent PathStopped, which must not come twice.
 		if (command == Command.Stay) return;
 		// FindPoint and Patrol are started by name so that Stop can cancel them by the same names.
+		CancelInvoke("FindPoint");
+		StopCoroutine("Patrol");
 		InvokeRepeating("FindPoint", 0, searchWaypointFrequency);
 		StartCoroutine("Patrol");
 	}
