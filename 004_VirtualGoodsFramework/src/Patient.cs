@@ -127,6 +127,7 @@ public class Patient : MonoBehaviour {
 	private PatientData sourceData;
 	private PatientScorePerformance scorePerformance;
 	private bool onDyingDialogPlayed;
+	private int damageLoop;
 	
 	// enum
 	public enum StateEnum {
@@ -588,7 +589,7 @@ public class Patient : MonoBehaviour {
 		if(medicineIndex < 0) {
 			medicineIndex = 0;
 		}
-		CancelInvoke("Heal");
+		StopCoroutine("Heal");
 		sprite.PlayAnim(ANIM_SICK);
 		StartCoroutine(TakeDamage());
 	}
@@ -838,7 +839,7 @@ public class Patient : MonoBehaviour {
 	}
 	
 	public void StopTakingDamage() {
-		CancelInvoke("TakeDamage");	
+		damageLoop++;
 	}
 	
 	/// <summary>
@@ -893,13 +894,14 @@ public class Patient : MonoBehaviour {
 	/// <summary>
 	/// Damage tick loop. Each tick waits for the illness rate plus the trash and bed modifiers,
 	/// with a minimum of 0.05 seconds. Because StartCoroutine is called with an IEnumerator,
-	/// StopCoroutine with the string name does not match it. The loop ends only through its own
-	/// condition.
+	/// StopCoroutine with the string name does not match it. The loop ends through its own
+	/// condition or when StopTakingDamage stops it.
 	/// </summary>
 	private IEnumerator TakeDamage() {
 		// Reset to the trash monitor value on each tick before bed upgrades apply, so upgrade
 		// effects do not compound across ticks.
 		float rateModifier = 0;
+		int loop = damageLoop;
 		
 		// loop until healing or checked up on
 		while(state <= StateEnum.CheckedOn && health > 0) {
@@ -921,6 +923,9 @@ public class Patient : MonoBehaviour {
 			
 			// wait rate
 			yield return new WaitForSeconds(Mathf.Max(0.05f, illness.damageRate + rateModifier));
+			if(loop != damageLoop) {
+				yield break;
+			}
 			
 			// do damage
 			float damage = illness.damage;
@@ -1337,7 +1342,7 @@ public class Patient : MonoBehaviour {
 	
 						StopCoroutine("TakeDamage");
 						sprite.PlayAnim(ANIM_RECOVERING);
-						StartCoroutine(Heal());
+						StartCoroutine("Heal");
 						CancelInvoke("MoodSwing");
 						SendMessage("OnPatientHealingStarted", this, SendMessageOptions.DontRequireReceiver);
 					} else
