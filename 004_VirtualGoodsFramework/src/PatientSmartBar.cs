@@ -159,6 +159,7 @@ public class PatientSmartBar : PatientHealthBar
 		if(status == "revived")
 		{
 			statusIcon.PlayAnim("status-"+previousStatus);
+			inCardiacArrest = false;
 		}
 		else
 		{
