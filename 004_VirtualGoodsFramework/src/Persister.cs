@@ -51,9 +51,9 @@ public class Persister
         xtw = new XmlTextWriter(data, System.Text.Encoding.ASCII);
         xtw.Formatting = Formatting.None;
         xtw.Namespaces = false;
-        // WriteStartDocument adds an XML declaration; with several persistables there is no single
-        // root, so the document closes with more than one top-level element.
-        xtw.WriteStartDocument();
+        // The XML declaration is written by hand so the writer stays in fragment mode; with several
+        // persistables there is no single root, so the document closes with more than one top-level element.
+        xtw.WriteProcessingInstruction("xml", "version=\"1.0\" encoding=\"us-ascii\"");
     }
 
     public void WriteStartObject(string id, Type type)
