@@ -35,8 +35,8 @@ public class PlacementItemUIObject : MonoBehaviour
 			// value without an 'x' throws.
 			string[] vals = ((string)dimensions).Split('x');
 			
-			float x = Convert.ToSingle(vals[0]);
-			float y = Convert.ToSingle(vals[1]);
+			float x = Convert.ToSingle(vals[0], System.Globalization.CultureInfo.InvariantCulture);
+			float y = Convert.ToSingle(vals[1], System.Globalization.CultureInfo.InvariantCulture);
 			
 			sprite.SetSize(x, y);
 		}
