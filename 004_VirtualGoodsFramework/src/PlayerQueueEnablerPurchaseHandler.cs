@@ -83,8 +83,8 @@ public class PlayerQueueEnablerPurchaseHandler : MonoBehaviour
 					
 					if(parts.Length >= 2)
 					{
-						int current = Convert.ToInt32(parts[0]);
-						int has = Convert.ToInt32(parts[1]);
+						int current = Convert.ToInt32(parts[parts.Length == 4 ? 2 : 0]);
+						int has = Convert.ToInt32(parts[parts.Length == 4 ? 3 : 1]);
 						
 						if(has > 0)
 						{
@@ -187,8 +187,8 @@ public class PlayerQueueEnablerPurchaseHandler : MonoBehaviour
 					
 					if(parts.Length >= 2)
 					{
-						int current = Convert.ToInt32(parts[0]);
-						int has = Convert.ToInt32(parts[1]);
+						int current = Convert.ToInt32(parts[parts.Length == 4 ? 2 : 0]);
+						int has = Convert.ToInt32(parts[parts.Length == 4 ? 3 : 1]);
 						
 						if(has > 0)
 						{

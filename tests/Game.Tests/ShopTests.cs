@@ -64,6 +64,17 @@ public class ShopTests : EngineTest {
 		Assert.Null(Item("buff-xp"));
 	}
 
+	// A permanent queue bought while a timed one runs behind a used-up one keeps the running one's time.
+	[Fact]
+	public void APermanentQueueKeepsTheTimedQueueThatIsRunning() {
+		OpenShop(5, "OnShroomSelected");
+		DataManager.instance.Player.SetMechanicsData("doctor-queue", "4,0");
+		Buy("BuyWithCoinButtonPushed", "dqet10");
+		Assert.Equal("4,0,4,600", Saved("doctor-queue"));
+		Buy("BuyWithMuffinsButtonPushed", "dqetperm");
+		Assert.Equal("4,0,4,600", Saved("doctor-queue"));
+	}
+
 	[Fact]
 	public void TheShopRefusesABuyWhenTheCurrencyIsShortOrTheGoodIsAtItsMax() {
 		OpenShop(5, "OnShroomSelected");
