@@ -31,8 +31,8 @@ public class PlayerQueueRenderer : MonoBehaviour {
         this.player = player;
         PrefabManager manager = PrefabManager.instance;
         
-        // Build gives a button to the item at queue index i-2 for every vertex i above 1, so this
-        // count supposes the queue never holds more than queueSize - 1 items.
+        // Build gives a button to the item at queue index i-1 for every vertex i above 1, so this
+        // count supposes the queue never holds more than queueSize items.
         for(int i = 0 ; i < player.queueSize - 1 ; ++i) {
             GameObject prefab = manager.Find(buttonPrefabName);
             GameObject gobj = Instantiate(prefab, buttonHideHome, Quaternion.identity) as GameObject;
@@ -77,8 +77,8 @@ public class PlayerQueueRenderer : MonoBehaviour {
     
     /// <summary>
     /// Vertex 0 is the player and vertex i is queue item i-1. Buttons start at vertex 2, so the
-    /// first queued item never gets one. With 3 items: 4 vertices, and buttons 0 and 1 mark items 0
-    /// and 1 at vertices 2 and 3.
+    /// first queued item never gets one. With 3 items: 4 vertices, and buttons 0 and 1 mark items 1
+    /// and 2 at vertices 2 and 3.
     /// </summary>
     public void Build() {
         if(player) {
@@ -98,7 +98,7 @@ public class PlayerQueueRenderer : MonoBehaviour {
                 
                 if(i > 1) {
                     RemoveFromQueueButton button = buttons[i-2];
-                    button.queuedObject = items[i-2];
+                    button.queuedObject = items[i-1];
                     pos.y = buttonYPosition;
                     button.transform.position = pos;
                 }
