@@ -13,6 +13,8 @@ public class PlayerSpawner : MonoBehaviour
 	public float destroyDelay = 0.1f;
 
 	private AssetManager.Asset asset;
+	private string loadAssetId;
+	private string loadPrefabId;
 
 	void Awake ()
 	{
@@ -37,15 +39,15 @@ public class PlayerSpawner : MonoBehaviour
 			case WhatEnum.Doctor:
 			case WhatEnum.Nurse:
 				DataManager dataManagerInst = DataManager.instance;
-				// The avatar id from AvatarManager is the prefab name; with no PrefabManager it
-				// may be overridden by a stored "asset.prefab" skin string below.
+				// The avatar id from AvatarManager is the prefab name; with no PrefabManager prefab
+				// for it, it may be overridden by a stored "asset.prefab" skin string below.
 				string prefabId = (what == WhatEnum.Doctor) ? AvatarManager.CurrentDoctorAvatar() : AvatarManager.CurrentNurseAvatar();
 				PrefabManager prefabManagerInst = PrefabManager.instance;
-				if (prefabManagerInst != null)
+				GameObject prefab = (prefabManagerInst != null) ? prefabManagerInst.Find(prefabId) : null;
+				if (prefab != null)
 				{
-					// With a PrefabManager the avatar is spawned synchronously and cleanup happens
-					// right away.
-					GameObject prefab = prefabManagerInst.Find(prefabId);
+					// With a PrefabManager prefab the avatar is spawned synchronously and cleanup
+					// happens right away.
 					Instantiate(prefab, transform.position, Quaternion.identity);
 					Cleanup();
 				}
@@ -91,6 +93,8 @@ public class PlayerSpawner : MonoBehaviour
 							// Handlers are subscribed before the load coroutine starts, so an
 							// immediate completion is not missed; both are removed again on a
 							// matching success or failure.
+							loadAssetId = assetId;
+							loadPrefabId = prefabId;
 							AssetManager.OnGameObjectLoadComplete += HandleAssetOnGameObjectLoadComplete;
 							AssetManager.OnGameObjectLoadFailure += HandleAssetOnGameObjectLoadFailure;
 							StartCoroutine(assetMagnerInst.LoadGameObjectAsync(assetId, prefabId));
@@ -119,11 +123,11 @@ public class PlayerSpawner : MonoBehaviour
 
 	private void HandleAssetOnGameObjectLoadFailure (AssetManager.Asset asset)
 	{
-		// Only failures for the "common-players" asset are handled; other failures leave the
+		// Only failures for the requested asset are handled; other failures leave the
 		// handlers subscribed.
-		if (asset.id == "common-players")
+		if (asset.id == loadAssetId)
 		{
-			Debug.LogError("HandleAssetOnGameObjectLoadFailure: common-players");
+			Debug.LogError("HandleAssetOnGameObjectLoadFailure: " + asset.id);
 			AssetManager.OnGameObjectLoadComplete -= HandleAssetOnGameObjectLoadComplete;
 			AssetManager.OnGameObjectLoadFailure -= HandleAssetOnGameObjectLoadFailure;
 			Cleanup();
@@ -132,10 +136,10 @@ public class PlayerSpawner : MonoBehaviour
 
 	private void HandleAssetOnGameObjectLoadComplete (AssetManager.Asset asset, string name, GameObject prefab)
 	{
-		string spawnId = (what == WhatEnum.Doctor) ? AvatarManager.CurrentDoctorAvatar() : AvatarManager.CurrentNurseAvatar();
-		// The load-complete event is shared by all loads, so only the matching asset and the
-		// current avatar name are accepted.
-		if (asset.id == "common-players" && name == spawnId)
+		string spawnId = loadPrefabId;
+		// The load-complete event is shared by all loads, so only the requested asset and
+		// prefab name are accepted.
+		if (asset.id == loadAssetId && name == spawnId)
 		{
 			AssetManager.OnGameObjectLoadComplete -= HandleAssetOnGameObjectLoadComplete;
 			AssetManager.OnGameObjectLoadFailure -= HandleAssetOnGameObjectLoadFailure;
