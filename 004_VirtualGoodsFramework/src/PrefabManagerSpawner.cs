@@ -71,9 +71,9 @@ public class PrefabManagerSpawner : MonoBehaviour
 					}
 					// remove paretn tansofrm affects
 					Vector3 s = parent.localScale;
-					s.x = Mathf.Abs(s.x);
-					s.y = Mathf.Abs(s.y);
-					s.z = Mathf.Abs(s.z);
+					s.x = 1f / Mathf.Abs(s.x);
+					s.y = 1f / Mathf.Abs(s.y);
+					s.z = 1f / Mathf.Abs(s.z);
 					obj.transform.localScale = s;
 						
 						 
