@@ -21,7 +21,8 @@ public class PregnantThoughtBubbles : MonoBehaviour
 	private void OnPatientPlacedInBed(Patient patient)
 	{
 		Invoke("ShowBubble",initialDelayToShow);
-		// Subscribes per placement; OnDisable is the only unsubscribe.
+		// Keeps a single subscription across placements; OnDisable removes it.
+		Bed.OnBedGivenCure -= HandleBedOnBedGivenCure;
 		Bed.OnBedGivenCure += HandleBedOnBedGivenCure;
 	}
 	
