@@ -24,6 +24,7 @@ public abstract class ScenarioDriver : MonoBehaviour{
     protected      DayManager           dayManager;
     private        int                  step;
     private        bool                 isPaused;
+    private        bool                 dayEventsHooked;
 
     /// <summary>
     /// Localization tag id used for the sender line of the intro email; subclasses may override it
@@ -38,12 +39,14 @@ public abstract class ScenarioDriver : MonoBehaviour{
     private void OnEnable(){
         PauseManager.OnPaused+= HandlePauseManagerOnPaused;
         PauseManager.OnResumed+= HandlePauseManagerOnResumed;
+        if( dayEventsHooked ){ DayManager.OnDayEnded += HandleDayManagerOnDayEnded; DayManager.OnDayClockEnded += HandleDayManagerOnDayClockEnded; }
     }
     
     private void OnDisable(){
         if( Application.isEditor ) Debug.Log("performing cleanup on scenario");
         PauseManager.OnPaused-= HandlePauseManagerOnPaused;
         PauseManager.OnResumed-= HandlePauseManagerOnResumed;
+        if( dayEventsHooked ){ DayManager.OnDayEnded -= HandleDayManagerOnDayEnded; DayManager.OnDayClockEnded -= HandleDayManagerOnDayClockEnded; }
         // Unsubscribed here even though Go only subscribes when there is an email body, because
         // removing a handler that was never added is harmless.
         Unicornmailer.OnDismissed-= HandleUnicornmailerOnDismissed;
@@ -116,9 +119,10 @@ public abstract class ScenarioDriver : MonoBehaviour{
     /// </param>
     //=================================
     protected virtual void HandleUnicornmailerOnDismissed( Unicornmailer mailer ){
-        // The guard stops a second dismissal, or a dismissal after the level has ended, from
-        // calling Begin or raising OnScenarioStarted again.
+        // The guard and the unsubscribe stop a second dismissal, or a dismissal after the level has
+        // ended, from calling Begin or raising OnScenarioStarted again.
         if( !running ){
+            Unicornmailer.OnDismissed-= HandleUnicornmailerOnDismissed;
             Begin();
             if( OnScenarioStarted != null ) OnScenarioStarted( scenario );
         }
@@ -168,9 +172,10 @@ public abstract class ScenarioDriver : MonoBehaviour{
         if( scenario.clockTime == 0 && !scenario.clockUp ) ShowClock( false );
         else if( dayManager ){
             dayManager.secondsPerDay = scenario.clockTime;
-            // These subscriptions are removed in Stop, under the same clock condition.
+            // These subscriptions are removed in Stop, under the same clock condition, and while the driver is disabled.
             DayManager.OnDayEnded      += HandleDayManagerOnDayEnded;
             DayManager.OnDayClockEnded += HandleDayManagerOnDayClockEnded;
+            dayEventsHooked = true;
         }
 
         // swap out that waiting room!
@@ -243,6 +248,7 @@ public abstract class ScenarioDriver : MonoBehaviour{
                     dayManager.StopClock();
                     DayManager.OnDayEnded      -= HandleDayManagerOnDayEnded;
                     DayManager.OnDayClockEnded -= HandleDayManagerOnDayClockEnded;
+                    dayEventsHooked = false;
                 }
             }
 
