@@ -92,9 +92,8 @@ public class ScenarioGauntlet : ScenarioDriver {
             dayManager.StopClock();
             
             Done();
-            // This overwrites the shared win text, so a rerun keeps the first count.
-            scenario.wonResult = scenario.wonResult.Replace( "${count}", totalDischargeCounter.ToString() );
-            Win( scenario.wonResult );
+            // The count is filled into a copy, so the shared win text keeps its placeholder.
+            Win( scenario.wonResult.Replace( "${count}", totalDischargeCounter.ToString() ) );
         }
     }
     
