@@ -52,6 +52,9 @@ public class ScenarioTutorial2 : ScenarioBaseTutorial
         base.Cleanup();
 
         WaitingRoom.OnPatientSpawned-=HandleWaitingRoomOnPatientSpawned;
+        Sink.OnSinkUsed -= HandleSinkOnSinkUsed;
+        Patient.OnPatientGivenCure -= HandlePatientOnPatientGivenCure;
+        Bed.OnBedCleaned -= HandleBedOnBedCleaned;
     }
 
     //----------------------------------------------------------------------------------------------------------------
