@@ -59,6 +59,7 @@ public class ScenarioTutorial3 : ScenarioBaseTutorial
 		Patient.OnPatientPlacedInBed -= HandlePatientOnPatientPlacedInBed;
 		Patient.OnPatientCheckedUp -= HandlePatientOnPatientCheckedUp;
 		Patient.OnPatientGivenCure -= HandlePatientOnPatientGivenCure;
+		Bed.OnBedCleaned -= HandleBedOnBedCleaned;
 	}
 
 	protected override void HandlePlayerOnPlayerSpawned(Player player, Player.PlayerType playerType)
