@@ -67,6 +67,8 @@ public class ScenarioTutorial6 : ScenarioBaseTutorial
 		
 		WaitingRoom.OnPatientSpawned -= HandleWaitingRoomOnPatientSpawned;
 		Patient.OnPatientGivenCure -= HandlePatientOnPatientGivenCure;
+		TrashBit.OnTrashBitPickedUp -= HandleTrashBitOnTrashBitPickedUp;
+		TrashCan.OnTrashCanEmptied -= HandleTrashCanOnTrashCanEmptied;
 	}
 	
 	protected override void HandlePlayerOnPlayerSpawned(Player player, Player.PlayerType playerType)
