@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using System.IO;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Multiplier level index 0 to 4; the three tables below are indexed by that level and must stay
@@ -112,7 +113,7 @@ public class ScoreMultiplier : MonoBehaviour
 		foreach (XmlNode node in multiplierLevels) {attribute = node.Attributes ["index"]; 
 			index = Convert.ToInt32 (attribute.Value); 
 			attribute = node.Attributes ["decay"]; 
-			decay_rate = Convert.ToSingle (attribute.Value);
+			decay_rate = Convert.ToSingle (attribute.Value, CultureInfo.InvariantCulture);
 			
 			MULTIPLIER_DECAY[index] = decay_rate;
 		}
