@@ -128,11 +128,10 @@ public class Television : PhysicalObject
 		}
 		if (patient.Bed.Room.id == "splendid")
 		{
-			// This multiplies by 1.15 rather than dividing by 0.85, so one on and off cycle leaves
-			// damage at about 0.9775 of its first value; heal amounts scale by 1.1 then 0.9, about
-			// 0.99.
-			patient.illness.damage *= 1f + (1f - this.splendidDamageAmountBuff);
-			patient.medicine[0].periodicHealAmount *= 1f + (1f - this.splendidHealAmountBuff);
+			// This divides by the buff amounts, so one on and off cycle returns damage and heal
+			// amounts to their first values.
+			patient.illness.damage /= this.splendidDamageAmountBuff;
+			patient.medicine[0].periodicHealAmount /= this.splendidHealAmountBuff;
 		}
 	}
 }
