@@ -69,9 +69,9 @@ public class TransformScalePulser : MonoBehaviour
             {
                 if (go != null && go.active)
                 {
-                    // iTween.Stop with no argument stops all tweens in the scene, not only this
-                    // object's.
-                    iTween.Stop();
+                    // iTween.Stop with the object as argument stops only this object's tweens,
+                    // not every tween in the scene.
+                    iTween.Stop(go);
                     if (returnToNormalImmediate)
                     {
                         transformToScale.localScale = normalScale;
