@@ -73,8 +73,8 @@ public class TransformScalePulserIgnoreTimescale : MonoBehaviour
             {
                 if (go != null && go.active)
                 {
-                    // With no target, iTween.Stop stops every tween in the scene.
-                    iTween.Stop();
+                    // With the object as target, iTween.Stop stops only this object's tweens.
+                    iTween.Stop(go);
                     if (returnToNormalImmediate)
                     {
                         transformToScale.localScale = normalScale;
