@@ -11,12 +11,16 @@ public class TriggerPatientsDied : AwardXPTrigger
 	public int xpForGenocide;
 
 	/// <summary>
-	/// Subscribed in Awake with no matching unsubscribe, so deaths are counted while disabled and
-	/// the static event keeps a reference after destroy.
+	/// Subscribed while enabled and unsubscribed when disabled, so deaths are counted only while enabled.
 	/// </summary>
-	void Awake()
+	void OnEnable()
 	{
         Patient.OnPatientDied += HandlePatientOnPatientDied;
+	}
+
+	void OnDisable()
+	{
+        Patient.OnPatientDied -= HandlePatientOnPatientDied;
 	}
 
     void HandlePatientOnPatientDied(Patient patient)

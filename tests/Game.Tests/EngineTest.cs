@@ -37,7 +37,7 @@ public abstract class EngineTest : IDisposable {
 		.Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)).ToArray();
 
 	// The engine's reset, and what a new process would not hold: handlers of static events whose objects are gone
-	// (some never unsubscribe, such as TriggerPatientsDied on the kept glory object or the boot's network popup).
+	// (some never unsubscribe, such as the boot's network popup).
 	static void Reset() {
 		EngineLoop.Reset();
 		foreach (FieldInfo f in staticHandlers) {
