@@ -35,7 +35,7 @@ public class VirtualGoodBundle : VirtualGoodsFramework.VirtualGood {
 	}
 	IEnumerator _Fetch() {
 		if(!fetched) {
-			if(assetBundleURL.IndexOf("file://") == 0 || assetBundleURL.IndexOf("http://") == 0) {
+			if(assetBundleURL.IndexOf("file://") == 0 || assetBundleURL.IndexOf("http://") == 0 || assetBundleURL.IndexOf("https://") == 0) {
 				download = new WWW(assetBundleURL);
 			}
 			else {
