@@ -657,13 +657,18 @@ public class WaitingRoom : MonoBehaviour
 			wrpDef.chanceBot = allocated;
 			// Each patient gets a band sized by its share of points: points 1 and 3 give bands 0
 			// to 0.25 and 0.25 to 1.0. With no valid patients the list stays empty; all-zero
-			// points divide to NaN.
-			wrpDef.chanceTop = allocated+(wrpDef.points/totalPoints);
+			// points give empty bands.
+			wrpDef.chanceTop = allocated+(totalPoints > 0f ? wrpDef.points/totalPoints : 0f);
 			allocated = wrpDef.chanceTop;
 			
-			// SortedList throws on a duplicate key, so two adjacent bands ending on the same
-			// value, as with a zero-point patient, would fail here.
-			spawnablePatients.Add(allocated, wrpDef);
+			// SortedList throws on a duplicate key, so a band ending on the same value as an
+			// earlier one, as with a zero-point patient, is keyed just above it.
+			float key = allocated;
+			while(spawnablePatients.ContainsKey(key))
+			{
+				key = NextKey(key);
+			}
+			spawnablePatients.Add(key, wrpDef);
 		}
 		
 		// initialize any chairs with patients in it that now no longer qualifies, remove them
@@ -690,6 +695,12 @@ public class WaitingRoom : MonoBehaviour
 		{
 			OnPatientsValidated(this);
 		}
+	}
+	
+	private static float NextKey(float key)
+	{
+		int bits = BitConverter.ToInt32(BitConverter.GetBytes(key), 0);
+		return BitConverter.ToSingle(BitConverter.GetBytes(bits + 1), 0);
 	}
 	
 	private void HandleChairOnChairSpawned (Chair chair)
