@@ -177,33 +177,30 @@ public class WaitingRoomAutomator : MonoBehaviour
 	
 	void SelectFilledChair()
 	{
-		// A chair is chosen again when nothing is selected or the current one still holds a
+		// A chair is chosen again on every cycle, whether or not the current one still holds a
 		// patient.
-		if(selectedChair == null || selectedChair.HasPatient)
+		selectedChair = null;
+		// Starting at 1.0 means a patient at full health or above is never picked.
+		float health = 1.0f;
+		Patient patient;
+		
+		foreach(Chair chair in hm.Chairs)
 		{
-			selectedChair = null;
-			// Starting at 1.0 means a patient at full health or above is never picked.
-			float health = 1.0f;
-			Patient patient;
-			
-			foreach(Chair chair in hm.Chairs)
+			patient = chair.Patient;
+			if(patient != null)
 			{
-				patient = chair.Patient;
-				if(patient != null)
+				// Dead patients are cleared from their chairs here as a side effect of the
+				// scan.
+				if(patient.IsDead)
 				{
-					// Dead patients are cleared from their chairs here as a side effect of the
-					// scan.
-					if(patient.IsDead)
-					{
-						chair.RemovePatient();
-						chair.StopPulsate();
-						Destroy(patient.gameObject);
-					}
-					else if(patient.Health < health)
-					{
-						health = patient.Health;
-						selectedChair = patient.Chair;
-					}
+					chair.RemovePatient();
+					chair.StopPulsate();
+					Destroy(patient.gameObject);
+				}
+				else if(patient.Health < health)
+				{
+					health = patient.Health;
+					selectedChair = patient.Chair;
 				}
 			}
 		}
