@@ -76,6 +76,7 @@ public abstract class Walkable : MonoBehaviour
             walkAudioSource.Stop();
         }
 		sprite.PlayAnim(ANIM_IDLE);
+		currentFacing = Def.Facing.Undefined;
 	}
 
     protected void PlayWalkAudio()
