@@ -41,7 +41,10 @@ public class WorldLocation : MonoBehaviour
         }
     
         VirtualGoodsFramework.VirtualGood virtualGood = VirtualGoodsManager.instance.FindGoodByName(virtualGoodId);
-        locationName = virtualGood.displayName;
+        if(virtualGood != null)
+        {
+            locationName = virtualGood.displayName;
+        }
     }
     
     private void OnEnable()
@@ -186,7 +189,10 @@ public class WorldLocation : MonoBehaviour
                 if(manager != null)
                 {
                     VirtualGoodsFramework.VirtualGood virtualGood = manager.FindGoodByName(virtualGoodId);
-                    description = virtualGood.GetDataResourceByName("worlddescription");
+                    if(virtualGood != null)
+                    {
+                        description = virtualGood.GetDataResourceByName("worlddescription");
+                    }
                 }
             }
             return description;
