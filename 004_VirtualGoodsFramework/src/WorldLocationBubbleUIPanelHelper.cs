@@ -97,6 +97,7 @@ public class WorldLocationBubbleUIPanelHelper : MonoBehaviour {
 		else {
 			buttonCatologue.gameObject.SetActiveRecursively(false);
 			buttonScenarios.gameObject.SetActiveRecursively(true);
+			buttonPlay.gameObject.SetActiveRecursively(true);
 			buttonMuffins.gameObject.SetActiveRecursively(false);
 		}
 	}
