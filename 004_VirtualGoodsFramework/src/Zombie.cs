@@ -110,10 +110,23 @@ public class Zombie : Walkable
 		if(hm != null)
 		{
 			VisitableObject destination = currentDestination;
-			List<VisitableObject> pois = null;
+			List<VisitableObject> pois = hm.VisitableObjects;
+			bool hasOther = false;
+			foreach(VisitableObject poi in pois)
+			{
+				if(poi != null && poi != currentDestination && poi.gameObject.active)
+				{
+					hasOther = true;
+				}
+			}
+			if(pois.Count > 0 && !hasOther)
+			{
+				Invoke("SelectDestination", 0.2f);
+				return;
+			}
 			
-			// Loops until it finds a different, active object; with one candidate equal to the
-			// current one this never ends.
+			// Loops until it finds a different, active object; one is known to exist when
+			// there are any candidates.
 			do 
 			{
 				pois = hm.VisitableObjects;
