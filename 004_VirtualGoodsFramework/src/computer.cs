@@ -333,7 +333,7 @@ public class Computer : Machine {
             float pointsPerPatient = (float)pointsAwarded / numberOfPrescriptions;
             foreach (PocketableItem item in doctor.PocketedItems)
             {
-                if (item.type == PocketableItem.TypeEnum.Prescription)
+                if (item.type == PocketableItem.TypeEnum.Prescription && item.bed.Occupant != null)
                 {
                     item.bed.Occupant.RegisterPoints(pointsPerPatient);
                 }
