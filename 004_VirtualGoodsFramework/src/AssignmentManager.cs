@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Xml;
 using System.IO;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Reads assignment definitions, tracks which ones the hospital qualifies for, and spawns them at
@@ -204,8 +205,8 @@ public class AssignmentManager : MonoBehaviour
 					// before the hospital block that refers to them.
 					if(hospitalId.Value == hm.type.ToString().ToLower()) {
 						maxPermitted = Convert.ToInt32(assignBlk.Attributes["maxpermitted"].Value);
-						minPoll = Convert.ToSingle(assignBlk.Attributes["minpoll"].Value);
-						maxPoll = Convert.ToSingle(assignBlk.Attributes["maxpoll"].Value);
+						minPoll = Convert.ToSingle(assignBlk.Attributes["minpoll"].Value, CultureInfo.InvariantCulture);
+						maxPoll = Convert.ToSingle(assignBlk.Attributes["maxpoll"].Value, CultureInfo.InvariantCulture);
 						
 						// Stays null when no hospital block matches, which keeps spawning
 						// disabled.
@@ -219,7 +220,7 @@ public class AssignmentManager : MonoBehaviour
 								XmlAttribute points = hospital.Attributes["points"];
 								if(cache.ContainsKey(assignmentid.Value)) {
 									AssignmentDef src = cache[assignmentid.Value];
-                                    src.points = Convert.ToSingle(points.Value);
+                                    src.points = Convert.ToSingle(points.Value, CultureInfo.InvariantCulture);
 									// Everything starts invalid and is sorted out by
 									// ValidateAssignments at day start.
 									invalidAssignments.Add(src);

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using VirtualGoodsFramework;
 using vgf = VirtualGoodsFramework;
+using System.Globalization;
 
 /// <summary>
 /// Shows one store category page by page. Each child CatologueItemAnchor is one slot, so the number
@@ -171,7 +172,7 @@ public class CatologueCategory : MonoBehaviour {
 					// The dimensions resource is expected as "WIDTHxHEIGHT". A value with no 'x'
 					// would make dims[1] throw.
 					string[] dims = ((string)picDimObject).Split('x');
-					catItem.PictureDimensions = new Vector2(System.Convert.ToSingle(dims[0]), System.Convert.ToSingle(dims[1]));
+					catItem.PictureDimensions = new Vector2(System.Convert.ToSingle(dims[0], CultureInfo.InvariantCulture), System.Convert.ToSingle(dims[1], CultureInfo.InvariantCulture));
 				}
 
 				catItem.SetPicture((int)picture);

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using System.Globalization;
 
 public class GiftBoxAwardUI : MonoBehaviour
 {
@@ -33,7 +34,7 @@ public class GiftBoxAwardUI : MonoBehaviour
 				if ( dimensions!=null )
 				{
 					string[] parts = ((string)dimensions).Split( 'x' );
-					picture.SetSize( System.Convert.ToSingle(parts[0]), System.Convert.ToSingle(parts[1]) );
+					picture.SetSize( System.Convert.ToSingle(parts[0], CultureInfo.InvariantCulture), System.Convert.ToSingle(parts[1], CultureInfo.InvariantCulture) );
 				}
 			}
 			else

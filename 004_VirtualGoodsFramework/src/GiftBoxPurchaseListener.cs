@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Opens a purchased gift box, rolls its prizes from the XML table, then shows them one at a time
@@ -193,9 +194,9 @@ public class GiftBoxPurchaseListener : MonoBehaviour
 	                attr = node.Attributes["chance"];
 	                if (attr != null) 
 					{
-	                    // Convert.ToSingle uses the current culture, so a decimal point may fail
-	                    // to parse under a comma-decimal locale.
-	                    currencyData.baseChance = System.Convert.ToSingle(attr.Value);
+	                    // Read with the invariant culture, so a decimal point also parses under a
+	                    // comma-decimal locale.
+	                    currencyData.baseChance = System.Convert.ToSingle(attr.Value, CultureInfo.InvariantCulture);
 	                } 
 					else 
 					{
@@ -210,7 +211,7 @@ public class GiftBoxPurchaseListener : MonoBehaviour
 	                        CurrencyQuantityData quantityData = new CurrencyQuantityData();
 	
 	                        attr = amount.Attributes["chance"];
-	                        quantityData.chance = System.Convert.ToSingle(attr.Value);
+	                        quantityData.chance = System.Convert.ToSingle(attr.Value, CultureInfo.InvariantCulture);
 	
 	                        attr = amount.Attributes["qmin"];
 	                        quantityData.qmin = System.Convert.ToInt32(attr.Value);
@@ -237,7 +238,7 @@ public class GiftBoxPurchaseListener : MonoBehaviour
 	
 	                attr = node.Attributes["chance"];
 	                if (attr != null) {
-	                    goods.baseChance = System.Convert.ToSingle(attr.Value);
+	                    goods.baseChance = System.Convert.ToSingle(attr.Value, CultureInfo.InvariantCulture);
 	                } else {
 	                    goods.baseChance = 1.0f;
 	                }
@@ -247,7 +248,7 @@ public class GiftBoxPurchaseListener : MonoBehaviour
 	                        GoodsAmountData amountData = new GoodsAmountData();
 	
 	                        attr = amount.Attributes["chance"];
-	                        amountData.chance = System.Convert.ToSingle(attr.Value);
+	                        amountData.chance = System.Convert.ToSingle(attr.Value, CultureInfo.InvariantCulture);
 	
 	                        attr = amount.Attributes["qmin"];
 	                        amountData.qmin = System.Convert.ToInt32(attr.Value);
@@ -269,7 +270,7 @@ public class GiftBoxPurchaseListener : MonoBehaviour
 	
 	                        attr = group.Attributes["chance"];
 	                        if (attr != null) {
-	                            tableGroup.chance = System.Convert.ToSingle(attr.Value);
+	                            tableGroup.chance = System.Convert.ToSingle(attr.Value, CultureInfo.InvariantCulture);
 	                        } else {
 	                            tableGroup.chance = 1.0f;
 	                        }
@@ -282,7 +283,7 @@ public class GiftBoxPurchaseListener : MonoBehaviour
 	                                itemData.id = attr.Value;
 	
 	                                attr = item.Attributes["chance"];
-	                                itemData.chance = System.Convert.ToSingle(attr.Value);
+	                                itemData.chance = System.Convert.ToSingle(attr.Value, CultureInfo.InvariantCulture);
 	
 	                                attr = item.Attributes["qmin"];
 	                                itemData.qmin = System.Convert.ToInt32(attr.Value);

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Xml;
+using System.Globalization;
 
 //game manager for a healing center scene
 public class HospitalManager : MonoBehaviour
@@ -580,23 +581,23 @@ public class HospitalManager : MonoBehaviour
 				{
 					if (illnessNode.Name == "damage")
 					{
-						ill.damage = Convert.ToSingle(illnessNode.InnerText);
+						ill.damage = Convert.ToSingle(illnessNode.InnerText, CultureInfo.InvariantCulture);
 					}
 					else if (illnessNode.Name == "damage_rate")
 					{
-						ill.damageRate = Convert.ToSingle(illnessNode.InnerText);
+						ill.damageRate = Convert.ToSingle(illnessNode.InnerText, CultureInfo.InvariantCulture);
 					}
 					else if (illnessNode.Name == "dirt")
 					{
-						ill.dirt = Convert.ToSingle(illnessNode.InnerText);
+						ill.dirt = Convert.ToSingle(illnessNode.InnerText, CultureInfo.InvariantCulture);
 					}
 					else if (illnessNode.Name == "checkup_time")
 					{
-						ill.checkupTime = Convert.ToSingle(illnessNode.InnerText);
+						ill.checkupTime = Convert.ToSingle(illnessNode.InnerText, CultureInfo.InvariantCulture);
 					}
 					else if (illnessNode.Name == "cure_time")
 					{
-						ill.cureTime = Convert.ToSingle(illnessNode.InnerText);
+						ill.cureTime = Convert.ToSingle(illnessNode.InnerText, CultureInfo.InvariantCulture);
 					}
 					else if (illnessNode.Name == "required_machines")
 					{
@@ -615,7 +616,7 @@ public class HospitalManager : MonoBehaviour
 								} 
 								else if (machineNode.Name == "diagnosis_time") 
 								{
-									requiredMachine.diagnosisTime = Convert.ToSingle(machineNode.InnerText);
+									requiredMachine.diagnosisTime = Convert.ToSingle(machineNode.InnerText, CultureInfo.InvariantCulture);
 								}
 							}
 
@@ -633,15 +634,15 @@ public class HospitalManager : MonoBehaviour
 						{
 							if (contagionNode.Name == "threat") 
 							{
-								ill.contagion.threat = Convert.ToSingle(contagionNode.InnerText);
+								ill.contagion.threat = Convert.ToSingle(contagionNode.InnerText, CultureInfo.InvariantCulture);
 							} 
 							else if (contagionNode.Name == "strength") 
 							{
-								ill.contagion.strength = Convert.ToSingle(contagionNode.InnerText);
+								ill.contagion.strength = Convert.ToSingle(contagionNode.InnerText, CultureInfo.InvariantCulture);
 							} 
 							else if (contagionNode.Name == "damage") 
 							{
-								ill.contagion.damage = Convert.ToSingle(contagionNode.InnerText);
+								ill.contagion.damage = Convert.ToSingle(contagionNode.InnerText, CultureInfo.InvariantCulture);
 							} 
 							else if (contagionNode.Name == "particles") 
 							{
@@ -665,11 +666,11 @@ public class HospitalManager : MonoBehaviour
 				{
 					if (resilienceNode.Name == "default_immunity")
 					{
-						patientData.defaultImmunity = Convert.ToSingle(resilienceNode.InnerText);
+						patientData.defaultImmunity = Convert.ToSingle(resilienceNode.InnerText, CultureInfo.InvariantCulture);
 					}
 					else if (resilienceNode.Name == "default_constitution")
 					{
-						patientData.defaultConstitution = Convert.ToSingle(resilienceNode.InnerText);
+						patientData.defaultConstitution = Convert.ToSingle(resilienceNode.InnerText, CultureInfo.InvariantCulture);
 					}
 				}
 			}
@@ -703,7 +704,7 @@ public class HospitalManager : MonoBehaviour
 							} 
 							else if (medicineNode.Name == "preparation_time") 
 							{
-								medicine.preparationTime = Convert.ToSingle(medicineNode.InnerText);
+								medicine.preparationTime = Convert.ToSingle(medicineNode.InnerText, CultureInfo.InvariantCulture);
 							} 
 							else if (medicineNode.Name == "num_applications") 
 							{
@@ -711,15 +712,15 @@ public class HospitalManager : MonoBehaviour
 							}
 							else if (medicineNode.Name == "instant_heal_amount") 
 							{
-								medicine.instantHealAmount = Convert.ToSingle(medicineNode.InnerText);
+								medicine.instantHealAmount = Convert.ToSingle(medicineNode.InnerText, CultureInfo.InvariantCulture);
 							} 
 							else if (medicineNode.Name == "periodic_heal_amount") 
 							{
-								medicine.periodicHealAmount = Convert.ToSingle(medicineNode.InnerText);
+								medicine.periodicHealAmount = Convert.ToSingle(medicineNode.InnerText, CultureInfo.InvariantCulture);
 							} 
 							else if (medicineNode.Name == "periodic_heal_rate") 
 							{
-								medicine.healRate = Convert.ToSingle(medicineNode.InnerText);
+								medicine.healRate = Convert.ToSingle(medicineNode.InnerText, CultureInfo.InvariantCulture);
 							}
 						}
 					}
@@ -748,11 +749,11 @@ public class HospitalManager : MonoBehaviour
 					} 
 					else if (cardiacArrestNode.Name == "time") 
 					{
-						patientData.cardiacArrestTime = Convert.ToSingle(cardiacArrestNode.InnerText);
+						patientData.cardiacArrestTime = Convert.ToSingle(cardiacArrestNode.InnerText, CultureInfo.InvariantCulture);
 					} 
 					else if (cardiacArrestNode.Name == "heal_amount") 
 					{
-						patientData.cardiacArrestHealAmount = Convert.ToSingle(cardiacArrestNode.InnerText);
+						patientData.cardiacArrestHealAmount = Convert.ToSingle(cardiacArrestNode.InnerText, CultureInfo.InvariantCulture);
 					}
 				}
 			}
@@ -764,11 +765,11 @@ public class HospitalManager : MonoBehaviour
 				{
 					if (healthStartNode.Name == "min")
 					{
-						patientData.startingHealthMin = Convert.ToSingle(healthStartNode.InnerText);
+						patientData.startingHealthMin = Convert.ToSingle(healthStartNode.InnerText, CultureInfo.InvariantCulture);
 					}
 					else if (healthStartNode.Name == "max")
 					{
-						patientData.startingHealthMax = Convert.ToSingle(healthStartNode.InnerText);
+						patientData.startingHealthMax = Convert.ToSingle(healthStartNode.InnerText, CultureInfo.InvariantCulture);
 					}
 				}
 			}//mood
@@ -778,23 +779,23 @@ public class HospitalManager : MonoBehaviour
 				{
 					if (moodNode.Name == "start_min")
 					{
-						patientData.startingMoodMin = Convert.ToSingle(moodNode.InnerText);
+						patientData.startingMoodMin = Convert.ToSingle(moodNode.InnerText, CultureInfo.InvariantCulture);
 					}
 					else if (moodNode.Name == "start_max")
 					{
-						patientData.startingMoodMax = Convert.ToSingle(moodNode.InnerText);
+						patientData.startingMoodMax = Convert.ToSingle(moodNode.InnerText, CultureInfo.InvariantCulture);
 					}
 					else if (moodNode.Name == "adjust_waiting")
 					{
-						patientData.moodAdjustWaiting = Convert.ToSingle(moodNode.InnerText);
+						patientData.moodAdjustWaiting = Convert.ToSingle(moodNode.InnerText, CultureInfo.InvariantCulture);
 					}
 					else if (moodNode.Name == "adjust_before_recovery")
 					{
-						patientData.moodAdjustBeforeRecovery = Convert.ToSingle(moodNode.InnerText);
+						patientData.moodAdjustBeforeRecovery = Convert.ToSingle(moodNode.InnerText, CultureInfo.InvariantCulture);
 					}
 					else if (moodNode.Name == "adjust_per_state")
 					{
-						patientData.moodAdjustPerState = Convert.ToSingle(moodNode.InnerText);
+						patientData.moodAdjustPerState = Convert.ToSingle(moodNode.InnerText, CultureInfo.InvariantCulture);
 					}
 				}
 			}//points award
@@ -828,11 +829,11 @@ public class HospitalManager : MonoBehaviour
 			}
 			else if (node.Name == "score_perf_bias_min") 
 			{
-				patientData.scorePerfBiasMin = Convert.ToSingle(node.InnerText);
+				patientData.scorePerfBiasMin = Convert.ToSingle(node.InnerText, CultureInfo.InvariantCulture);
 			}
 			else if (node.Name == "score_perf_bias_max") 
 			{
-				patientData.scorePerfBiasMax = Convert.ToSingle(node.InnerText);
+				patientData.scorePerfBiasMax = Convert.ToSingle(node.InnerText, CultureInfo.InvariantCulture);
 			}
 		}
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 
 /// <summary>
 /// Serializable so these values show in the Unity inspector.
@@ -227,7 +228,7 @@ public class ScenarioCorpus
 									wrd = new WaitingRoom.WaitingRoomPatientDef();
 									
 									wrd.id 			= patientType.Value;
-									wrd.points 		= System.Convert.ToSingle(patientPoints.Value);
+									wrd.points 		= System.Convert.ToSingle(patientPoints.Value, CultureInfo.InvariantCulture);
 									wrd.maxtns 		= System.Convert.ToInt32(patientMax.Value);
 									// autospawn is always set true here.
 									wrd.autospawn 	= true;

@@ -5,6 +5,7 @@ using System.Xml;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 /// <summary>
@@ -489,15 +490,15 @@ public class WaitingRoom : MonoBehaviour
 					if(idAttribute.Value == hm.type.ToString().ToLower())
 					{
 						XmlAttribute minPollAttribute = node.Attributes["minchairpoll"];
-						// Convert.ToSingle uses the current culture, so decimal separators in the
-						// file must match it.
-						minChairPoll = Convert.ToSingle(minPollAttribute.Value);
+						// Read with the invariant culture, so the file's decimal points parse on any
+						// locale.
+						minChairPoll = Convert.ToSingle(minPollAttribute.Value, CultureInfo.InvariantCulture);
 						
 						XmlAttribute maxPollAttribute = node.Attributes["maxchairpoll"];
-						maxChairPoll = Convert.ToSingle(maxPollAttribute.Value);
+						maxChairPoll = Convert.ToSingle(maxPollAttribute.Value, CultureInfo.InvariantCulture);
 						
 						XmlAttribute waitingAttribute = node.Attributes["waitingratio"];
-						waitingRatio = Convert.ToSingle(waitingAttribute.Value);
+						waitingRatio = Convert.ToSingle(waitingAttribute.Value, CultureInfo.InvariantCulture);
 						
 						foreach(XmlNode patient in node.ChildNodes)
 						{
@@ -511,7 +512,7 @@ public class WaitingRoom : MonoBehaviour
 								
 								def = new WaitingRoomPatientDef();
 								def.id = idAttrib.Value;
-								def.points = Convert.ToSingle(pointsAttrib.Value);
+								def.points = Convert.ToSingle(pointsAttrib.Value, CultureInfo.InvariantCulture);
 								def.maxtns = Convert.ToInt32(maxTNSAttrib.Value);
 								
 								def.def = hm.GetPatientDef(def.id);

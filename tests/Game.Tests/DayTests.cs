@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -17,6 +18,22 @@ public class DayTests : EngineTest {
 		Assert.True(s.WaitingRoom.IsValidPatient("collegestudent"));	// its x-ray machine is on a hook
 		Assert.False(s.WaitingRoom.IsValidPatient("acne"));				// level 2
 		Assert.True(s.Day.TotalSeconds > 0);
+	}
+
+	// A device that writes decimals with a comma reads the hospital's data as written: 0.02 damage a tick.
+	[Fact]
+	public void OnACommaDecimalDeviceThePatientsTakeTheDamageTheDataGives() {
+		CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try {
+			var s = HospitalScene.Build(Def.HealingCenterType.DoctorsOffice, "doctorsoffice");
+			Assert.True(EngineLoop.RunUntil(() => s.Chairs.Any(c => c.HasPatient), 20f));
+			Assert.Equal(0.02f, s.Chairs.First(c => c.HasPatient).Patient.illness.damage);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
