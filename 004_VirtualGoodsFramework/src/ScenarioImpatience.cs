@@ -44,8 +44,7 @@ public class ScenarioImpatience : ScenarioDriver {
             Done();
             // This fills in scenario.targetScore, while the day-end check uses TARGET_POINTS, so
             // the loss text can show a different number.
-            scenario.lostResult = scenario.lostResult.Replace( "${target}", scenario.targetScore.ToString() );
-            Lose( scenario.lostResult );
+            Lose( scenario.lostResult.Replace( "${target}", scenario.targetScore.ToString() ) );
         }
     }
 
@@ -67,12 +66,9 @@ public class ScenarioImpatience : ScenarioDriver {
 
         // check if the user is succeeding
         if( HospitalManager.instance.Points >= TARGET_POINTS ){
-            scenario.wonResult = scenario.wonResult.Replace( "${points}", HospitalManager.instance.Points.ToString() );
-            scenario.wonResult = scenario.wonResult.Replace( "${target}", TARGET_POINTS.ToString() );
-            Win( scenario.wonResult );
+            Win( scenario.wonResult.Replace( "${points}", HospitalManager.instance.Points.ToString() ).Replace( "${target}", TARGET_POINTS.ToString() ) );
         }else{
-            scenario.lostResult = scenario.lostResult.Replace( "${target}", TARGET_POINTS.ToString() );
-            Lose( scenario.lostResult );
+            Lose( scenario.lostResult.Replace( "${target}", TARGET_POINTS.ToString() ) );
         }
     }
 

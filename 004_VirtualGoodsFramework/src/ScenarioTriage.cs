@@ -102,10 +102,7 @@ public class ScenarioTriage : ScenarioDriver
             {
                 Done();
 
-                scenario.wonResult = scenario.wonResult.Replace("${goal}", dischargeGoal.ToString());
-                scenario.wonResult = scenario.wonResult.Replace("${points}", HospitalManager.instance.Points.ToString());
-
-                Win (scenario.wonResult);
+                Win (scenario.wonResult.Replace("${goal}", dischargeGoal.ToString()).Replace("${points}", HospitalManager.instance.Points.ToString()));
                 counterUI.Hide();
             }
         }
@@ -161,10 +158,7 @@ public class ScenarioTriage : ScenarioDriver
 
         Done();
 
-        scenario.lostResult = scenario.lostResult.Replace("${goal}", dischargeGoal.ToString());
-        scenario.lostResult = scenario.lostResult.Replace("${count}", dischargeCnt.ToString());
-
-        Lose (scenario.lostResult);
+        Lose (scenario.lostResult.Replace("${goal}", dischargeGoal.ToString()).Replace("${count}", dischargeCnt.ToString()));
     }
 
     private void Done()
