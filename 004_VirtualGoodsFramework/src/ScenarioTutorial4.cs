@@ -62,6 +62,11 @@ public class ScenarioTutorial4 : ScenarioBaseTutorial
 
 		WaitingRoom.OnPatientSpawned -= HandleWaitingRoomOnPatientSpawned;
 		Patient.OnPatientGivenCure -= HandlePatientOnPatientGivenCure;
+		Patient.OnPatientCheckedUp -= HandlePatientOnPatientCheckedUp;
+		Machine.OnMachineStartedToUse -= HandleMachineOnMachineStartedToUse;
+		DiagnosisMachine.OnMachineDiagnosisComplete -= HandleDiagnosisMachineOnMachineDiagnosisComplete;
+		DiagnosisMachine.OnDoctorVisitedMachinePost -= HandleDiagnosisMachineOnDoctorVisitedMachinePost;
+		Bed.OnBedCleaned -= HandleBedOnBedCleaned;
 	}
 
 	protected override void HandlePlayerOnPlayerSpawned(Player player, Player.PlayerType playerType)

@@ -53,6 +53,10 @@ public class ScenarioTutorial5 : ScenarioBaseTutorial
 		
 		WaitingRoom.OnPatientSpawned -= HandleWaitingRoomOnPatientSpawned;
 		Patient.OnPatientGivenCure -= HandlePatientOnPatientGivenCure;
+		Patient.OnPatientPlacedInBed -= HandlePatientOnPatientPlacedInBed;
+		Machine.OnMachineDoneUsing -= HandleGiftMachineOnMachineDoneUsing;
+		Bed.OnBedGivenGift -= HandleBedOnBedGivenGift;
+		Bed.OnBedCleaned -= HandleBedOnBedCleaned;
 	}
 	
 	protected override void HandlePlayerOnPlayerSpawned(Player player, Player.PlayerType playerType)
