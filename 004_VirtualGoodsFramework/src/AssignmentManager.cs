@@ -384,8 +384,9 @@ public class AssignmentManager : MonoBehaviour
 			// Each def covers its share of 0 to 1; for points 2, 2, 4 the tops are 0.25, 0.5, 1.0.
 			def.chanceTop = bot+ (def.points/totalPoints);
 			bot = def.chanceTop;
-			// Two defs with the same top, as after zero points, throw on Add.
-			spawnableAssignments.Add(bot, def);
+			// A def with zero points would repeat the previous top, which Add refuses, so it is left out.
+			if (def.points > 0)
+				spawnableAssignments.Add(bot, def);
 		}
 	}
 

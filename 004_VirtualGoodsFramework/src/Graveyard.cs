@@ -257,9 +257,9 @@ public class Graveyard : MonoBehaviour
 			
 			
 
-			// Keys are the cumulative tops. Add throws on a duplicate key, so two consecutive
-			// items can't share a top; a zero-point item would repeat the previous top and throw.
-			lootTable.Add( top, def );  // add it
+			// Keys are the cumulative tops. Add throws on a duplicate key, so a zero-point item,
+			// which would repeat the previous top, is left out.
+			if( def.points > 0 ) lootTable.Add( top, def );  // add it
 		}
 
 	}
