@@ -84,7 +84,7 @@ public class AssetBundleContainer : MonoBehaviour {
 		
 		if (assetBundle == null) {
 			if (url.Length > 0) {
-				if ((url.IndexOf("file://") == 0) || (url.IndexOf("http://") == 0)) {
+				if ((url.IndexOf("file://") == 0) || (url.IndexOf("http://") == 0) || (url.IndexOf("https://") == 0)) {
 					download = new WWW(url);
 				} else {
 					if ((Application.platform == RuntimePlatform.OSXWebPlayer) || (Application.platform == RuntimePlatform.WindowsWebPlayer)) {
