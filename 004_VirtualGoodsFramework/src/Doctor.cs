@@ -965,7 +965,7 @@ public class Doctor : Player
 		}
 		
 		// the doc is not currently holding an order for the patient, check the machines for one
-		if( bed.Occupant != null && bed.Occupant.illness.requiredMachines.Length > 0 )
+		if( bed.Occupant != null && bed.Occupant.illness.requiredMachines != null && bed.Occupant.illness.requiredMachines.Length > 0 )
 		{
 			// Only the first required machine is looked up, so an order waiting at a later machine
 			// in the list is not found here.
@@ -1109,7 +1109,7 @@ public class Doctor : Player
 				/////////////////////////////////////////////////////
 				// SICK
 				// this is the first interaction you get with a patient
-				if( patient.illness.requiredMachines.Length > 0 )
+				if( patient.illness.requiredMachines != null && patient.illness.requiredMachines.Length > 0 )
 				{
 					// do we need to do a diagnosis before proceeding?
 					foreach( RequiredMachineDef def in patient.illness.requiredMachines )

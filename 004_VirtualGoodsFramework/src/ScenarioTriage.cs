@@ -117,9 +117,12 @@ public class ScenarioTriage : ScenarioDriver
 
         // Diagnosis, checkup, cure and medicine times are zeroed and one dose heals fully, so each
         // patient needs only one treatment round.
-        foreach (RequiredMachineDef machine in patient.illness.requiredMachines)
+        if (patient.illness.requiredMachines != null)
         {
-            machine.diagnosisTime = 0f;
+            foreach (RequiredMachineDef machine in patient.illness.requiredMachines)
+            {
+                machine.diagnosisTime = 0f;
+            }
         }
 
         foreach (Medicine med in patient.medicine)
