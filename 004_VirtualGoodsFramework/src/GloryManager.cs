@@ -330,6 +330,7 @@ public class GloryManager : MonoBehaviour {
 				case DisplayMode.Custom:
 					// Each registered listener is messaged in turn, and listeners without a
 					// matching method are skipped without error.
+					customListeners.RemoveAll( l => l == null );
 					foreach( GameObject customListener in customListeners ) {
 						customListener.SendMessage( OnAchievementAward, glory, SendMessageOptions.DontRequireReceiver );
 					}
@@ -382,6 +383,7 @@ public class GloryManager : MonoBehaviour {
 						
 			switch( dm ) {
 				case DisplayMode.Custom:
+					customListeners.RemoveAll( l => l == null );
 					foreach( GameObject customListener in customListeners ) {
 						customListener.SendMessage( OnLeaderboardAward, glory, SendMessageOptions.DontRequireReceiver );
 					}
@@ -430,6 +432,7 @@ public class GloryManager : MonoBehaviour {
 						
 			switch( dm ) {
 				case DisplayMode.Custom:
+					customListeners.RemoveAll( l => l == null );
 					foreach( GameObject customListener in customListeners ) {
 						customListener.SendMessage( OnHighScoreAward, glory, SendMessageOptions.DontRequireReceiver );
 					}
