@@ -10,7 +10,7 @@ public static class Program
 		Application.SetDataFolder(args.Length > 0 ? args[0] : "data");
 		if (args.Length > 1) Resources.Folder = args[1];
 		if (Resources.Folder == null) {
-			System.Console.Error.WriteLine("no 004_VirtualGoodsFramework/Resources found; give the Resources folder as the second argument");
+			System.Console.Error.WriteLine("no VirtualGoodsFramework/Resources found; give the Resources folder as the second argument");
 			return 2;
 		}
 		System.Console.WriteLine("data folder: " + Application.persistentDataPath + ", resources: " + Resources.Folder);

@@ -26,7 +26,7 @@ namespace UnityEngine
 		static string folder;
 		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-		// Stand-in setter: the Resources folder; by default 004_VirtualGoodsFramework/Resources found upward from the working or program folder.
+		// Stand-in setter: the Resources folder; by default VirtualGoodsFramework/Resources found upward from the working or program folder.
 		public static string Folder {
 			get { return folder ?? (folder = Search(Directory.GetCurrentDirectory()) ?? Search(AppContext.BaseDirectory)); }
 			set { folder = value; cache.Clear(); }
@@ -34,7 +34,7 @@ namespace UnityEngine
 		static string Search(string dir)
 		{
 			for (DirectoryInfo d = new DirectoryInfo(dir); d != null; d = d.Parent) {
-				string p = Path.Combine(d.FullName, "004_VirtualGoodsFramework", "Resources");
+				string p = Path.Combine(d.FullName, "VirtualGoodsFramework", "Resources");
 				if (Directory.Exists(p)) return p;
 			}
 			return null;
