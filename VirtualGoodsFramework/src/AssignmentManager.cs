@@ -270,15 +270,11 @@ public class AssignmentManager : MonoBehaviour
 		Stop();
 	}
 	
-	/// <summary>
-	/// Despite their names, moveToInvalid collects defs that became valid and moveToValid those
-	/// that lost validity.
-	/// </summary>
 	public void ValidateAssignments()
 	{
 		bool isValid;
 		int count;
-        List<AssignmentDef> moveToInvalid = new List<AssignmentDef>(invalidAssignments.Count);
+        List<AssignmentDef> moveToValid = new List<AssignmentDef>(invalidAssignments.Count);
 		foreach(AssignmentDef assignmentDef in invalidAssignments) {
 			// Declines only last for a day.
 			assignmentDef.declinedByPlayer = false;
@@ -313,12 +309,12 @@ public class AssignmentManager : MonoBehaviour
 				}
 
 				if(isValid) {
-					moveToInvalid.Add(assignmentDef);
+					moveToValid.Add(assignmentDef);
 				}
 			}
 		}
 		
-        List<AssignmentDef> moveToValid = new List<AssignmentDef>(validAssignments.Count);
+        List<AssignmentDef> moveToInvalid = new List<AssignmentDef>(validAssignments.Count);
 		foreach(AssignmentDef assignmentDef in validAssignments) {
 			assignmentDef.declinedByPlayer = false;
 			
@@ -352,18 +348,18 @@ public class AssignmentManager : MonoBehaviour
 			}
 			
 			if(!isValid) {
-				moveToValid.Add(assignmentDef);
+				moveToInvalid.Add(assignmentDef);
 			}
 		}
 		
 		// Cleanup
 		
-		foreach(AssignmentDef def in moveToInvalid) {
+		foreach(AssignmentDef def in moveToValid) {
 			validAssignments.Add(def);
 			invalidAssignments.Remove(def);
 		}
 		
-		foreach(AssignmentDef def in moveToValid) {
+		foreach(AssignmentDef def in moveToInvalid) {
 			invalidAssignments.Add(def);
 			validAssignments.Remove(def);
 		}
