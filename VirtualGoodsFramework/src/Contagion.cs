@@ -116,11 +116,10 @@ public class Contagion {
 	{		
 		timer -= deltaTime;
 		
-		// Despite the name, true means the timer is still running, i.e. still active.
-		bool hasDecayed = timer > 0;
+		bool isActive = timer > 0;
 		
 		// scale down emission rates over time based on original strength of this contagion
-		if(particleEmitter != null && hasDecayed)
+		if(particleEmitter != null && isActive)
 		{		
 			// map [Strength .. 0] to [Cap + Min .. Min]
 			float emissionRate = (CAP_EMISSION * timer)/strength + MIN_EMISSION;
@@ -129,7 +128,7 @@ public class Contagion {
 			particleEmitter.maxEmission = emissionRate;
 		}
 		
-		return hasDecayed;
+		return isActive;
 	}
 	
 	public bool IsAThreat()
