@@ -542,11 +542,11 @@ public class Bed : PhysicalObject {
 		if (!Occupant.IsDead) {
 			// Buffs are fractions added to 1; for example 40 coins with a 0.25 buff credits and shows
 			// 50.
-			int moodIncrement = GameManager.instance.AwardCurrency((int)(occupant.currencyAward * (1f + this.Doctor.CoinBuffMultiplier)), occupant.Mood);
+			int coinsAwarded = GameManager.instance.AwardCurrency((int)(occupant.currencyAward * (1f + this.Doctor.CoinBuffMultiplier)), occupant.Mood);
 			FloatyFeedback f = 
 				FloatyFeedbackManager.instance.SpawnFeedback(FloatyFeedbackManager.DirectionEnum.Positive, FloatyFeedbackManager.TypeEnum.Currency, gameObject, this.Doctor.gameObject);
 			if ( f != null ) {
-				f.SetText(moodIncrement.ToString());
+				f.SetText(coinsAwarded.ToString());
 			}
 			
 			int xpIncrement = occupant.xpAward;
@@ -801,8 +801,8 @@ public class Bed : PhysicalObject {
 					float health						= Occupant.Health;
 					// The increment is a share of the missing health; for example health 0.6 with
 					// effectiveness 0.5 adds 0.2, so health never goes past 1.0.
-					float maxHealth						= 1.0f - health;					// Health can never exceed 1.0f
-					float healthIncrement				= adrenaline.effectiveness * maxHealth;
+					float missingHealth					= 1.0f - health;					// Health can never exceed 1.0f
+					float healthIncrement				= adrenaline.effectiveness * missingHealth;
 					Occupant.Adrenalize(healthIncrement);
 					break;
 				case Adrenaline.Type.Repeat :
