@@ -109,19 +109,19 @@ public class DayPerformanceTracker : MonoBehaviour {
     /// </summary>
     public StarLevelEnum StarLevel {
         get {
-            StarLevelEnum message = StarLevelEnum.Bronze;
+            StarLevelEnum level = StarLevelEnum.Bronze;
 
             int starCursor = starBuckets[(int)StarLevelEnum.Bronze - 1];
 
             for (int i = 1; i < 4; ++i) {
                 if (starBuckets[i] > starCursor) {
                     // Slot i holds level i + 1, e.g. slot 2 is Gold.
-                    message = (StarLevelEnum)i + 1;
+                    level = (StarLevelEnum)i + 1;
                     starCursor = starBuckets[i];
                 }
             }
 
-            return message;
+            return level;
         }
     }
 
