@@ -36,9 +36,9 @@ public class AvatarManager : MonoBehaviour {
 	public static string SelectNurseAvatar()
 	{	
 		List<string> availableOptions = new List<string>(8);
-		List<VirtualGoodsFramework.VirtualGood> sixpackOptions = VirtualGoodsManager.instance.FindGoodsByCategory("nurse-avatar", true);
+		List<VirtualGoodsFramework.VirtualGood> nurseAvatarGoods = VirtualGoodsManager.instance.FindGoodsByCategory("nurse-avatar", true);
 		
-		foreach(VirtualGoodsFramework.VirtualGood vg in sixpackOptions)
+		foreach(VirtualGoodsFramework.VirtualGood vg in nurseAvatarGoods)
 		{
 				if(vg.quantity > 0)
 					availableOptions.Add(vg.id);
