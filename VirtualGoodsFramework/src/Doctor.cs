@@ -1294,11 +1294,11 @@ public class Doctor : Player
 		
 		int numPreps = 0;
 
-		List<int> preps = new List<int>( prepped.Length );
+		List<int> pointAwards = new List<int>( prepped.Length );
 		// LowestHealthReached, not current health, is what is paired with each points award here;
-		// preps and curHealths must stay index-aligned because both are passed to AwardPoints
-		// together.
-		List<float> curHealths = new List<float>( prepped.Length );
+		// pointAwards and lowestHealths must stay index-aligned because both are passed to
+		// AwardPoints together.
+		List<float> lowestHealths = new List<float>( prepped.Length );
 		List<Patient> patientPoints = new List<Patient>( prepped.Length );
 
 		foreach( PocketableItem item in prepped )
@@ -1315,8 +1315,8 @@ public class Doctor : Player
 				numPrescriptions++;
 				numPreps++;
 
-				preps.Add( item.bed.Occupant.pointsAward );
-				curHealths.Add( item.bed.Occupant.LowestHealthReached );
+				pointAwards.Add( item.bed.Occupant.pointsAward );
+				lowestHealths.Add( item.bed.Occupant.LowestHealthReached );
 
 				item.bed.BroadcastMessage( "OnPatientStatusChanged", "checkedup", SendMessageOptions.DontRequireReceiver );
 				item.bed.BroadcastMessage( "OnDoctorPickedUpMachinePrescription", item, SendMessageOptions.DontRequireReceiver );
@@ -1361,8 +1361,8 @@ public class Doctor : Player
 					numPrescriptions++;
 					numDiagnosisOrders++;
 
-					preps.Add( item.bed.Occupant.pointsAward );
-					curHealths.Add( item.bed.Occupant.LowestHealthReached );
+					pointAwards.Add( item.bed.Occupant.pointsAward );
+					lowestHealths.Add( item.bed.Occupant.LowestHealthReached );
 
 					processing.Add( item );
 				}
@@ -1385,7 +1385,7 @@ public class Doctor : Player
 		
 		if( numPrescriptions > 0 )
 		{
-			int points = HospitalManager.instance.AwardPoints( preps.ToArray(), curHealths.ToArray() );
+			int points = HospitalManager.instance.AwardPoints( pointAwards.ToArray(), lowestHealths.ToArray() );
 
 
 				// The score multiplier bonus is added on top of the base points, and the sum is
