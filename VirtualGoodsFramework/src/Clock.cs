@@ -149,7 +149,7 @@ public class Clock : UserInterfaceObject
 	{
 		// Shows the time remaining, e.g. 300 per day with 125 elapsed gives 175 s, shown as 2:55.
 		var dif = dayManager.secondsPerDay - dayManager.TotalSeconds;
-		min = (int)(dif / 60);
+		min = dif / 60;
 		sec = dif - 60 * min;
 		SetText();
 	}

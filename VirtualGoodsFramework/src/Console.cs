@@ -833,7 +833,7 @@ public class Console : MonoBehaviour
             // "clock 90", "clock 1:30" and "clock 1 30" all set 90 seconds.
             if (args.Length == 1)
             {
-                string[] buffer = args[0].Split((Char)":"[0]);
+                string[] buffer = args[0].Split(":"[0]);
 
                 if (buffer.Length == 1)
                 {

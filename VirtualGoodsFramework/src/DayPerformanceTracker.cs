@@ -34,10 +34,10 @@ public class DayPerformanceTracker : MonoBehaviour {
 
     public static DayPerformanceTracker instance {
         get {
-            if ((Object)_instance == (Object)null) {
+            if (_instance == null) {
                 _instance = Object.FindObjectOfType(typeof(DayPerformanceTracker)) as DayPerformanceTracker;
 
-                if ((Object)_instance == (Object)null && !warned) {
+                if (_instance == null && !warned) {
                     warned = true;
                     Debug.LogError("unable to locate DayPerformanceTracker in scene");
                 }

@@ -361,7 +361,7 @@ public class EndOfDayUI : UIBaseWithPanel
     /// </summary>
     void LoadNextTutorial()
     {
-        GameObject music = (GameObject)GameObject.FindGameObjectWithTag("Music");
+        GameObject music = GameObject.FindGameObjectWithTag("Music");
         if ( music )
         {        
             music.GetComponent<Music>().FadeAway(1.0f);
