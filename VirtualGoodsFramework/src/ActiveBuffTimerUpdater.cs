@@ -44,9 +44,7 @@ public class ActiveBuffTimerUpdater : MonoBehaviour {
 			int min = (int) ((time)/60f);
 			int sec = time - (min * 60);
 			
-			string str = min + ":" + (sec<10 ? "0"+sec : ""+sec);
-			
-			timer.Text = str;
+			timer.Text = min + ":" + (sec<10 ? "0"+sec : ""+sec);
 		}
 	}
 	

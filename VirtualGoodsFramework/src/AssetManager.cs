@@ -27,8 +27,7 @@ public class AssetManager
 					Assembly assembly = Assembly.GetExecutingAssembly();
 					Type type = assembly.GetType(methodSplits[0], false, true);
 					MethodInfo validateManagerMethod = type.GetMethod(methodSplits[1]);
-					object methodResult = validateManagerMethod.Invoke(null, null);
-					return (string)methodResult;
+					return (string)validateManagerMethod.Invoke(null, null);
 				}
 				else if (assetId.StartsWith("$")) {
 					return DataManager.instance.Player.GetMechanicsData(assetId.Substring(1));

@@ -889,9 +889,7 @@ public class Console : MonoBehaviour
             if (waitingRoom != null)
             {
                 // Only "on" enables; any other word disables.
-                bool enabled = (args[0] == "on");
-
-                waitingRoom.Enable(enabled);
+                waitingRoom.Enable(args[0] == "on");
             }
         }
     }
