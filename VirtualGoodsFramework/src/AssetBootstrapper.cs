@@ -285,7 +285,7 @@ public class AssetBootstrapper : MonoBehaviour {
 
 		if (pUIController != null) {
 			PopupUIController.OnDismissButtonPressed += HandlePopupUIControllerOnDismissButtonPressed;
-			pUIController.PopupWithMessage(LocalizationManager.instance.Get(842), PopupUIController.Control.DismissButton);
+			pUIController.PopupWithMessage(LocalizationManager.instance.Get(LocalizedTags.T_UI_NETWORKREQUIRED_TO_DOWNLOAD), PopupUIController.Control.DismissButton);
 		}
 	}
 

@@ -766,7 +766,7 @@ public class AssetManager
 		
 		if (controller != null) {
 			PopupUIController.OnDismissButtonPressed += HandlePopupUIControllerOnDismissButtonPressed;
-			controller.PopupWithMessage(LocalizationManager.instance.Get(842), PopupUIController.Control.DismissButton);
+			controller.PopupWithMessage(LocalizationManager.instance.Get(LocalizedTags.T_UI_NETWORKREQUIRED_TO_DOWNLOAD), PopupUIController.Control.DismissButton);
 		}		
 	}
 

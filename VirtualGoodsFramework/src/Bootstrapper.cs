@@ -152,7 +152,7 @@ public class Bootstrapper : MonoBehaviour
 			PopupUIController.OnDismissButtonPressed += HandlePopupUIControllerOnDismissButtonPressed;
 			// Bootstrap stops here for good. Dismissing the popup quits the application, so no
 			// later step runs without a network.
-			popupUI.PopupWithMessage(lm.Get(600) /* Network is unreachablel */, PopupUIController.Control.DismissButton);
+			popupUI.PopupWithMessage(lm.Get(LocalizedTags.T_UI_NETWORK_REQUIRED) /* Network is unreachablel */, PopupUIController.Control.DismissButton);
 			yield return null;
 			yield break;
 		}
@@ -171,7 +171,7 @@ public class Bootstrapper : MonoBehaviour
 		if(isMostRecentVersion == false)
 		{
 			PopupUIController.OnDismissButtonPressed += HandlePopupUIControllerNotLatestVersionOnDismissButtonPressed;
-			popupUI.PopupWithMessage(lm.Get(601) /* This version is outdated */, PopupUIController.Control.DismissButton);			
+			popupUI.PopupWithMessage(lm.Get(LocalizedTags.T_UI_NOT_LATEST_VERSION) /* This version is outdated */, PopupUIController.Control.DismissButton);			
 			yield return null;
 			yield break;
 		}
