@@ -125,13 +125,13 @@ public class Mummy : Walkable
 		if (hm != null)
 		{
 			VisitableObject visitableObject = currentDestination;
-			List<VisitableObject> lista = hm.VisitableObjects;
-			bool hasOther = lista.Exists(v => v != null && v != currentDestination && v.gameObject.active);
+			List<VisitableObject> visitableObjects = hm.VisitableObjects;
+			bool hasOther = visitableObjects.Exists(v => v != null && v != currentDestination && v.gameObject.active);
 			do
 			{
 				if (hasOther)
 				{
-					visitableObject = lista[UnityEngine.Random.Range(0, lista.Count)];
+					visitableObject = visitableObjects[UnityEngine.Random.Range(0, visitableObjects.Count)];
 				}
 				else
 				{
