@@ -93,17 +93,17 @@ public class Graveyard : MonoBehaviour
 		
 		List<GameObject> markersAvailable = new List<GameObject>( markers );
 		List<GameObject> markersToUse = new List<GameObject>( maxGraves );
-		int judge;
+		int markerIndex;
 		
 		// Markers are drawn without replacement, so no marker gets two graves. maxGraves must not
 		// exceed the number of markers, or Range returns 0 on an empty list and indexing it
 		// throws.
 		for( int ii = 0; ii < maxGraves; ++ii )
 		{
-			judge = UnityEngine.Random.Range( 0, markersAvailable.Count ); // pick a marker
+			markerIndex = UnityEngine.Random.Range( 0, markersAvailable.Count ); // pick a marker
 			
-			markersToUse.Add( markersAvailable[ judge ] ); // add it for use
-			markersAvailable.RemoveAt( judge ); // remove it from available one
+			markersToUse.Add( markersAvailable[ markerIndex ] ); // add it for use
+			markersAvailable.RemoveAt( markerIndex ); // remove it from available one
 		}
 		
 		foreach( GameObject marker in markersToUse )
@@ -158,11 +158,11 @@ public class Graveyard : MonoBehaviour
 		GameObject.Find("UI-Control-Controller").SetActiveRecursively(false);
 		
 		// disable Room Editor buttons
-		GameObject assets = GameObject.FindGameObjectWithTag("Button-Placement");
-		assets.GetComponent<UIButton>().SetControlState( UIButton.CONTROL_STATE.DISABLED );
+		GameObject placementButton = GameObject.FindGameObjectWithTag("Button-Placement");
+		placementButton.GetComponent<UIButton>().SetControlState( UIButton.CONTROL_STATE.DISABLED );
 		
-		GameObject garden = GameObject.FindGameObjectWithTag("Button-Assignments");
-		garden.GetComponent<UIButton>().SetControlState( UIButton.CONTROL_STATE.DISABLED );
+		GameObject assignmentsButton = GameObject.FindGameObjectWithTag("Button-Assignments");
+		assignmentsButton.GetComponent<UIButton>().SetControlState( UIButton.CONTROL_STATE.DISABLED );
 	}
 	
 	/// <summary>
@@ -375,19 +375,19 @@ public class Graveyard : MonoBehaviour
 			
 			// Rows are spread evenly from y = 60 downward over 50 units, with the smallest z
 			// getting the highest y. For example, 5 rows give y = 60, 50, 40, 30, 20.
-			float pos = 50f / groups.Count;
+			float rowStep = 50f / groups.Count;
 			float y = 60f;
 			Vector3 temp;
-			foreach( List<GameObject> list1_count in groups.Values )
+			foreach( List<GameObject> row in groups.Values )
 			{
-				foreach ( GameObject g in list1_count )
+				foreach ( GameObject g in row )
 				{
 					temp = g.gameObject.transform.position;
 					temp.y = y;
 					g.gameObject.transform.position = temp;
 				}
 				
-				y -= pos;
+				y -= rowStep;
 			}
 		}
 		else
