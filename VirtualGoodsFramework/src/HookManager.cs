@@ -64,18 +64,18 @@ public class HookManager : MonoBehaviour {
             }
 
             // With three z groups the step is 20, giving y values of 70, 50 and 30.
-            float foreGround = 60f / zSortedHooks.Count;
-            float backGround = 70f;
+            float step = 60f / zSortedHooks.Count;
+            float y = 70f;
 
             // replough depth
             foreach (List<Hook> depth in zSortedHooks.Values) {
                 foreach (Hook hook in depth) {
                     Vector3 pos = hook.gameObject.transform.position;
-                    pos.y = backGround;
+                    pos.y = y;
                     hook.gameObject.transform.position = pos;
                 }
 
-                backGround -= foreGround;
+                y -= step;
             }
         } else {
             Debug.LogWarning("no hooks to auto set hook depth");
