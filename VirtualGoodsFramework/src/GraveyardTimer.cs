@@ -21,11 +21,11 @@ public class GraveyardTimer : MonoBehaviour
 		{
 			// use the time differential to setup our timer...
 			double prev = Convert.ToInt64( timerStr ) / 10000000d;
-			double diff = DateTime.Now.ToFileTimeUtc() / 10000000d;
+			double now = DateTime.Now.ToFileTimeUtc() / 10000000d;
 			
 			// Seconds remaining of one hour since the stored visit. For example, a visit 600 s ago
 			// gives 3000, shown as 50:00.
-			timer = 3600f - (float) ( diff - prev );
+			timer = 3600f - (float) ( now - prev );
 			
 			if( timer >= 0f ) // off we go!!!
 			{
