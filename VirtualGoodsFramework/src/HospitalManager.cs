@@ -1011,12 +1011,12 @@ public class HospitalManager : MonoBehaviour
 	public int AlterCleanliness(float amount)
 	{
 		// Holds the value before the change.
-		float endCleanliness = Cleanliness;
+		float startCleanliness = Cleanliness;
 		// A positive amount lowers cleanliness.
 		Cleanliness = Cleanliness - amount;
 		// Returns the change as a rounded-down score scaled by 101; dropping 0.5 to 0.3 gives
 		// (int)(0.2 * 101) = 20. A clamped change counts only the part actually applied.
-		return (int)((endCleanliness - Cleanliness) * 101);
+		return (int)((startCleanliness - Cleanliness) * 101);
 	}
 
 	//--------------------------------------------------
