@@ -128,24 +128,24 @@ public class LoadingScreen : MonoBehaviour {
 	
 	void _Do() {
 
-		var lltCenter = LoadLevelChainer.instance;
+		var chainer = LoadLevelChainer.instance;
 
-		if( lltCenter != null ) {
+		if( chainer != null ) {
 		
 			// A non-empty override replaces whatever NextLevel the chainer held.
 			if( overrideLevelToLoad.Length > 0 ) {
 			
-				lltCenter.NextLevel = overrideLevelToLoad;
+				chainer.NextLevel = overrideLevelToLoad;
 				
 			}
 			
 			if( this.isAsync ) {
 				
-				asyncOperation = lltCenter.LoadNextLevelAsync();
+				asyncOperation = chainer.LoadNextLevelAsync();
 				
 			} else {
 			
-				lltCenter.LoadNextLevel();
+				chainer.LoadNextLevel();
 				
 			}
 			
