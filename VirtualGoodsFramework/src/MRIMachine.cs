@@ -74,22 +74,22 @@ public class MRIMachine : MonoBehaviour {
     // called when an x-ray order was removed from the pad (tap to remove)
     private void OnDiagnosisOrderRemoved(DiagnosisMachine machine) {
         // Orders left after a removal; scanners whose bed is not among them get removed.
-        List<Bed> candidateBed = new List<Bed>(8);
+        List<Bed> orderedBeds = new List<Bed>(8);
         foreach (var prescription in machine.Orders) {
-            candidateBed.Add(prescription.bed);
+            orderedBeds.Add(prescription.bed);
         }
 
         var removableScanners = new List<MRIScanner>(4);
         foreach (var scanner in scanners) {
-            bool shouldRemove = false;
-            foreach (var bed in candidateBed) {
+            bool bedHasOrder = false;
+            foreach (var bed in orderedBeds) {
                 if (scanner.Bed == bed) {
-                    shouldRemove = true;
+                    bedHasOrder = true;
                     break;
                 }
             }
 
-            if (!shouldRemove) {
+            if (!bedHasOrder) {
                 removableScanners.Add(scanner);
             }
         }
