@@ -301,10 +301,10 @@ public class NuGUIMenuManager : MonoBehaviour
     		dataContainer.Clear();
 	}
 	
-	public object GetData(string data)
+	public object GetData(string key)
 	{
 		// A missing key throws KeyNotFoundException from the Dictionary indexer. Null comes back
 		// only when nothing was ever stored.
-		return (null != dataContainer) ? dataContainer[data] : null;
+		return (null != dataContainer) ? dataContainer[key] : null;
 	}
 }
