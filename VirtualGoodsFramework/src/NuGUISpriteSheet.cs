@@ -471,7 +471,7 @@ public class NuGUISpriteSheet : MonoBehaviour
 	{
 		int index;
 
-		Vector2 pixelCoords = PixelCoordToUVCoord (
+		Vector2 uvCoords = PixelCoordToUVCoord (
 			(int)LLUV.x, // sprite lower-left
 			(int)LLUV.y
 		);
@@ -515,10 +515,10 @@ public class NuGUISpriteSheet : MonoBehaviour
 
 		// Corners go top-left, bottom-left, bottom-right, top-right, matching mv1 to mv4 and the
 		// triangle layout.
-		UVs [sprite.uv1] = pixelCoords + (Vector2.up * UVSize.y);
-		UVs [sprite.uv2] = pixelCoords;
-		UVs [sprite.uv3] = pixelCoords + (Vector2.right * UVSize.x);
-		UVs [sprite.uv4] = pixelCoords + UVSize;
+		UVs [sprite.uv1] = uvCoords + (Vector2.up * UVSize.y);
+		UVs [sprite.uv2] = uvCoords;
+		UVs [sprite.uv3] = uvCoords + (Vector2.right * UVSize.x);
+		UVs [sprite.uv4] = uvCoords + UVSize;
         
 		vertsChanged = true;
 		uvsChanged = true;
