@@ -344,8 +344,8 @@ public abstract class NuGUIObject : MonoBehaviour
 	{
 		// The manager's MaintainOffset is added before scaling, and alignment then overrides the
 		// axis it applies to.
-		Vector2 actual = guiManager.MaintainOffset;
-		Vector2 newLocation = location + actual;
+		Vector2 margin = guiManager.MaintainOffset;
+		Vector2 newLocation = location + margin;
 		
 		if(scaleToScreen || scaleLocationToScreen)
 		{
@@ -357,15 +357,15 @@ public abstract class NuGUIObject : MonoBehaviour
 		// Alignment replaces the scaled location outright; for example a Center alignment on a
 		// 1280 wide screen gives x = 640, whatever location was.
 		case HAlign.Center: newLocation.x = Screen.width/2; break;
-		case HAlign.Left: newLocation.x = actual.x; break;
-		case HAlign.Right: newLocation.x = Screen.width - actual.x; break;
+		case HAlign.Left: newLocation.x = margin.x; break;
+		case HAlign.Right: newLocation.x = Screen.width - margin.x; break;
 		}
 		
 		switch(verticalAlign)
 		{
-		case VAlign.Bottom: newLocation.y = Screen.height - actual.y; break;
+		case VAlign.Bottom: newLocation.y = Screen.height - margin.y; break;
 		case VAlign.Center: newLocation.y = Screen.height/2; break;
-		case VAlign.Top: newLocation.y = actual.y; break;
+		case VAlign.Top: newLocation.y = margin.y; break;
 		}
 				
 		switch(horizonalAnchor)
