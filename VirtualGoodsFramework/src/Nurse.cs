@@ -286,7 +286,7 @@ public class Nurse : Player
 		pharmacy.ClearPreparedCures();
 		
 		List<int> awards = new List<int>(preparedCures.Length);
-		List<float> wasDyings = new List<float>(preparedCures.Length);
+		List<float> lowestHealths = new List<float>(preparedCures.Length);
 		List<Patient> patients = new List<Patient>(preparedCures.Length);
 		
 		foreach (PocketableItem cure in preparedCures)
@@ -300,7 +300,7 @@ public class Nurse : Player
 				cures++;
 				
 				awards.Add(cure.bed.Occupant.pointsAward);
-				wasDyings.Add(cure.bed.Occupant.LowestHealthReached);
+				lowestHealths.Add(cure.bed.Occupant.LowestHealthReached);
 				
 				// Pulsate bed
 				if (HasBedInActionQueue(cure.bed) == false)
@@ -312,7 +312,7 @@ public class Nurse : Player
 		
 		if (cures > 0)
 		{
-			int totalPoints = HospitalManager.instance.AwardPoints(awards.ToArray(), wasDyings.ToArray());
+			int totalPoints = HospitalManager.instance.AwardPoints(awards.ToArray(), lowestHealths.ToArray());
 			
 			float multiplier = scoreMultiplier.CurrentMultiplierBonus;
 			float floatPointsWithMultiplierBonus = totalPoints * multiplier;
