@@ -81,10 +81,10 @@ public class InteractionInputManager : MonoBehaviour
 			transformToTranslate = transform;
 		}
 		
-		Vector3 simpleVector3 = transformToTranslate.position;
-		cameraY = simpleVector3.y;
-		simpleVector3 = new Vector3(startPosition.x, cameraY, startPosition.y);
-		transformToTranslate.position = simpleVector3;
+		Vector3 position = transformToTranslate.position;
+		cameraY = position.y;
+		position = new Vector3(startPosition.x, cameraY, startPosition.y);
+		transformToTranslate.position = position;
 		
 		// Overrides inspector values: velocity sensitivity is fixed at 4, the others doubled and
 		// multiplied by 5.
