@@ -49,15 +49,15 @@ public class Graveyard : MonoBehaviour
 		StatisticsManager sm = StatisticsManager.instance;
 		// Read before this visit is counted, so the label shows the lifetime total of healed
 		// patients.
-		int healed = sm.statistics[ (int) StatisticsManager.numPatientsCured ];
+		int healed = sm.statistics[ StatisticsManager.numPatientsCured ];
 		population.Text = healed.ToString(); // set the text
 
 		// have we been here before? are we the first time here or later?
-		++ sm.statistics[ (int) StatisticsManager.numGraveyardVisits]; // count this visit
+		++ sm.statistics[ StatisticsManager.numGraveyardVisits]; // count this visit
 
 		// The counter was just incremented, so it equals 1 only on the very first visit; later
 		// visits make it 2, 3 and so on.
-		isFirstTime = sm.statistics[ (int) StatisticsManager.numGraveyardVisits] == 1;
+		isFirstTime = sm.statistics[ StatisticsManager.numGraveyardVisits] == 1;
 		
 		// setup the prefabs
 		PrefabManager pm = PrefabManager.instance;
