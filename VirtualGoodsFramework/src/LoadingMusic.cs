@@ -14,7 +14,7 @@ public class LoadingMusic: MonoBehaviour
 	void Awake()
 	{
 		// Saved music volume, 0.4 by default; this becomes the level every fade returns to.
-		float settingsVolume = PlayerPrefs.GetFloat("volume-music", 0.4f);
+		float settingsVolume = PlayerPrefs.GetFloat("volume-music", Def.DEFAULT_MUSIC_VOLUME);
 		audio.volume = settingsVolume;
 		
 		originalVolume = audio.volume;

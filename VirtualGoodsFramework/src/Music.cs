@@ -13,7 +13,7 @@ public class Music: MonoBehaviour
 	void Awake()
 	{
 		// Saved music volume, 0.4 by default; fades return to it.
-		float settingsVolume = PlayerPrefs.GetFloat("volume-music", 0.4f);
+		float settingsVolume = PlayerPrefs.GetFloat("volume-music", Def.DEFAULT_MUSIC_VOLUME);
 		audio.volume = settingsVolume;
 		
 		originalVolume = audio.volume;
