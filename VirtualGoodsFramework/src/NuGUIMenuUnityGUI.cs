@@ -33,7 +33,7 @@ public abstract class NuGUIMenuUnityGUI : NuGUIMenu
 
 	protected void Label(Rect rect, String text, int style)
 	{
-		if(style == -1)
+		if(style == NO_CUSTOM_STYLE)
 		{
 			GUI.Label(rect, text);
 		} else {
@@ -51,7 +51,7 @@ public abstract class NuGUIMenuUnityGUI : NuGUIMenu
 
 	protected void Image(Rect rect, Texture image, int style)
 	{
-		if(style == -1)
+		if(style == NO_CUSTOM_STYLE)
 		{
 			GUI.Label(rect, image);
 		} else {
@@ -61,7 +61,7 @@ public abstract class NuGUIMenuUnityGUI : NuGUIMenu
 
 	protected void Box(Rect rect, String text, int style)
 	{
-		if(style == -1)
+		if(style == NO_CUSTOM_STYLE)
 		{
 			GUI.Box(rect, text);
 		} else {
@@ -73,7 +73,7 @@ public abstract class NuGUIMenuUnityGUI : NuGUIMenu
 	{
 		Boolean result = false;
 
-		if(style == -1)
+		if(style == NO_CUSTOM_STYLE)
 			result = GUI.Button(rect, text);
 		else
 			result = GUI.Button(rect, text, guiSkin.customStyles[style]);
@@ -85,7 +85,7 @@ public abstract class NuGUIMenuUnityGUI : NuGUIMenu
 	{
 		Boolean result = false;
 
-		if(style == -1)
+		if(style == NO_CUSTOM_STYLE)
 			result = GUI.Toggle(rect, value, text);
 		else
 			result = GUI.Toggle(rect, value, text, guiSkin.customStyles[style]);
@@ -106,7 +106,7 @@ public abstract class NuGUIMenuUnityGUI : NuGUIMenu
 	{
 		if(secure)
 		{
-			if(style == -1)
+			if(style == NO_CUSTOM_STYLE)
 			{
 				// With secure set, the text is shown masked with '*'; the returned string is the
 				// unmasked edited value.
@@ -115,7 +115,7 @@ public abstract class NuGUIMenuUnityGUI : NuGUIMenu
 				return GUI.PasswordField(rect, text, '*', guiSkin.customStyles[style]);
 			}
 		} else {
-			if(style == -1)
+			if(style == NO_CUSTOM_STYLE)
 			{
 				return GUI.TextField(rect, text);
 			} else {
