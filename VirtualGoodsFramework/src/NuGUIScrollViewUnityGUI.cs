@@ -13,10 +13,10 @@ public class NuGUIScrollViewUnityGUI : NuGUIUnityGUIObject
 	public NuGUIScrollViewContentManager scrollViewContentManager = null;	
 	public ScrollBarType                 horizontalScrollBar = ScrollBarType.GUISkin;
 	public bool                          alwaysShowHorizontalScrollBar = false;
-	public int                           horizontalScrollBarStyle = -1;	
+	public int                           horizontalScrollBarStyle = NO_STYLE;	
 	public ScrollBarType                 verticalScrollBar = ScrollBarType.GUISkin;
 	public bool                          alwaysShowVerticalScrollBar = false;
-	public int                           verticalScrollBarStyle = -1;
+	public int                           verticalScrollBarStyle = NO_STYLE;
 	public NuGUIVerticalScrollBar        customVerticalScrollBar = null;
 	
 	private Vector2   scrollPosition = Vector2.zero;
@@ -43,7 +43,7 @@ public class NuGUIScrollViewUnityGUI : NuGUIUnityGUIObject
 		// GUIStyle.none.
 		if(horizontalScrollBar == ScrollBarType.GUISkin)
 		{
-			if(-1 != horizontalScrollBarStyle)
+			if(NO_STYLE != horizontalScrollBarStyle)
 			    styleHorizontal = guiSkin.customStyles[horizontalScrollBarStyle];
 			else
 				customStyle = false;
@@ -51,7 +51,7 @@ public class NuGUIScrollViewUnityGUI : NuGUIUnityGUIObject
 		
 		if(verticalScrollBar == ScrollBarType.GUISkin)
 		{
-			if(-1 != verticalScrollBarStyle)
+			if(NO_STYLE != verticalScrollBarStyle)
 				styleVertical = guiSkin.customStyles[verticalScrollBarStyle];
 			else
 				customStyle = false;
