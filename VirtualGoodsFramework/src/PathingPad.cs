@@ -29,11 +29,11 @@ public class PathingPad : MonoBehaviour
 			isValidatingPath = true;
 			
 			tester = new GameObject("__pad_path_test");
-			PathPadValidator validator = (PathPadValidator) tester.AddComponent<PathPadValidator>();
+			PathPadValidator validator = tester.AddComponent<PathPadValidator>();
 			validator.pad = this;
 			
             // register with the path manager with path tests
-            Seeker seeker = (Seeker) tester.AddComponent<Seeker>();
+            Seeker seeker = tester.AddComponent<Seeker>();
             // Tests reachability from the Doctor to this pad on a separate temporary object.
             seeker.StartPath(doc.transform.position, transform.position);
             

@@ -67,7 +67,7 @@ public class PatientData {
        
         // Medicine must not be null; an empty array gives an empty copy.
         copy.medicine = new Medicine[this.medicine.Length];
-        for (int i = 0; i < (int)this.medicine.Length; i++) {
+        for (int i = 0; i < this.medicine.Length; i++) {
             copy.medicine[i] = this.medicine[i].Copy();
         }
 

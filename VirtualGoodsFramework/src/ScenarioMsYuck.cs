@@ -112,7 +112,7 @@ public class ScenarioMsYuck : ScenarioDriver
         // Only poisoned patients carry PatientPoisoned; other ids are left unchanged.
         if (patient.id=="poisoned")
         {
-            PatientPoisoned poisoned = (PatientPoisoned) patient.GetComponent<PatientPoisoned>();
+            PatientPoisoned poisoned = patient.GetComponent<PatientPoisoned>();
             poisoned.RandomizeDefaultCloud();
         }
     }
@@ -121,7 +121,7 @@ public class ScenarioMsYuck : ScenarioDriver
     {
         if (patient.id=="poisoned")
         {
-            PatientPoisoned poisoned = (PatientPoisoned) patient.GetComponent<PatientPoisoned>();
+            PatientPoisoned poisoned = patient.GetComponent<PatientPoisoned>();
             string cloud = poisoned.CurrentCloudColor;
 
             BedUpgradeIV upgrade = bed.GetComponentInChildren<BedUpgradeIV>();

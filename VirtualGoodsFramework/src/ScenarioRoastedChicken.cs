@@ -162,7 +162,7 @@ public class ScenarioRoastedChicken : ScenarioDriver
 
         if (patient.id=="chickenpox")
         {
-            GrillChicken grill = (GrillChicken) patient.GetComponent<GrillChicken>();
+            GrillChicken grill = patient.GetComponent<GrillChicken>();
 
             // A chickenpox patient that was never grilled has no GrillChicken, so the check avoids
             // a null call.
@@ -204,7 +204,7 @@ public class ScenarioRoastedChicken : ScenarioDriver
                     p.State == Patient.StateEnum.Sick)
                 {
                     GrillChicken grill
-                        = (GrillChicken) p.gameObject.AddComponent<GrillChicken>();
+                        = p.gameObject.AddComponent<GrillChicken>();
 
                     grill.StartToGrill(grillTime);
                 }
@@ -239,7 +239,7 @@ public class ScenarioRoastedChicken : ScenarioDriver
                         p.State == Patient.StateEnum.CheckedOn)
                     {
                         GrillChicken grill
-                            = (GrillChicken) patient.gameObject.AddComponent<GrillChicken>();
+                            = patient.gameObject.AddComponent<GrillChicken>();
 
                         grill.StartToGrill(grillTime);
 
