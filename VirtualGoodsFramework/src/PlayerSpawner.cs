@@ -136,10 +136,9 @@ public class PlayerSpawner : MonoBehaviour
 
 	private void HandleAssetOnGameObjectLoadComplete (AssetManager.Asset asset, string name, GameObject prefab)
 	{
-		string spawnId = loadPrefabId;
 		// The load-complete event is shared by all loads, so only the requested asset and
 		// prefab name are accepted.
-		if (asset.id == loadAssetId && name == spawnId)
+		if (asset.id == loadAssetId && name == loadPrefabId)
 		{
 			AssetManager.OnGameObjectLoadComplete -= HandleAssetOnGameObjectLoadComplete;
 			AssetManager.OnGameObjectLoadFailure -= HandleAssetOnGameObjectLoadFailure;

@@ -57,8 +57,7 @@ public class ScenarioMsYuck : ScenarioDriver
 
     protected override bool OnStep(int step)
     {
-        bool rc = true;
-        return rc;
+        return true;
     }
 
     //----------------------------------------------------------------------------------------------------------------

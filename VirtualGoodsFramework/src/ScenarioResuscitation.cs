@@ -17,8 +17,7 @@ public class ScenarioResuscitation : ScenarioDriver
 
     protected override bool OnStep(int step)
     {
-        bool rc = true;
-        return rc;
+        return true;
     }
 
     //----------------------------------------------------------------------------------------------------------------

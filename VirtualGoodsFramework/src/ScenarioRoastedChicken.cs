@@ -70,8 +70,7 @@ public class ScenarioRoastedChicken : ScenarioDriver
 
     protected override bool OnStep(int step)
     {
-        bool rc = true;
-        return rc;
+        return true;
     }
 
     //----------------------------------------------------------------------------------------------------------------

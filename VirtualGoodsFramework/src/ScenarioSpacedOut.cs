@@ -82,8 +82,7 @@ public class ScenarioSpacedOut : ScenarioDriver
 
     protected override bool OnStep(int step)
     {
-        bool rc = true;
-        return rc;
+        return true;
     }
 
     //----------------------------------------------------------------------------------------------------------------

@@ -150,8 +150,7 @@ public class ScenarioTriage : ScenarioDriver
         // spawn one random patient
         waitingRoom.SpawnRandomPatient();
 
-        bool rc = true;
-        return rc;
+        return true;
     }
 
     protected override void HandleDayManagerOnDayClockEnded(DayManager dayManager)
