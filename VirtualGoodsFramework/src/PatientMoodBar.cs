@@ -18,7 +18,7 @@ public class PatientMoodBar : MonoBehaviour
 	
 	static PatientMoodBar()
 	{
-		tholds = new float[7]; // need the explicit size for mono3
+		tholds = new float[LEVELS]; // need the explicit size for mono3
 		for(int i=0; i<LEVELS; i++)
 		{
 			tholds[i] = i*LEVEL_THOLD;
