@@ -80,13 +80,13 @@ public class ScenarioTutorial1 : ScenarioBaseTutorial
             case 1:
                 doctor.Responsive = false;
                 nurse.Responsive = false;
-                doctor.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_1, 5f);
+                doctor.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_1, SAY_TIME);
                 // Steps 1 to 3 advance on timers, each one second longer than its speech so it
                 // finishes first.
                 Invoke("NextStep", 6f);
                 break;
             case 2:
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_2, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_2, SAY_TIME);
                 Invoke("NextStep", 6f);
                 break;
             case 3:
@@ -95,50 +95,50 @@ public class ScenarioTutorial1 : ScenarioBaseTutorial
                 // being told to.
                 chair.InputBlocked = true;
 
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_3, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_3, SAY_TIME);
                 Invoke("NextStep", 6f);
                 break;
             case 4:
                 chair.InputBlocked = false;
                 Chair.OnChairSelected +=HandleChairOnChairSelected;
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_4, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_4, SAY_TIME);
                 break;
             case 5:
                 bed.PulsateForce();
                 Patient.OnPatientPlacedInBed +=HandlePatientOnPatientPlacedInBed;
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_5, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_5, SAY_TIME);
                 break;
             case 6:
                 Patient.OnPatientCheckedUp +=HandlePatientOnPatientCheckedUp;
                 doctor.Responsive = true;
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_6, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_6, SAY_TIME);
                 break;
             case 7:
                 Computer.OnDoctorVisitedComputerPost +=HandleComputerOnDoctorVisitedComputerPost;
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_7, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_7, SAY_TIME);
                 break;
             case 8:
                 nurse.Responsive = true;
                 Pharmacy.OnPharamcyMedsReady +=HandlePharmacyOnPharamcyMedsReady;
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_8, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_8, SAY_TIME);
                 break;
             case 9:
                 Pharmacy.OnNurseVisitedPharmacyPost +=HandlePharmacyOnNurseVisitedPharmacyPre;
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_9, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_9, SAY_TIME);
                 break;
             case 10:
                 bed.PulsateForce();
                 Bed.OnBedGivenCure +=HandleBedOnBedGivenCure;
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_10, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_10, SAY_TIME);
                 break;
             case 11:
                 Patient.OnPatientGivenCure +=HandlePatientOnPatientGivenCure;
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_11, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_11, SAY_TIME);
                 break;
             case 12:
                 doctor.Responsive = false;
                 Patient.OnPatientHealed +=HandlePatientOnPatientHealed;
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_12, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_12, SAY_TIME);
                 break;
             // There is no case 13; the healed handler jumps from 12 straight to 14.
             case 14:
@@ -146,16 +146,16 @@ public class ScenarioTutorial1 : ScenarioBaseTutorial
                 doctor.Responsive = true;
                 nurse.Responsive = false;
                 Patient.OnPatientDischarged +=HandlePatientOnPatientDischarged;
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_14, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_14, SAY_TIME);
                 break;
             case 15:
                 bed.PulsateForce();
                 nurse.Responsive = true;
                 Bed.OnBedCleaned +=HandleBedOnBedCleaned;
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_15, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_15, SAY_TIME);
                 break;
             case 16:
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_16, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_16, SAY_TIME);
                 Invoke("NextStep", 6f);
                 break;
             case 17:
@@ -164,10 +164,10 @@ public class ScenarioTutorial1 : ScenarioBaseTutorial
                 // again to restart healing.
                 Bed.OnBedCleaned +=HandleBedOnBedCleaned;
                 Patient.OnPatientGivenCure +=HandlePatientOnPatientGivenCure;
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_17, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_17, SAY_TIME);
                 break;
             case 18:
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_18, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_18, SAY_TIME);
                 Invoke("NextStep", 6f);
                 break;
             }

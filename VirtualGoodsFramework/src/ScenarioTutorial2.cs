@@ -86,40 +86,40 @@ public class ScenarioTutorial2 : ScenarioBaseTutorial
             switch (step)
             {
             case 1:
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_1, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_1, SAY_TIME);
                 Invoke("NextStep", 6f);
                 break;
             case 2:
                 sink.PulsateForce();
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_2, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_2, SAY_TIME);
                 Invoke("NextStep", 6f);
                 break;
             case 3:
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_3, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_3, SAY_TIME);
                 Invoke("NextStep", 6f);
                 break;
             case 4:
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_4, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_4, SAY_TIME);
                 Invoke("NextStep", 6f);
                 break;
             case 5:
                 doctor.Responsive = true;
                 sink.PulsateForce();
                 Sink.OnSinkUsed +=HandleSinkOnSinkUsed;
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_5, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_5, SAY_TIME);
                 break;
             case 6:
                 // The doctor is locked again during the following talk steps and freed at step 9.
                 doctor.Responsive = false;
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_6, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_6, SAY_TIME);
                 Invoke("NextStep", 6f);
                 break;
             case 7:
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_7, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_7, SAY_TIME);
                 Invoke("NextStep", 6f);
                 break;
             case 8:
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_8, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_8, SAY_TIME);
                 Invoke("NextStep", 6f);
                 break;
             case 9:
@@ -129,10 +129,10 @@ public class ScenarioTutorial2 : ScenarioBaseTutorial
                 waitingRoom.SpawnPatient("headache");
                 Patient.OnPatientGivenCure +=HandlePatientOnPatientGivenCure;
                 Bed.OnBedCleaned +=HandleBedOnBedCleaned;
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_9, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_9, SAY_TIME);
                 break;
             case 10:
-                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_10, 5f);
+                nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL2_10, SAY_TIME);
                 Invoke("NextStep", 6f);
                 break;
             }

@@ -93,7 +93,7 @@ public class ScenarioTutorial3 : ScenarioBaseTutorial
 			switch (step)
 			{
 			case 1:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_1, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_1, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 				
@@ -104,11 +104,11 @@ public class ScenarioTutorial3 : ScenarioBaseTutorial
 					// Both placement and cure listeners attach only once the two patients exist.
 					Patient.OnPatientPlacedInBed += HandlePatientOnPatientPlacedInBed;
 					Patient.OnPatientGivenCure += HandlePatientOnPatientGivenCure;
-					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_2, 5);
+					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_2, SAY_TIME);
 					break;
 				
 			case 3:
-					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_3, 5);
+					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_3, SAY_TIME);
 					Invoke("NextStep", 6);
 					break;
 				
@@ -121,11 +121,11 @@ public class ScenarioTutorial3 : ScenarioBaseTutorial
 					doctor.Responsive = true;
 					
 					Patient.OnPatientCheckedUp += HandlePatientOnPatientCheckedUp;
-					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_4, 5);
+					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_4, SAY_TIME);
 					break;
 
 			case 5:
-					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_5, 5);
+					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_5, SAY_TIME);
 					Invoke("NextStep", 6);
 					break;
 				
@@ -149,21 +149,21 @@ public class ScenarioTutorial3 : ScenarioBaseTutorial
 					// Re-subscribed because the step 4 round removed this handler when its count
 					// reached two.
 					Patient.OnPatientCheckedUp += HandlePatientOnPatientCheckedUp;
-					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_6, 5);
+					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_6, SAY_TIME);
 					break;
 				
 			case 7:
-					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_7, 5);
+					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_7, SAY_TIME);
 					Invoke("NextStep", 6);
 					break;
 				
 			case 8:
 					Bed.OnBedCleaned += HandleBedOnBedCleaned;
-					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_8, 5);
+					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_8, SAY_TIME);
 					break;
 				
 			case 9:
-					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_9, 5);
+					nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL3_9, SAY_TIME);
 					Invoke("NextStep", 6);
 					break;				
 			}

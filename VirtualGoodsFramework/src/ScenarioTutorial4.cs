@@ -104,17 +104,17 @@ public class ScenarioTutorial4 : ScenarioBaseTutorial
 			switch (step)
 			{
 			case 1:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_1, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_1, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 				
 			case 2:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_2, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_2, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 			
 			case 3:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_3, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_3, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 				
@@ -125,7 +125,7 @@ public class ScenarioTutorial4 : ScenarioBaseTutorial
 				waitingRoom.SpawnPatient("collegestudent");
 				
 				Patient.OnPatientCheckedUp += HandlePatientOnPatientCheckedUp;
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_4, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_4, SAY_TIME);
 				break;
 			
 			case 5:
@@ -134,7 +134,7 @@ public class ScenarioTutorial4 : ScenarioBaseTutorial
 				doctor.Responsive = false;
 				
 				machine.StopPulsate(true);
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_5, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_5, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 				
@@ -145,27 +145,27 @@ public class ScenarioTutorial4 : ScenarioBaseTutorial
 				// Each machine or bed listener is attached at the step that needs it and removed
 				// by its own handler, so it fires once.
 				Machine.OnMachineStartedToUse += HandleMachineOnMachineStartedToUse;
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_6, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_6, SAY_TIME);
 				break;
 			
 			case 7:
 				DiagnosisMachine.OnMachineDiagnosisComplete += HandleDiagnosisMachineOnMachineDiagnosisComplete;
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_7, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_7, SAY_TIME);
 				break;
 			
 			case 8:
 				DiagnosisMachine.OnDoctorVisitedMachinePost += HandleDiagnosisMachineOnDoctorVisitedMachinePost;
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_8, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_8, SAY_TIME);
 				break;
 				
 			case 9:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_9, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_9, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 			
 			case 10:
 				Bed.OnBedCleaned += HandleBedOnBedCleaned;
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_10, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_10, SAY_TIME);
 				break;
 				
 			case 11:
@@ -174,11 +174,11 @@ public class ScenarioTutorial4 : ScenarioBaseTutorial
 				
 				// Re-added because the step 10 handler removed itself after the first cleaning.
 				Bed.OnBedCleaned += HandleBedOnBedCleaned;
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_11, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_11, SAY_TIME);
 				break;
 				
 			case 12:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_12, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL4_12, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 			}
