@@ -46,7 +46,7 @@ public class PatientHealthBar : MonoBehaviour
 	{
 		// Compared against the previous value before it is overwritten. A drop or no change picks
 		// normalColor and a rise picks healingColor.
-		bool healing = (patient.Health <= health);
+		bool notHealing = (patient.Health <= health);
 		health = patient.Health;
 		// Maps health 0..1 linearly onto the texture offset range, for example limits (0.1, 0.9)
 		// at health 0.5 give 0.5.
@@ -57,7 +57,7 @@ public class PatientHealthBar : MonoBehaviour
 		{
 			healthBarMaterial.SetColor("_Color", fullyHealedColor);
 		}
-		else if(healing)
+		else if(notHealing)
 		{
 			healthBarMaterial.SetColor("_Color", normalColor);
 		}
