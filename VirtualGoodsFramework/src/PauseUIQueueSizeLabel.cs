@@ -36,16 +36,16 @@ public class PauseUIQueueSizeLabel : MonoBehaviour
 	/// </summary>
 	private void OnEnable()
 	{
-		int text = 0;
+		int size = 0;
 		if(qperm.quantity > 0)
 		{
-			text += 4;
+			size += 4;
 		}
 		
 		if(qpermup.quantity > 0)
 		{
-			text += 4;
+			size += 4;
 		}
-		label.Text = "Size: " + text;
+		label.Text = "Size: " + size;
 	}
 }
