@@ -739,17 +739,17 @@ abstract public class Player : Walkable
 
     public bool PlaceObjectInQueue(GameObject gobj)
     {
-        int first = objectQueue.Count;
-        if (first < queueSize)
+        int count = objectQueue.Count;
+        if (count < queueSize)
         {
             // Rejects the same object clicked twice in a row, while A, B, A is still allowed.
-            if ((first == 0) || 
-                (objectQueue[first - 1] != gobj)
+            if ((count == 0) || 
+                (objectQueue[count - 1] != gobj)
                 )
             {
                 // With the queue disabled only a single item may be held at a time.
                 if ((!QueueDisabled) ||
-                    (QueueDisabled && (first == 0))
+                    (QueueDisabled && (count == 0))
                     )
                 {
                     objectQueue.Add(gobj);
