@@ -134,9 +134,9 @@ public class PlacementUI : MonoBehaviour
 
 					// Only as many items as there are hook slots are shown; the rest are not
 					// displayed.
-					int pages = Mathf.Min(goods.Count, itemHooks.Length);
+					int shownCount = Mathf.Min(goods.Count, itemHooks.Length);
 					
-					for(int i = 0;i < pages;i++)
+					for(int i = 0;i < shownCount;i++)
 					{
 						GameObject uiObj = GameObject.Instantiate(itemPrefab) as GameObject;
 						// Each item is attached to its slot and set at the slot's origin.
