@@ -13,10 +13,10 @@ public abstract class RoomPatientEffect : MonoBehaviour
 	{		
 		// AddComponent by string gives null for an unknown or non-RoomPatientEffect class name, so
 		// the following lines then fail.
-		RoomPatientEffect kindness = patient.gameObject.AddComponent(effectClassName) as RoomPatientEffect;
-		kindness.patient = patient;
-		kindness.roomId = roomId;
-		return kindness;
+		RoomPatientEffect effect = patient.gameObject.AddComponent(effectClassName) as RoomPatientEffect;
+		effect.patient = patient;
+		effect.roomId = roomId;
+		return effect;
 	}
 	public abstract void Apply();
 }
