@@ -269,7 +269,7 @@ public class Pharmacy : Machine
 	private void Update()
 	{
 		PocketableItem item;
-		float timer = 0;
+		float readyTime = 0;
 		bool changedPrescriptions = false;
 		bool hasPrescriptions = false;
 		for (int n = 0; n < prescriptions.Count; ++n)
@@ -280,8 +280,8 @@ public class Pharmacy : Machine
 				prescriptionTimers[n] += Time.deltaTime;
 				// Recomputed every frame, so a modifier change affects prescriptions already in
 				// progress.
-				timer = item.medicine.preparationTime*preparationModifier;
-				if (prescriptionTimers[n] >= timer)
+				readyTime = item.medicine.preparationTime*preparationModifier;
+				if (prescriptionTimers[n] >= readyTime)
 				{
 					item.type = PocketableItem.TypeEnum.Cure;
 					preparedCures.Add(item);
