@@ -32,17 +32,17 @@ public static class Persist
 	public static object DeserializeObjectFromFile(string filename, Type type)
 	{
 		string   path = PathForDocumentsFile(filename);
-		object var;
+		object result;
 		StreamReader stream = new StreamReader(path);
 		XmlSerializer deserializer = new XmlSerializer(type);
 		XmlReaderSettings settings = new XmlReaderSettings();
 		// With no resolver, external entities and DTDs in the file are not fetched.
 		settings.XmlResolver = null;
 		XmlReader reader = XmlReader.Create(stream, settings);
-		var = deserializer.Deserialize(reader);
+		result = deserializer.Deserialize(reader);
 		reader.Close();
 		stream.Close();
-		return var;
+		return result;
 	}
 
 	public static void WriteStringToFile(string str, string filename)
