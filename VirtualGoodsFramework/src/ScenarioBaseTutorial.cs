@@ -106,14 +106,14 @@ public abstract class ScenarioBaseTutorial : ScenarioDriver
 				}
 			}
 			
-			int valueFromCache1 = 0;
-			string cacheData1 = dm.GetData (WelcomeUI.PREFS_WELCOMEMAX_KEY);
-			if (cacheData1.Length > 0) {
-				valueFromCache1 = System.Convert.ToInt32(cacheData1);
+			int maxValueFromCache = 0;
+			string maxCacheData = dm.GetData (WelcomeUI.PREFS_WELCOMEMAX_KEY);
+			if (maxCacheData.Length > 0) {
+				maxValueFromCache = System.Convert.ToInt32(maxCacheData);
 			}
 			
 			// The max key only increases.
-			if (toWelcomeMaxValue > valueFromCache1)
+			if (toWelcomeMaxValue > maxValueFromCache)
 			{
 				dm.SetData(WelcomeUI.PREFS_WELCOMEMAX_KEY, toWelcomeMaxValue.ToString());
 			}
