@@ -62,7 +62,7 @@ public class ScenarioTutorial1 : ScenarioBaseTutorial
         Patient.OnPatientCheckedUp -= HandlePatientOnPatientCheckedUp;
         Computer.OnDoctorVisitedComputerPost -= HandleComputerOnDoctorVisitedComputerPost;
         Pharmacy.OnPharamcyMedsReady -= HandlePharmacyOnPharamcyMedsReady;
-        Pharmacy.OnNurseVisitedPharmacyPost -= HandlePharmacyOnNurseVisitedPharmacyPre;
+        Pharmacy.OnNurseVisitedPharmacyPost -= HandlePharmacyOnNurseVisitedPharmacyPost;
         Bed.OnBedGivenCure -= HandleBedOnBedGivenCure;
         Patient.OnPatientGivenCure -= HandlePatientOnPatientGivenCure;
         Patient.OnPatientHealed -= HandlePatientOnPatientHealed;
@@ -123,7 +123,7 @@ public class ScenarioTutorial1 : ScenarioBaseTutorial
                 nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_8, SAY_TIME);
                 break;
             case 9:
-                Pharmacy.OnNurseVisitedPharmacyPost +=HandlePharmacyOnNurseVisitedPharmacyPre;
+                Pharmacy.OnNurseVisitedPharmacyPost +=HandlePharmacyOnNurseVisitedPharmacyPost;
                 nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL1_9, SAY_TIME);
                 break;
             case 10:
@@ -239,11 +239,11 @@ public class ScenarioTutorial1 : ScenarioBaseTutorial
         }
     }
 
-    void HandlePharmacyOnNurseVisitedPharmacyPre(Pharmacy pharmacy, Nurse nurse)
+    void HandlePharmacyOnNurseVisitedPharmacyPost(Pharmacy pharmacy, Nurse nurse)
     {
         if (Step==9)
         {
-            Pharmacy.OnNurseVisitedPharmacyPost -= HandlePharmacyOnNurseVisitedPharmacyPre;
+            Pharmacy.OnNurseVisitedPharmacyPost -= HandlePharmacyOnNurseVisitedPharmacyPost;
             nurse.SayInterrupt();
             NextStep();
         }
