@@ -7,7 +7,7 @@ public class PulsateSprite : MonoBehaviour
 	float timer;
 	float lastRealTime;
 
-	float t = 0.25f;
+	float halfPeriod = 0.25f;
 
 	/// <summary>
 	/// Counts down in real time rather than scaled time, so pulsing continues while Time.timeScale
@@ -36,12 +36,12 @@ public class PulsateSprite : MonoBehaviour
 		pulsating = true;
 		while( pulsating )
 		{
-			// Alternates between 1.15 and 0.85 scale every t seconds, a full cycle of 0.5s.
-			AnimateScale.Do( gameObject, EZAnimation.ANIM_MODE.To, Vector3.one*1.15f, EZAnimation.linear, t, 0f, null, null );
-			yield return StartCoroutine( Wait(t) );
+			// Alternates between 1.15 and 0.85 scale every halfPeriod seconds, a full cycle of 0.5s.
+			AnimateScale.Do( gameObject, EZAnimation.ANIM_MODE.To, Vector3.one*1.15f, EZAnimation.linear, halfPeriod, 0f, null, null );
+			yield return StartCoroutine( Wait(halfPeriod) );
 
-			AnimateScale.Do( gameObject, EZAnimation.ANIM_MODE.To, Vector3.one*0.85f, EZAnimation.linear, t, 0f, null, null );
-			yield return StartCoroutine( Wait(t) );
+			AnimateScale.Do( gameObject, EZAnimation.ANIM_MODE.To, Vector3.one*0.85f, EZAnimation.linear, halfPeriod, 0f, null, null );
+			yield return StartCoroutine( Wait(halfPeriod) );
 		}
 	}
 	
