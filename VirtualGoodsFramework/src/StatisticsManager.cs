@@ -209,7 +209,7 @@ public class StatisticsManager : MonoBehaviour
 	{
 		string text = string.Empty;
 		// Writes 38 values, e.g. "5,0,2,...", with no trailing comma.
-		for (int i = 0; i < 38; i++)
+		for (int i = 0; i < NUM_STATISTICS; i++)
 		{
 			text += this.statistics[i];
 			if (i < 37)
@@ -235,7 +235,7 @@ public class StatisticsManager : MonoBehaviour
 			});
 			// A shorter saved string leaves the remaining entries unchanged, because a missing
 			// index is caught and skipped.
-			for (int i = 0; i < 38; i++)
+			for (int i = 0; i < NUM_STATISTICS; i++)
 			{
 				try
 				{
@@ -258,29 +258,29 @@ public class StatisticsManager : MonoBehaviour
 
 	private void HandlePatientOnPatientHealed(Patient patient)
 	{
-		this.statistics[0]++;
+		this.statistics[numPatientsCured]++;
 		if (patient.isVip)
 		{
-			this.statistics[1]++;
+			this.statistics[numVIPPatientsCured]++;
 		}
 		// Friend patients are found by their id prefix; they are also counted in the overall
 		// totals.
 		if (patient.id.StartsWith("offriend_"))
 		{
-			this.statistics[34]++;
+			this.statistics[numFriendsCured]++;
 		}
 	}
 
 	private void HandlePatientOnPatientDied(Patient patient)
 	{
-		this.statistics[2]++;
+		this.statistics[numPatientsDied]++;
 		if (patient.isVip)
 		{
-			this.statistics[3]++;
+			this.statistics[numVIPPatientsDied]++;
 		}
 		if (patient.id.StartsWith("offriend_"))
 		{
-			this.statistics[35]++;
+			this.statistics[numFriendsDied]++;
 		}
 	}
 
@@ -290,7 +290,7 @@ public class StatisticsManager : MonoBehaviour
 		// Scenario days are left out here; scenario won and lost events award stars instead.
 		if (!instance.IsRunningScenario)
 		{
-			this.statistics[4]++;
+			this.statistics[numGameDaysPlayed]++;
 			HospitalManager instance2 = HospitalManager.instance;
 			int points = instance2.Points;
 			// Each healing center type keeps its own best day score, and only a higher score
@@ -298,33 +298,33 @@ public class StatisticsManager : MonoBehaviour
 			switch (instance2.type)
 			{
 			case Def.HealingCenterType.MedicalSchool:
-				if (points > this.statistics[13])
+				if (points > this.statistics[highestMedSchoolDayScore])
 				{
-					this.statistics[13] = points;
+					this.statistics[highestMedSchoolDayScore] = points;
 				}
 				break;
 			case Def.HealingCenterType.DoctorsOffice:
-				if (points > this.statistics[14])
+				if (points > this.statistics[highestDocOfficeDayScore])
 				{
-					this.statistics[14] = points;
+					this.statistics[highestDocOfficeDayScore] = points;
 				}
 				break;
 			case Def.HealingCenterType.LocalClinic:
-				if (points > this.statistics[15])
+				if (points > this.statistics[highestLocalClinicDayScore])
 				{
-					this.statistics[15] = points;
+					this.statistics[highestLocalClinicDayScore] = points;
 				}
 				break;
 			case Def.HealingCenterType.MetroHospital:
-				if (points > this.statistics[16])
+				if (points > this.statistics[highestMetroDayScore])
 				{
-					this.statistics[16] = points;
+					this.statistics[highestMetroDayScore] = points;
 				}
 				break;
 			case Def.HealingCenterType.ResearchCenter:
-				if (points > this.statistics[17])
+				if (points > this.statistics[highestResearchDayScore])
 				{
-					this.statistics[17] = points;
+					this.statistics[highestResearchDayScore] = points;
 				}
 				break;
 			}
@@ -334,22 +334,22 @@ public class StatisticsManager : MonoBehaviour
 
 	private void HandleMummyOnMummyKilled(Mummy mummy)
 	{
-		this.statistics[6]++;
+		this.statistics[numMummiesKilled]++;
 	}
 
 	private void HandleMummyOnMummyCreated(Mummy mummy)
 	{
-		this.statistics[5]++;
+		this.statistics[numMummiesCreated]++;
 	}
 
 	private void HandlePatientZombieOnZombieCreated(PatientZombie zombie)
 	{
-		this.statistics[7]++;
+		this.statistics[numZombiesCreated]++;
 	}
 
 	private void HandlePatientZombieOnZombieKilled(PatientZombie zombie)
 	{
-		this.statistics[8]++;
+		this.statistics[numZombiesKilled]++;
 	}
 
 	/// <summary>
@@ -357,64 +357,64 @@ public class StatisticsManager : MonoBehaviour
 	/// </summary>
 	private void HandleZombieOnZombieKilled(Zombie zombie)
 	{
-		this.statistics[8]++;
+		this.statistics[numZombiesKilled]++;
 	}
 
 	private void HandleDoctorOnCheckupToolUsed(Def.CheckupTool checkupTool)
 	{
-		this.statistics[9]++;
+		this.statistics[numCheckupToolsUsed]++;
 	}
 
 	private void HandleDoctorOnCureToolUsed(Def.CureTool cureTool)
 	{
-		this.statistics[10]++;
+		this.statistics[numCureToolsUsed]++;
 	}
 
 	private void HandleButtonPowerupPanelControllerOnPowerupUsed(Def.PowerUp powerup)
 	{
-		this.statistics[12]++;
+		this.statistics[numPowerupsUsed]++;
 	}
 
 	private void HandleScenarioDriverOnScenarioStarted(ScenarioDef scenario)
 	{
-		this.statistics[22]++;
+		this.statistics[numScenariosAttempted]++;
 	}
 
 	private void HandleScenarioDriverOnScenarioLost(ScenarioDef scenario, string reason)
 	{
-		this.statistics[24]++;
+		this.statistics[numScenariosLost]++;
 		this.AnalyzeStarAward();
 	}
 
 	private void HandleScenarioDriverOnScenarioWon(ScenarioDef scenario, string reason)
 	{
-		this.statistics[23]++;
+		this.statistics[numScenariosWon]++;
 		this.AnalyzeStarAward();
 	}
 
 	private void HandleChallengeManagerOnChallengeTied(ChallengeManager challengeManager)
 	{
-		this.statistics[28]++;
+		this.statistics[numChallengesTied]++;
 	}
 
 	private void HandleChallengeManagerOnChallengeLost(ChallengeManager challengeManager)
 	{
-		this.statistics[27]++;
+		this.statistics[numChallengesLost]++;
 	}
 
 	private void HandleChallengeManagerOnChallengeWon(ChallengeManager challengeManager)
 	{
-		this.statistics[26]++;
+		this.statistics[numChallengesWon]++;
 	}
 
 	private void HandleChallengeManagerOnChallengeStarted(ChallengeManager challengeManager)
 	{
-		this.statistics[25]++;
+		this.statistics[numChallengesAttempted]++;
 	}
 
 	private void HandleSinkOnSinkUsed(Sink sink)
 	{
-		this.statistics[29]++;
+		this.statistics[numSinkVisits]++;
 	}
 
 	/// <summary>
@@ -424,11 +424,11 @@ public class StatisticsManager : MonoBehaviour
 	{
 		if (currency.name == "coins")
 		{
-			this.statistics[32] += amount;
+			this.statistics[numCoinsEarned] += amount;
 		}
 		else if (currency.name == "muffins")
 		{
-			this.statistics[30] += amount;
+			this.statistics[numMuffinsEarned] += amount;
 		}
 	}
 
@@ -436,11 +436,11 @@ public class StatisticsManager : MonoBehaviour
 	{
 		if (currency.name == "coins")
 		{
-			this.statistics[33] += amount;
+			this.statistics[numCoinsSpent] += amount;
 		}
 		else if (currency.name == "muffins")
 		{
-			this.statistics[31] += amount;
+			this.statistics[numMuffinsSpent] += amount;
 		}
 	}
 
@@ -455,19 +455,19 @@ public class StatisticsManager : MonoBehaviour
 		switch (instance.StarLevel)
 		{
 		case DayPerformanceTracker.StarLevelEnum.Bronze:
-			this.statistics[18]++;
+			this.statistics[numBronzeStars]++;
 			num = 1;
 			break;
 		case DayPerformanceTracker.StarLevelEnum.Silver:
-			this.statistics[19]++;
+			this.statistics[numSilverStars]++;
 			num = 2;
 			break;
 		case DayPerformanceTracker.StarLevelEnum.Gold:
-			this.statistics[20]++;
+			this.statistics[numGoldStars]++;
 			num = 3;
 			break;
 		case DayPerformanceTracker.StarLevelEnum.Rainbow:
-			this.statistics[21]++;
+			this.statistics[numRainbowStars]++;
 			num = 4;
 			break;
 		}
@@ -488,12 +488,12 @@ public class StatisticsManager : MonoBehaviour
 
 	private void HandleTrashBitOnTrashBitPickedUp()
 	{
-		this.statistics[37]++;
+		this.statistics[numTrashBits]++;
 	}
 
 	private void HandleTrashCanOnTrashCanEmptied(TrashCan trashCan)
 	{
-		this.statistics[38]++;
+		this.statistics[numTrashCanVisits]++;
 	}
 
 	public delegate void StatisticsManagerHandler(StatisticsManager sm);

@@ -22,7 +22,7 @@ public class WorldGhostDriver : MonoBehaviour {
 		}
 		
 		// Example: rps 40 passes 5, 15 and 30, giving 3 ghosts. Below 5 there are none.
-		int rps = StatisticsManager.instance.statistics[2];
+		int rps = StatisticsManager.instance.statistics[StatisticsManager.numPatientsDied];
 		
 		// 5, 15, 30, 50, and 100
 		int count = 0;
