@@ -70,7 +70,7 @@ public class TrashBit : MonoBehaviour
 		}
 		else
 		{
-			Nurse.instance.Say((LocalizedTags.Text)881, 4f);
+			Nurse.instance.Say(LocalizedTags.Text.T_SAY_NURSE_EMPTRYTRASH, 4f);
 		}
 	}
 

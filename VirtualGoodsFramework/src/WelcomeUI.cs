@@ -91,64 +91,64 @@ public class WelcomeUI : MonoBehaviour {
 		
 		switch(step) {
 		   case 0:
-			namIdx = 385;
-			desIdx = 386;
+			namIdx = LocalizedTags.T_WM_WELCOME_1_TITLE;
+			desIdx = LocalizedTags.T_WM_WELCOME_1_DESCRIP;
 		   break;
 		   case 1:
-			namIdx = 387;
-			desIdx = 388;
+			namIdx = LocalizedTags.T_WM_WELCOME_2_TITLE;
+			desIdx = LocalizedTags.T_WM_WELCOME_2_DESCRIP;
 		   break;
 		   case 2:
-			namIdx = 389;
-			desIdx = 390;
-			playIdx = 391;
+			namIdx = LocalizedTags.T_WM_WELCOME_3_TITLE;
+			desIdx = LocalizedTags.T_WM_WELCOME_3_DESCRIP;
+			playIdx = LocalizedTags.T_WM_WELCOME_3_BUTTON;
 		   break;
 		  
 		   case 3:
-			namIdx = 393;
-			desIdx = 394;
+			namIdx = LocalizedTags.T_WM_WELCOME_4_TITLE;
+			desIdx = LocalizedTags.T_WM_WELCOME_4_DESCRIP;
 			// From this step on, the play label reuses the name string. Step 11 is the exception.
-			playIdx = 393;  // play the level to which the new license applies
+			playIdx = LocalizedTags.T_WM_WELCOME_4_TITLE;  // play the level to which the new license applies
 		   break;
 		   case 4:
-			namIdx = 395;
-			desIdx = 396;
-			playIdx = 395;  // play the level to which the new license applies
+			namIdx = LocalizedTags.T_WM_WELCOME_5_TITLE;
+			desIdx = LocalizedTags.T_WM_WELCOME_5_DESCRIP;
+			playIdx = LocalizedTags.T_WM_WELCOME_5_TITLE;  // play the level to which the new license applies
 		   break;
 		   case 5:
-			namIdx = 397;
-			desIdx = 398;
-			playIdx = 397;  // play the level to which the new license applies
+			namIdx = LocalizedTags.T_WM_WELCOME_6_TITLE;
+			desIdx = LocalizedTags.T_WM_WELCOME_6_DESCRIP;
+			playIdx = LocalizedTags.T_WM_WELCOME_6_TITLE;  // play the level to which the new license applies
 		   break;
 		   case 6:
-			namIdx = 399;
-			desIdx = 400;
-			playIdx = 399; // play the level to which the new license applies
+			namIdx = LocalizedTags.T_WM_WELCOME_7_TITLE;
+			desIdx = LocalizedTags.T_WM_WELCOME_7_DESCRIP;
+			playIdx = LocalizedTags.T_WM_WELCOME_7_TITLE; // play the level to which the new license applies
 		   break;
 		   case 7:
-			namIdx = 401;
-			desIdx = 402;
-			playIdx = 401; // play the level to which the new license applies
+			namIdx = LocalizedTags.T_WM_WELCOME_8_TITLE;
+			desIdx = LocalizedTags.T_WM_WELCOME_8_DESCRIP;
+			playIdx = LocalizedTags.T_WM_WELCOME_8_TITLE; // play the level to which the new license applies
 		   break;
 		   case 8:
-			namIdx = 403;
-			desIdx = 404;
-			playIdx = 403; // play the level to which the new license applies
+			namIdx = LocalizedTags.T_WM_WELCOME_9_TITLE;
+			desIdx = LocalizedTags.T_WM_WELCOME_9_DESCRIP;
+			playIdx = LocalizedTags.T_WM_WELCOME_9_TITLE; // play the level to which the new license applies
 		   break;
 		   case 9:
-			namIdx = 405;
-			desIdx = 406;
-			playIdx = 405; // play the level to which the new license applies
+			namIdx = LocalizedTags.T_WM_WELCOME_10_TITLE;
+			desIdx = LocalizedTags.T_WM_WELCOME_10_DESCRIP;
+			playIdx = LocalizedTags.T_WM_WELCOME_10_TITLE; // play the level to which the new license applies
 		   break;
 		   case 10:
-			namIdx = 407;
-			desIdx = 408;
-			playIdx = 407; // play the level to which the new license applies
+			namIdx = LocalizedTags.T_WM_WELCOME_11_TITLE;
+			desIdx = LocalizedTags.T_WM_WELCOME_11_DESCRIP;
+			playIdx = LocalizedTags.T_WM_WELCOME_11_TITLE; // play the level to which the new license applies
 		   break;
 		   case 11:
-			namIdx = 602;
-			desIdx = 603;
-			playIdx = 604; // play the level to which the new license applies
+			namIdx = LocalizedTags.T_WM_WELCOME_DONE_TITLE;
+			desIdx = LocalizedTags.T_WM_WELCOME_DONE_DESCRIP;
+			playIdx = LocalizedTags.T_WM_WELCOME_DONE_BUTTON; // play the level to which the new license applies
 		   break;
 		}
 			
@@ -177,7 +177,7 @@ public class WelcomeUI : MonoBehaviour {
 			// Steps with no level of their own use a generic play label, but only when there is
 			// another step to move to.
 			if (step < maxWelcomed - 1) {
-				string txt = localizer.Get(392);
+				string txt = localizer.Get(LocalizedTags.T_UI_CONTINUE);
 				playButton.gameObject.SetActiveRecursively(true);
 				playButtonLabel.Text = txt;
 			}

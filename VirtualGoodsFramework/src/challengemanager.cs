@@ -48,10 +48,10 @@ public class ChallengeManager : MonoBehaviour {
 	/// <summary>
 	/// These are ids of localized text entries. Their values are set on the component.
 	/// </summary>
-	public int challengeTextTagId = 336;
+	public int challengeTextTagId = LocalizedTags.T_UI_CHALLENGE;
 	public int baseXpReward = 50;
 
-	public int challengeWonTextTagId = 337;
-	public int challengeLostTextTagId = 338;
-	public int challengeTiedTextTagId = 339;
+	public int challengeWonTextTagId = LocalizedTags.T_UI_CHALLENGE_RESULT_WIN;
+	public int challengeLostTextTagId = LocalizedTags.T_UI_CHALLENGE_RESULT_LOST;
+	public int challengeTiedTextTagId = LocalizedTags.T_UI_CHALLENGE_RESULT_TIE;
 }
