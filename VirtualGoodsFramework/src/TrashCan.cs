@@ -95,7 +95,7 @@ public class TrashCan : PhysicalObject
 		base.Awake();
 		
 		//find the trash bit prefab
-		trashBitPrefab = PrefabManager.instance.Find("trashbit") as GameObject;
+		trashBitPrefab = PrefabManager.instance.Find("trashbit");
 	}
 	
 	/**

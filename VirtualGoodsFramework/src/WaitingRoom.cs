@@ -314,7 +314,7 @@ public class WaitingRoom : MonoBehaviour
 		{
 			if(def.id == id)
 			{
-				GameObject prefab = def.def.GetResource() as GameObject;
+				GameObject prefab = def.def.GetResource();
 
 				if(prefab)
 				{
@@ -364,7 +364,7 @@ public class WaitingRoom : MonoBehaviour
 	
 	private void SpawnPatientInChair(Chair chair, WaitingRoomPatientDef patientDef)
 	{
-		GameObject prefab = patientDef.def.GetResource() as GameObject;
+		GameObject prefab = patientDef.def.GetResource();
 		
 		if(prefab)
 		{
