@@ -58,8 +58,7 @@ public class TrashBit : MonoBehaviour
 		}
 		// A false result means the can did not accept it; the bit stays and the nurse speaks
 		// instead.
-		bool flag = instance.AddTrash(this);
-		if (flag)
+		if (instance.AddTrash(this))
 		{
 			this.markedForDestroy = true;
 			UnityEngine.Object.Destroy(base.gameObject, this.delayBeforeDestroy);

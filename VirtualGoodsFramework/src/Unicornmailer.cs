@@ -76,9 +76,8 @@ public class Unicornmailer : UIBaseWithPanel {
 			this.bodyField.Text = email.body;
 		}
 
-		bool assignment = email.IsAssignment;
 		// An assignment hides the close button, so the player has to accept or decline it.
-		closeButton.Hide(assignment);
+		closeButton.Hide(email.IsAssignment);
 		// World input stays off until Dismiss turns it back on.
 		interactionInputManager.enabled = false;
 		panelManager.BringIn(panel);
