@@ -54,17 +54,17 @@ public class Sink : PhysicalObject
 		HospitalManager.instance.Cleanliness += this.cleanAward;
 		// Converts the gain to percentage points, e.g. 0.1 gives 10, which is rated Great; 5 to 7
 		// is Good.
-		int num = (int)((HospitalManager.instance.Cleanliness - cleanliness) * 101f);
-		if (num > 0)
+		int percentGained = (int)((HospitalManager.instance.Cleanliness - cleanliness) * 101f);
+		if (percentGained > 0)
 		{
 			FloatyFeedback floatyFeedback = FloatyFeedbackManager.instance.SpawnFeedback(FloatyFeedbackManager.DirectionEnum.Positive, FloatyFeedbackManager.TypeEnum.Cleanliness, base.gameObject, this.who);
 			if (floatyFeedback != null)
 			{
-				if (num >= 8)
+				if (percentGained >= 8)
 				{
 					floatyFeedback.Power = FloatyFeedback.PowerEnum.Great;
 				}
-				else if (num >= 5)
+				else if (percentGained >= 5)
 				{
 					floatyFeedback.Power = FloatyFeedback.PowerEnum.Good;
 				}

@@ -291,11 +291,11 @@ public class StatisticsManager : MonoBehaviour
 		if (!instance.IsRunningScenario)
 		{
 			this.statistics[numGameDaysPlayed]++;
-			HospitalManager instance2 = HospitalManager.instance;
-			int points = instance2.Points;
+			HospitalManager hospitalManager = HospitalManager.instance;
+			int points = hospitalManager.Points;
 			// Each healing center type keeps its own best day score, and only a higher score
 			// replaces it.
-			switch (instance2.type)
+			switch (hospitalManager.type)
 			{
 			case Def.HealingCenterType.MedicalSchool:
 				if (points > this.statistics[highestMedSchoolDayScore])
@@ -450,25 +450,25 @@ public class StatisticsManager : MonoBehaviour
 	/// </summary>
 	private void AnalyzeStarAward()
 	{
-		int num = 0;
+		int starsToGive = 0;
 		DayPerformanceTracker instance = DayPerformanceTracker.instance;
 		switch (instance.StarLevel)
 		{
 		case DayPerformanceTracker.StarLevelEnum.Bronze:
 			this.statistics[numBronzeStars]++;
-			num = 1;
+			starsToGive = 1;
 			break;
 		case DayPerformanceTracker.StarLevelEnum.Silver:
 			this.statistics[numSilverStars]++;
-			num = 2;
+			starsToGive = 2;
 			break;
 		case DayPerformanceTracker.StarLevelEnum.Gold:
 			this.statistics[numGoldStars]++;
-			num = 3;
+			starsToGive = 3;
 			break;
 		case DayPerformanceTracker.StarLevelEnum.Rainbow:
 			this.statistics[numRainbowStars]++;
-			num = 4;
+			starsToGive = 4;
 			break;
 		}
 		if (this.starsCurrency == null)
@@ -478,11 +478,11 @@ public class StatisticsManager : MonoBehaviour
 		}
 		if (this.starsCurrency != null)
 		{
-			this.starsCurrency.Give(num);
+			this.starsCurrency.Give(starsToGive);
 		}
 		else
 		{
-			Debug.LogError("unable to give stars currency: quantity=" + num);
+			Debug.LogError("unable to give stars currency: quantity=" + starsToGive);
 		}
 	}
 

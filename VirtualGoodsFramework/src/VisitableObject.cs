@@ -29,21 +29,21 @@ public class VisitableObject : MonoBehaviour
 			return pathingPads[0];
 		}
 		else if (count > 1) {
-			float tDistance = float.PositiveInfinity;
+			float closestDistance = float.PositiveInfinity;
 			float distance;
 			// If every pad is null, the first entry (null) is returned.
-			PathingPad m = pathingPads[0];
+			PathingPad closestPad = pathingPads[0];
 			foreach (PathingPad pad in pathingPads)
 			{
 				if (pad) {
 					distance = Vector3.Distance(pad.transform.position, anchor);
-					if (distance < tDistance) {
-						tDistance = distance;
-						m = pad;
+					if (distance < closestDistance) {
+						closestDistance = distance;
+						closestPad = pad;
 					}
 				}
 			}
-			return m;
+			return closestPad;
 		}
 		return null;
 	}

@@ -413,14 +413,14 @@ public class WaitingRoom : MonoBehaviour
 		hm = HospitalManager.instance;
 		// get all the machines and store them in an associative map
 		machines.Clear();
-		UnityEngine.Object[] temp = GameObject.FindObjectsOfType(typeof (Machine));
-		foreach(Machine go in temp)
+		UnityEngine.Object[] foundMachines = GameObject.FindObjectsOfType(typeof (Machine));
+		foreach(Machine machine in foundMachines)
 		{
-			HookableObject ho = go.GetComponent(typeof(HookableObject)) as HookableObject;
+			HookableObject ho = machine.GetComponent(typeof(HookableObject)) as HookableObject;
 			// Only the first machine found for each HookableObject id is kept.
 			if(!machines.ContainsKey(ho.id))
 			{
-				machines.Add(ho.id, go);
+				machines.Add(ho.id, machine);
 			}
 		}
 		
