@@ -109,14 +109,14 @@ public class GloryManager : MonoBehaviour
 	
 	public bool SaveToLocal()
 	{
-		bool loadOk = true;
+		bool saveOk = true;
 		
 		foreach(Glory glory in glamour.Values)
 		{
-			loadOk &= glory.SaveToLocal();
+			saveOk &= glory.SaveToLocal();
 		}
 		
-		return loadOk;
+		return saveOk;
 	}
 	
 	private void OnApplicationPause()
