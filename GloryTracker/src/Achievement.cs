@@ -180,13 +180,13 @@ public class AchievementMultiFlagged : Glory
 		gloryData.Award(index);
 		
 		//Get current array
-		long data2 = gloryData.flaggedAwarded;
+		long flagsAwarded = gloryData.flaggedAwarded;
 		bool allTrue = true;
 		
 		//check to see if they're all true and if they are, we can award.
 		for (int i = 0; i < numFlags; i++) 
 		{
-			if ((((uint)data2 >> i ) & 1) == 0) 
+			if ((((uint)flagsAwarded >> i ) & 1) == 0) 
 			{
 				allTrue = false;
 				break;
@@ -322,13 +322,13 @@ public class AchievementTiered : Glory
 			if(awarded)
 			{
 				//Get current array
-				long data2 = gloryData.tierAwarded;
+				long tiersAwarded = gloryData.tierAwarded;
 				bool allTrue = true;
 				
 				//check to see if they're all true and if they are, we can award.
 				for (int i = sortedByTarget.Count - 1; i >= 0; i--) 
 				{
-					if (((data2 >> i ) & 1) == 0) 
+					if (((tiersAwarded >> i ) & 1) == 0) 
 					{
 						allTrue = false;
 						break;
