@@ -111,17 +111,17 @@ public class DataManager : MonoBehaviour {
 		player.NumAchievements = numAchievementKeys;
 		player.NumMechanics = numPlayerMechanicsKeys;
 
-		var tmpKey = KeyPlayer;
-		if (!Unpersister.Read(player, tmpKey)) {
-			Persister.Write (player, tmpKey);
+		var playerKey = KeyPlayer;
+		if (!Unpersister.Read(player, playerKey)) {
+			Persister.Write (player, playerKey);
 			if (Application.isEditor) {
-				Debug.Log("wrote initial "+tmpKey+" data to persistence.");
+				Debug.Log("wrote initial "+playerKey+" data to persistence.");
 			}
-			if (!Unpersister.Read(player, tmpKey)) {
+			if (!Unpersister.Read(player, playerKey)) {
 				Debug.LogError("critical error with creating and loading initial player persistance data!");
 			}
 		} else if (Application.isEditor) {
-			Debug.Log("read "+tmpKey+" data from persistence.");
+			Debug.Log("read "+playerKey+" data from persistence.");
 		}
 
 		if (autoLoadProgress) {
@@ -182,24 +182,24 @@ public class DataManager : MonoBehaviour {
 	public void LoadProgress() {
 		var tmpState = new StatePersist();
 		tmpState.NumMechanics = numStateMechanicsKeys;
-		var tmpKey = KeyState;
-		if (!Unpersister.Read(tmpState, tmpKey)) {
-			Persister.Write(tmpState, tmpKey);
+		var stateKey = KeyState;
+		if (!Unpersister.Read(tmpState, stateKey)) {
+			Persister.Write(tmpState, stateKey);
 			if (Application.isEditor) {
-				Debug.Log("wrote initial "+tmpKey+" data to persistence.");
+				Debug.Log("wrote initial "+stateKey+" data to persistence.");
 			}
 			// A missing state record is taken as a new game, so the player is flagged as having a
 			// game in progress and saved.
 			player.GameInProgress = true;
 			SavePlayer();
-			if (!Unpersister.Read(tmpState, tmpKey)) {
+			if (!Unpersister.Read(tmpState, stateKey)) {
 				Debug.LogError("critical error with reading progress persistance data!");
 			} else {
 				State = tmpState;
 			}
 		} else {
 			if (Application.isEditor) {
-				Debug.Log("read "+tmpKey+" data from persistence.");
+				Debug.Log("read "+stateKey+" data from persistence.");
 			}
 			State = tmpState;
 		}
