@@ -219,7 +219,7 @@ public class PlayerPersist : Persistable {
 
 			foreach (string keyValue in stringArray) {
 				string[] split = keyValue.Split(new char[]{':'});
-				achievementsAwarded.Add(split[0], (bool)(Convert.ToBoolean(split[1])));
+				achievementsAwarded.Add(split[0], Convert.ToBoolean(split[1]));
 			}
 		}
        
