@@ -319,10 +319,7 @@ public abstract class Glory : MonoBehaviour, Persistable
 	{
 		unpersister.ReadStartObject(typeof(Glory));
 
-		string s;		
-		s = unpersister.ReadValue(this.id);
-		
-		Unpack(s);
+		Unpack(unpersister.ReadValue(this.id));
 		
 		//if the item has already been awarded, we need to remove it from the manager so we don't keep trying to fetch it's data
 		//in future calls. If its a high score type and reawardable, it will not be removed

@@ -137,8 +137,6 @@ public class Persister {
 		byte[] xml = stream.ToArray();
 
 		Encoding enc = new ASCIIEncoding();
-		string xmlString = enc.GetString(xml, 0, xml.Length);
-
-		return xmlString;
+		return enc.GetString(xml, 0, xml.Length);
 	}
 }
