@@ -130,7 +130,7 @@ public class HospitalToolsTests : EngineTest {
 		Assert.Equal(1, shoes.quantity);
 		Assert.Equal("1", button.button.Text);
 		Assert.True(button.PanelHidden);
-		Assert.Equal(1, StatisticsManager.instance.statistics[12]);	// power-ups used (statistics page)
+		Assert.Equal(1, StatisticsManager.instance.statistics[StatisticsManager.numPowerupsUsed]);	// power-ups used (statistics page)
 
 		EngineLoop.Run(45f);
 		Assert.Equal(speed, walk.speed);
@@ -207,7 +207,7 @@ public class HospitalToolsTests : EngineTest {
 		Assert.Equal("", button.button.Text);
 		Assert.Equal(Def.CheckupTool.stethoscope, s.Doctor.CheckupTool);
 		Assert.True(s.Hospital.Points >= points + 10);	// the tool's own points come on top
-		Assert.Equal(1, StatisticsManager.instance.statistics[9]);	// check-up tools used
+		Assert.Equal(1, StatisticsManager.instance.statistics[StatisticsManager.numCheckupToolsUsed]);	// check-up tools used
 	}
 
 	[Fact]

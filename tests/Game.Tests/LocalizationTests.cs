@@ -14,7 +14,7 @@ public class LocalizationTests : EngineTest {
 	[Fact]
 	public void ALanguageWithNoStringsFileFallsBackToEnglish() {
 		LocalizationManager lm = Add<LocalizationManager>("Localization", l => l.language = "fr");
-		Assert.Equal("Leave the hospital and go back to the world map? Today's progress will be lost.", lm.Get(719));
+		Assert.Equal("Leave the hospital and go back to the world map? Today's progress will be lost.", lm.Get(LocalizedTags.T_UI_EXIT_HOSPITAL_CONFIRM));
 		Assert.Equal("en", lm.Language);
 	}
 }
