@@ -100,28 +100,28 @@ public class ScenarioTutorial5 : ScenarioBaseTutorial
 			switch (step)
 			{
 			case 1:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_1, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_1, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 				
 			case 2:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_2, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_2, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 				
 			case 3:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_3, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_3, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 				
 			case 4:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_4, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_4, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 				
 			case 5:
 				newspaperRack.PulsateForce();
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_5, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_5, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 				
@@ -131,7 +131,7 @@ public class ScenarioTutorial5 : ScenarioBaseTutorial
 				waitingRoom.SpawnPatient("headache");
 				
 				Patient.OnPatientPlacedInBed += HandlePatientOnPatientPlacedInBed;
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_6, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_6, SAY_TIME);
 				break;
 				
 			case 7:
@@ -140,13 +140,13 @@ public class ScenarioTutorial5 : ScenarioBaseTutorial
 				newspaperRack.PulsateForce();
 				// Any machine finishing use during step 7 advances, not only the rack.
 				Machine.OnMachineDoneUsing += HandleGiftMachineOnMachineDoneUsing;
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_7, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_7, SAY_TIME);
 				break;
 				
 			case 8:
 				newspaperRack.StopPulsate();
 				Bed.OnBedGivenGift += HandleBedOnBedGivenGift;
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_8, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_8, SAY_TIME);
 				break;
 				
 			case 9:
@@ -154,7 +154,7 @@ public class ScenarioTutorial5 : ScenarioBaseTutorial
 				// listens again.
 				nurse.Responsive = false;
 			
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_9, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_9, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 				
@@ -164,18 +164,18 @@ public class ScenarioTutorial5 : ScenarioBaseTutorial
 				newspaperRack.PulsateForce();
 				// Re-added because the step 8 handler removed itself after the first gift.
 				Bed.OnBedGivenGift += HandleBedOnBedGivenGift;
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_10, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_10, SAY_TIME);
 				break;
 
 			case 11:
 				doctor.Responsive = true;
 			
 				Bed.OnBedCleaned += HandleBedOnBedCleaned;
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_11, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_11, SAY_TIME);
 				break;
 				
 			case 12:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_12, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL5_12, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 			}

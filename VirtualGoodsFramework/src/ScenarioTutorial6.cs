@@ -108,22 +108,22 @@ public class ScenarioTutorial6 : ScenarioBaseTutorial
 			switch (step)
 			{
 			case 1:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_1, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_1, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 				
 			case 2:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_2, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_2, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 				
 			case 3:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_3, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_3, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 
 			case 4:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_4, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_4, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 				
@@ -133,7 +133,7 @@ public class ScenarioTutorial6 : ScenarioBaseTutorial
 				trashCan.canPickupBits = true;
 				
 				TrashBit.OnTrashBitPickedUp += HandleTrashBitOnTrashBitPickedUp;
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_5, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_5, SAY_TIME);
 				break;
 				
 			case 6:
@@ -141,16 +141,16 @@ public class ScenarioTutorial6 : ScenarioBaseTutorial
 			
 				trashCan.PulsateForce();
 				TrashCan.OnTrashCanEmptied += HandleTrashCanOnTrashCanEmptied;
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_6, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_6, SAY_TIME);
 				break;
 				
 			case 7:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_7, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_7, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 				
 			case 8:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_8, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_8, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 
@@ -158,21 +158,21 @@ public class ScenarioTutorial6 : ScenarioBaseTutorial
 				trashCan.canPickupBits = true;
 			
 				TrashCan.OnTrashCanEmptied += HandleTrashCanOnTrashCanEmptied;
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_9, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_9, SAY_TIME);
 				break;
 				
 			case 10:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_10, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_10, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 				
 			case 11:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_11, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_11, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 				
 			case 12:
-				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_12, 5);
+				nurse.Say(LocalizedTags.Text.T_SCN_TUTORIAL6_12, SAY_TIME);
 				Invoke("NextStep", 6);
 				break;
 			}
