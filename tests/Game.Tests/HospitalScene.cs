@@ -15,7 +15,6 @@ public static class HospitalScene
 		public HospitalManager Hospital;
 		public WaitingRoom WaitingRoomPrefab;	// holds the DayManager too (it requires a WaitingRoom)
 		public AssignmentManager AssignmentManagerPrefab;
-		public HookManager HookManager;
 		public Room Room;
 		public readonly List<Hook> Hooks = new List<Hook>();
 		public Doctor Doctor;
@@ -23,7 +22,6 @@ public static class HospitalScene
 		public ExitSign ExitSign;
 		public MorgueTable MorgueTable;
 		public ScoreMultiplier ScoreMultiplier;
-		public InteractionInputManager Input;
 		public GameObject UI;	// tag "UI": the hospital's UI objects are its children
 		public EndOfDayUI EndOfDay;
 		internal readonly List<GameObject> scene = new List<GameObject>();
@@ -75,14 +73,14 @@ public static class HospitalScene
 		GameObject cam = p.Add("Main Camera");
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>().orthographicSize = 320f;
-		p.Input = cam.AddComponent<InteractionInputManager>();
+		cam.AddComponent<InteractionInputManager>();
 		p.Add("Path").tag = "Path";
 		p.scene[p.scene.Count - 1].AddComponent<AstarPath>();
 		p.Add("PathPadManager").AddComponent<PathPadManager>();
 		p.Add("MachineRegistry").AddComponent<MachineRegistry>();
 		p.Add("FloatyFeedbackManager").AddComponent<FloatyFeedbackManager>();
 		p.Add("DayPerformanceTracker").AddComponent<DayPerformanceTracker>();
-		p.HookManager = p.Add("HookManager").AddComponent<HookManager>();
+		p.Add("HookManager").AddComponent<HookManager>();
 		GameObject room = p.Add("Room-main");
 		p.Room = room.AddComponent<Room>();
 		p.Room.id = "main";
