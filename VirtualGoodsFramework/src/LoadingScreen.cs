@@ -168,7 +168,8 @@ public class LoadingScreen : MonoBehaviour {
 		
 		foreach( var listener in progressListeners ) {
 			
-			// Sent every asyncIterationTime seconds; listeners without the handler are ignored.
+			// Sent every asyncIterationTime seconds until the load is done and not held; listeners without
+			// the handler are ignored.
 			listener.SendMessage( "OnNextLevelLoadingProgressed", asyncOperation.progress, SendMessageOptions.DontRequireReceiver );
 			
 		}

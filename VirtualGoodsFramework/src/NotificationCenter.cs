@@ -207,8 +207,8 @@ public class NotificationCenter : MonoBehaviour
 	}
 	/// <summary>
 	/// Destroyed observers compare equal to null under Unity's overloaded equality, so they are
-	/// collected and pruned after the loop rather than during it, since removing items would break
-	/// the enumeration.
+	/// collected and pruned after the loop rather than during it. The loop runs over a copy of the
+	/// list, so a handler may add or remove observers while it is notified.
 	/// </summary>
 	void PostNotification(Notification aNotification) 
 	{

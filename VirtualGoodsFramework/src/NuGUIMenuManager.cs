@@ -235,8 +235,8 @@ public class NuGUIMenuManager : MonoBehaviour
 			
 			int nextIdx = menuStack[stackSz - 1];
 			
-			// Entries above the first one whose menu Index equals idx are dropped. Index equals
-			// the array position, as set in Initialize.
+			// Entries above the first one whose menu Index equals idx are dropped, then that entry
+			// itself once its menu is shown. Index equals the array position, as set in Initialize.
 			while(menus[nextIdx].Index != idx)
 			{
 				menuStack.RemoveAt(stackSz - 1);

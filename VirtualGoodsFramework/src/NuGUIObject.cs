@@ -95,7 +95,8 @@ public abstract class NuGUIObject : MonoBehaviour
 			Component [] comps = this.gameObject.GetComponentsInChildren(typeof(NuGUIObject));
 			
 			// GetComponentsInChildren includes this object itself, which is why one slot fewer is
-			// allocated and this is skipped.
+			// allocated and this is skipped; only the nearest GUI children are kept, and the array
+			// is cut to their number.
 			if(comps.Length > 1)
 			{
 				this.children = new NuGUIObject[comps.Length - 1];

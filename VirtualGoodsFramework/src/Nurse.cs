@@ -157,8 +157,8 @@ public class Nurse : Player
 	}
 
 	/// <summary>
-	/// A dirty empty bed is cleaned for 10 base points; a full bed gets its matching cure, then any
-	/// carried gift and adrenaline.
+	/// A dirty empty bed is cleaned for 10 base points; a full bed gets its matching cure, then a
+	/// carried gift and adrenaline bound to that bed.
 	/// </summary>
 	public override void AttendToBed(Bed bed)
 	{
