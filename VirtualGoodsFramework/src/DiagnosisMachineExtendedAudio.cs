@@ -26,7 +26,8 @@ public class DiagnosisMachineExtendedAudio : MonoBehaviour
     
     void OnDiagnosisOrderCompleted(DiagnosisMachine machine)
     {
-        // Shutdown starts from Startup or Run; an interrupted startup is stopped first.
+        // Shutdown starts from Startup or Run; an interrupted Startup coroutine is stopped first, so no
+        // run sound follows it.
         if (!machine.HasOrders && (state == State.Run || state == State.Startup))
         {
             StopCoroutine("Startup");
