@@ -163,12 +163,7 @@ public class DataManager : MonoBehaviour {
 	/// PlayerPrefs reach storage in the same pass.
 	/// </summary>
 	public void SaveProgress() {
-		if (state == null) {
-			state = new StatePersist();
-			state.NumMechanics = numStateMechanicsKeys;
-			Unpersister.Read(state, KeyState);
-		}
-		if (!Persister.Write(state, KeyState)) {
+		if (!Persister.Write(State, KeyState)) {
 			Debug.LogError("critical error with saving progress persistance data!");
 		}
 		SavePlayer();
