@@ -111,14 +111,7 @@ public class Zombie : Walkable
 		{
 			VisitableObject destination = currentDestination;
 			List<VisitableObject> pois = hm.VisitableObjects;
-			bool hasOther = false;
-			foreach(VisitableObject poi in pois)
-			{
-				if(poi != null && poi != currentDestination && poi.gameObject.active)
-				{
-					hasOther = true;
-				}
-			}
+			bool hasOther = pois.Exists(poi => poi != null && poi != currentDestination && poi.gameObject.active);
 			if(pois.Count > 0 && !hasOther)
 			{
 				Invoke("SelectDestination", 0.2f);
