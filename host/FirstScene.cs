@@ -27,7 +27,7 @@ public static class FirstScene
 		managers.AddComponent<PrefabManager>();
 		managers.AddComponent<LoadLevelChainer>();
 		managers.AddComponent<GameManager>().whenToInitialize = GameManager.When.Manual;
-		managers.AddComponent<StatisticsManager>().statistics = new int[StatisticsManager.NUM_STATISTICS + 1];
+		managers.AddComponent<StatisticsManager>().statistics = new int[StatisticsManager.NUM_STATISTICS];
 		RSSFeedReader news = managers.AddComponent<RSSFeedReader>();
 		news.url = newsUrl;
 		Make("VirtualGoods", null).AddComponent<VirtualGoodsManager>().tag = "VirtualGoods";

@@ -11,9 +11,9 @@ public class StatisticsManager : MonoBehaviour
 	public const string STATISTICS_KEY = "hh2-statistics";
 
 	/// <summary>
-	/// Indices run from 0 to numTrashCanVisits (38), which is one past this count.
+	/// Indices run from 0 to numTrashCanVisits (38).
 	/// </summary>
-	public const int NUM_STATISTICS = 38;
+	public const int NUM_STATISTICS = 39;
 
 	public const int numPatientsCured = 0;
 
@@ -93,10 +93,6 @@ public class StatisticsManager : MonoBehaviour
 
 	public const int numTrashCanVisits = 38;
 
-	/// <summary>
-	/// Save and Recall only handle the first 38 entries, so index 38 is counted but never saved or
-	/// restored.
-	/// </summary>
 	public int[] statistics;
 
 	private VirtualCurrency starsCurrency;
@@ -208,11 +204,11 @@ public class StatisticsManager : MonoBehaviour
 	public void Save()
 	{
 		string text = string.Empty;
-		// Writes 38 values, e.g. "5,0,2,...", with no trailing comma.
+		// Writes NUM_STATISTICS values, e.g. "5,0,2,...", with no trailing comma.
 		for (int i = 0; i < NUM_STATISTICS; i++)
 		{
 			text += this.statistics[i];
-			if (i < 37)
+			if (i < NUM_STATISTICS - 1)
 			{
 				text += ",";
 			}

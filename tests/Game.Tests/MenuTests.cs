@@ -24,9 +24,11 @@ public class MenuTests : EngineTest {
 	public void StatisticsScreenShowsTheSavedStatistics() {
 		WorldScene.Boot();
 		GameManager.instance.AwardCurrency(100, 0.5f);	// a patient discharged in a good mood: 150 coins
+		StatisticsManager.instance.statistics[StatisticsManager.numTrashCanVisits] = 2;	// the last statistic
 		Application.Quit();
 		Restart();
 		WorldScene.Boot();
+		Assert.Equal(2, StatisticsManager.instance.statistics[StatisticsManager.numTrashCanVisits]);
 
 		// the row prefab, from the bundle's preload list
 		GameObject row = new GameObject("statistic");
