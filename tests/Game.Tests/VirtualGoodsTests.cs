@@ -83,6 +83,20 @@ public class VirtualGoodsTests : EngineTest {
 	}
 
 	[Fact]
+	public void ARealTimeCurrencyFirstLoadedAfterTheStartWaitsItsWholeInterval() {
+		Add<DataManager>("DataManager");
+		string config = System.IO.Path.Combine(DataFolder, "catalogue.xml");
+		System.IO.File.WriteAllText(config, "<goods><currency name=\"tokens\" startAutoAquisition=\"OnLoad\" acquisitionUnit=\"RealTime\" acquisitionInterval=\"60\" autoAcquisitionAmount=\"1\"/></goods>");
+		VirtualGoodsManager.instance.remoteConfigUrl = "file://" + config;
+		Assert.True(VirtualGoodsManager.instance.Initialize());
+		EngineLoop.Run(1f);
+		VirtualGoodsManager.instance.LoadFromLocal();
+		EngineLoop.Run(1f);
+		Assert.Equal(0, Wallet("tokens").Amount);
+		Assert.InRange(Wallet("tokens").SecondsUntilAutoAquire, 57.0, 60.0);
+	}
+
+	[Fact]
 	public void AWalletRecordEditedOutsideTheGameIsCaughtOnLoadAndReset() {
 		DataManager dm = Add<DataManager>("DataManager");
 		VirtualGoodsManager.instance.LoadFromLocal();

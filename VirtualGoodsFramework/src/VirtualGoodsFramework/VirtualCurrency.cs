@@ -80,7 +80,7 @@ namespace VirtualGoodsFramework
 		public void Initialize() {
 			amount = startAmount;
 
-			whenLastAutoAcquired = Time.time;
+			whenLastAutoAcquired = DateTime.Now.ToFileTimeUtc();
 		}
 
 		public VirtualGoodsManager Manager
