@@ -74,8 +74,8 @@ public class FloatyFeedbackManager : MonoBehaviour
 	#region Initialization
 
 	/// <summary>
-	/// Pools are built only when PrefabManager exists. Without it, the inspector-assigned prefab
-	/// arrays are kept and both pool dictionaries stay null.
+	/// With PrefabManager the prefab arrays are filled from it; without it, the inspector-assigned
+	/// arrays are kept. The pools are built from whichever arrays are in place.
 	/// </summary>
 	private void Awake()
 	{
@@ -174,69 +174,69 @@ public class FloatyFeedbackManager : MonoBehaviour
 			{
 				positiveFeedbackPrefabs[12] = go.GetComponent<FloatyFeedback>();
 			}
+		}
 
-			// Each type that has a prefab gets numReusables instances up front. Types without a
-			// prefab get no dictionary entry, so lookups for them must not reach the pools.
-			if ( useReusables )
+		// Each type that has a prefab gets numReusables instances up front. Types without a
+		// prefab get no dictionary entry, so lookups for them must not reach the pools.
+		if ( useReusables )
+		{
+			reusablePositives = new Dictionary<TypeEnum,List<FloatyFeedback>>( NUM_TYPES );
+			reusableNegatives = new Dictionary<TypeEnum,List<FloatyFeedback>>( NUM_TYPES );
+
+			for( int type=0; type < NUM_TYPES; type++ )
 			{
-				reusablePositives = new Dictionary<TypeEnum,List<FloatyFeedback>>( NUM_TYPES );
-				reusableNegatives = new Dictionary<TypeEnum,List<FloatyFeedback>>( NUM_TYPES );
-
-				for( int type=0; type < NUM_TYPES; type++ )
+				FloatyFeedback prefab = positiveFeedbackPrefabs[type];
+				if ( prefab != null )
 				{
-					FloatyFeedback prefab = positiveFeedbackPrefabs[type];
-					if ( prefab != null )
+					List<FloatyFeedback> floaties = new List<FloatyFeedback>( numReusables );
+					reusablePositives.Add( (TypeEnum)type, floaties );
+
+					for( int i = 0; i < numReusables; i++ )
 					{
-						List<FloatyFeedback> floaties = new List<FloatyFeedback>( numReusables );
-						reusablePositives.Add( (TypeEnum)type, floaties );
-
-						for( int i = 0; i < numReusables; i++ )
-						{
-							FloatyFeedback floaty = Instantiate( prefab, Vector3.zero, Quaternion.identity ) as FloatyFeedback;
-							floaty.Reuse = true;
-							floaty.Direction = DirectionEnum.Positive;
-							floaty.Type = (TypeEnum)type;
-							floaties.Add( floaty );
-						}
-					}
-
-					prefab = negativeFeedbackPrefabs[type];
-					if ( prefab != null )
-					{
-						List<FloatyFeedback> floaties = new List<FloatyFeedback>( numReusables );
-						reusableNegatives.Add( (TypeEnum)type, floaties );
-
-						for( int i = 0; i < numReusables; i++ )
-						{
-							FloatyFeedback floaty = Instantiate( prefab, Vector3.zero, Quaternion.identity ) as FloatyFeedback;
-							floaty.Reuse = true;
-							floaty.Direction = DirectionEnum.Negative;
-							floaty.Type = (TypeEnum)type;
-							floaties.Add( floaty );
-						}
+						FloatyFeedback floaty = Instantiate( prefab, Vector3.zero, Quaternion.identity ) as FloatyFeedback;
+						floaty.Reuse = true;
+						floaty.Direction = DirectionEnum.Positive;
+						floaty.Type = (TypeEnum)type;
+						floaties.Add( floaty );
 					}
 				}
 
-				if ( Application.isEditor )
+				prefab = negativeFeedbackPrefabs[type];
+				if ( prefab != null )
 				{
-					int totalPositives = 0;
-					foreach( TypeEnum t in reusablePositives.Keys )
+					List<FloatyFeedback> floaties = new List<FloatyFeedback>( numReusables );
+					reusableNegatives.Add( (TypeEnum)type, floaties );
+
+					for( int i = 0; i < numReusables; i++ )
 					{
-						if ( reusablePositives[t]!=null )
-						{
-							totalPositives += reusablePositives[t].Count;
-						}
+						FloatyFeedback floaty = Instantiate( prefab, Vector3.zero, Quaternion.identity ) as FloatyFeedback;
+						floaty.Reuse = true;
+						floaty.Direction = DirectionEnum.Negative;
+						floaty.Type = (TypeEnum)type;
+						floaties.Add( floaty );
 					}
-					int totalNegatives = 0;
-					foreach( TypeEnum t in reusableNegatives.Keys )
-					{
-						if ( reusableNegatives[t]!=null )
-						{
-							totalNegatives += reusableNegatives[t].Count;
-						}
-					}
-					Debug.Log( "built " + totalPositives + " positive and " + totalNegatives + " negative floaty reusables" );
 				}
+			}
+
+			if ( Application.isEditor )
+			{
+				int totalPositives = 0;
+				foreach( TypeEnum t in reusablePositives.Keys )
+				{
+					if ( reusablePositives[t]!=null )
+					{
+						totalPositives += reusablePositives[t].Count;
+					}
+				}
+				int totalNegatives = 0;
+				foreach( TypeEnum t in reusableNegatives.Keys )
+				{
+					if ( reusableNegatives[t]!=null )
+					{
+						totalNegatives += reusableNegatives[t].Count;
+					}
+				}
+				Debug.Log( "built " + totalPositives + " positive and " + totalNegatives + " negative floaty reusables" );
 			}
 		}
 	}

@@ -112,6 +112,23 @@ public class HospitalToolsTests : EngineTest {
 		Assert.Equal(boosted.ToString(), floaty.spriteText.Text);
 	}
 
+	// A scene without a PrefabManager sets the manager's prefabs itself.
+	[Fact]
+	public void FloatiesWhosePrefabsTheSceneSetsComeFromThePool() {
+		GameObject prefab = HospitalScene.Prefab("Points+");
+		FloatyFeedback points = prefab.AddComponent<FloatyFeedback>();
+		points.mode = FloatyFeedback.ModeEnum.NoMotion;
+		points.spriteText = prefab.AddComponent<SpriteText>();
+		prefab.MakePrefab();
+		FloatyFeedbackManager floaties = Add<FloatyFeedbackManager>("FloatyFeedbackManager", m => {
+			m.positiveFeedbackPrefabs = new FloatyFeedback[FloatyFeedbackManager.NUM_TYPES];
+			m.negativeFeedbackPrefabs = new FloatyFeedback[FloatyFeedbackManager.NUM_TYPES];
+			m.positiveFeedbackPrefabs[(int)FloatyFeedbackManager.TypeEnum.Points] = points;
+		});
+		GameObject bed = new GameObject("bed");
+		Assert.True(floaties.SpawnFeedback(FloatyFeedbackManager.DirectionEnum.Positive, FloatyFeedbackManager.TypeEnum.Points, bed, bed, false).Reuse);
+	}
+
 	[Fact]
 	public void APowerUpChosenFromThePanelSpeedsTheDoctorForItsTimeAndSpendsOne() {
 		HospitalScene.Managers();
