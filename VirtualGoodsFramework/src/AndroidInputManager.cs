@@ -4,13 +4,15 @@ using UnityEngine;
  */
 public class AndroidInputManager : MonoBehaviour {
     /// <summary>
-    /// Set by the catalog-opened event and cleared only when back closes the catalog here.
+    /// Set by the catalog-opened event and cleared by the catalog-closed event or when back closes
+    /// the catalog here.
     /// </summary>
     private bool catalogIsOpen;
     
 	// Use this for initialization
 	void Awake () {
         CatologueUIController.OnCatalogOpened += HandleOnCatalogOpened;
+        CatologueUIController.OnCatalogClosed += HandleOnCatalogClosed;
 	}
 	
 	// Update is called once per frame
@@ -79,6 +81,10 @@ public class AndroidInputManager : MonoBehaviour {
 
     void HandleOnCatalogOpened () {
         catalogIsOpen = true;
+    }
+
+    void HandleOnCatalogClosed () {
+        catalogIsOpen = false;
     }
 
 }

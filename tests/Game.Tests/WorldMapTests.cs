@@ -41,6 +41,18 @@ public class WorldMapTests : EngineTest {
 	}
 
 	[Fact]
+	public void AfterTheShopIsClosedByItsOwnButtonTheBackKeyClosesTheChosenLocation() {
+		WorldMapUIController map = WorldScene.Build(2);
+		Add<AndroidInputManager>("AndroidInputManager");
+		Magazine.Show();	// the shop opens
+		WorldScene.Catalogue.SendMessage("OnClose");	// and is closed by its close button
+		Assert.True(WorldScene.Tap("medicalschool"));
+		Input.SetKeyDown(KeyCode.Escape);
+		EngineLoop.Step();
+		Assert.False(map.HasALocationSelected);
+	}
+
+	[Fact]
 	public void PlayingAScenarioSpendsItsMuffinsAndAsksForItsScene() {
 		WorldMapUIController map = WorldScene.Build(3);
 		Good("docoffice").Give(1);
