@@ -45,8 +45,7 @@ public class PatientData {
     public bool shockable = true;
 
     /// <summary>
-    /// Copy deep-copies illness, resilience and medicine; scorePerfBiasMin and scorePerfBiasMax are
-    /// not copied and stay at zero in the copy.
+    /// Copy deep-copies illness, resilience and medicine.
     /// </summary>
     public PatientData Copy() {
         PatientData copy = new PatientData();
@@ -85,6 +84,8 @@ public class PatientData {
         copy.moodAdjustBeforeRecovery = moodAdjustBeforeRecovery;
         copy.moodAdjustPerState = moodAdjustPerState;
 
+        copy.scorePerfBiasMin = this.scorePerfBiasMin;
+        copy.scorePerfBiasMax = this.scorePerfBiasMax;
         copy.pointsAward = this.pointsAward;
         copy.xpAward = this.xpAward;
         copy.currencyAward = this.currencyAward;

@@ -252,7 +252,10 @@ public class ScenarioTests : EngineTest {
 
 		Restart();
 		s = Start(Def.HealingCenterType.LocalClinic, "hospitaloflove", beds);
-		Admit(s, "ugly", s.Beds[1]);
+		s.Hospital.GetPatientDef("ugly").data.scorePerfBiasMax = 50f;
+		Patient ugly = Admit(s, "ugly", s.Beds[1]);
+		Assert.Equal(0, ugly.xpAward);	// above the player's level 1: a copy of its type without XP
+		Assert.Equal(50f, ugly.scorePerfBiasMax);
 		for (int i = 0; i < 4; i++) {
 			Patient blind = Admit(s, "blind", s.Beds[0]);
 			Assert.Equal(1f, blind.Mood);
