@@ -543,6 +543,7 @@ public class DataManager : MonoBehaviour {
 				} else {
 					var sb = new System.Text.StringBuilder();
 					for (int i = 0; i < lines.Length; i++) {
+						if (i > 0) sb.Append('\n');
 						sb.Append(lines[i]);
 					}
 					return sb.ToString();

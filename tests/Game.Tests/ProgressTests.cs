@@ -38,6 +38,8 @@ public class ProgressTests : EngineTest {
 		Assert.Equal("<coins>10</coins>", DataManager.ReadFromGameData("wallet"));
 		Assert.True(DataManager.WriteToGameData("<coins>10</coins>\n<coins>20</coins>", "wallets"));
 		Assert.Equal("<coins>10</coins>\n<coins>20</coins>", DataManager.ReadFromGameData("wallets"));
+		Assert.True(DataManager.WriteToGameData("<coins>10</coins>\n<coins>20</coins>", "download", false));	// a cached download
+		Assert.Equal("<coins>10</coins>\n<coins>20</coins>", DataManager.ReadFromGameData("download", false));
 
 		string path = Path.Combine(DataFolder, "GameData", "wallet");
 		File.WriteAllText(path, File.ReadAllText(path).Replace("10", "9999"));
