@@ -256,9 +256,9 @@ public class TrashCan : PhysicalObject
 			HospitalManager.instance.Points += pointAwardForPickup;
 			
 			PackedSprite sprite = GetComponent(typeof(PackedSprite)) as PackedSprite;
-			// Frame index is the fill level capped at capacity-1, so with capacity 10 the tenth
-			// bit shows frame 9 as well.
-			sprite.PlayAnim(Mathf.Min(amount, capacity-1));
+			// Animation index is the fill level capped at capacity-1 and below the emptying
+			// animation, so from the third bit on the can shows animation 3.
+			sprite.PlayAnim(Mathf.Min(Mathf.Min(amount, capacity-1), ANIM_FULL_TO_EMPTY-1));
 			
 			if(amount == capacity)
 				Pulsate();

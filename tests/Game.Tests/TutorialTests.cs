@@ -182,6 +182,7 @@ public class TutorialTests : EngineTest {
 		Assert.Equal(20, bits.Length);
 		Says(s.Nurse, LocalizedTags.Text.T_SCN_TUTORIAL6_5);
 		for (int i = 0; i < 4; i++) Tap(bits[i]);
+		Assert.Equal(3, can.GetComponent<PackedSprite>().CurAnimIndex);	// a fill level, not the emptying (4)
 		Says(s.Nurse, LocalizedTags.Text.T_SCN_TUTORIAL6_6);
 		Tap(bits[4]);
 		Tap(can);
