@@ -48,12 +48,13 @@ public class VirtualGoodBundle : VirtualGoodsFramework.VirtualGood {
 				case RuntimePlatform.WindowsEditor:
 					download = new WWW("file://" + Application.dataPath + "/Bundles/" + assetBundleURL);
 					break;
+				default:
+					// No bundle folder is known on other platforms, so nothing is fetched.
+					yield break;
 				}
 
 			}
 
-			// On other platforms download stays unset, so this waits on nothing and the next line
-			// fails.
 			yield return download;
 
 			assetBundle = download.assetBundle;
